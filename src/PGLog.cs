@@ -75,6 +75,20 @@ namespace PelveBex
         {
             log4net.Config.XmlConfigurator.Configure(new FileInfo("log4net.xml"));         
 
+            try
+            {
+                AjustarRutaClickOnce();
+            }
+            catch (TypeLoadException)   // Mono no tiene System.Deployment: no hay ClickOnce
+            { }
+
+            _Log4NetLogger = LogManager.GetLogger(nombre);
+
+            ComprobarMaxDiasHistorico();
+        }
+
+        private static void AjustarRutaClickOnce()
+        {
             if (ApplicationDeployment.IsNetworkDeployed)   // Para ClickOnce, escribir en APPDATA
             {
                 string appdata = ApplicationDeployment.CurrentDeployment.DataDirectory;   
@@ -90,10 +104,6 @@ namespace PelveBex
                     }
                 }   
             }
-
-            _Log4NetLogger = LogManager.GetLogger(nombre);
-
-            ComprobarMaxDiasHistorico();
         }
 
         public static void LogError(string mensaje, Exception excepcion)
@@ -129,11 +139,15 @@ namespace PelveBex
             {
                 try
                 {
-                    FileStream fs = System.IO.File.OpenRead(NombreFichero);
-                    byte[] datos = new byte[500000];
-                    int numeroLeido = fs.Read(datos, 0, 500000);
+                    using (FileStream fs = new FileStream(NombreFichero, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    {
+                        // Los últimos 500000 bytes: la parte más reciente del log
+                        fs.Seek(Math.Max(0, fs.Length - 500000), SeekOrigin.Begin);
+                        byte[] datos = new byte[500000];
+                        int numeroLeido = fs.Read(datos, 0, 500000);
 
-                    return datos.Take(numeroLeido).ToArray();
+                        return datos.Take(numeroLeido).ToArray();
+                    }
                 }
                 catch (Exception)
                 {
