@@ -116,9 +116,10 @@ namespace ComponentFactory.Krypton.Toolkit
         {
             SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.SupportsTransparentBackColor, true);
             _Valores = valores;
-            _Valores.Cambiado += (s, e) => Invalidate();
+            _Valores.Cambiado += (s, e) => { if (AutoSize) Height = AltoNecesario(); Invalidate(); };
             ButtonSpecs = new ButtonSpecCollection<ButtonSpecAny>(MostrarBotones);
             Controls.Add(_Barra);
+            base.AutoSize = true;
             Size = new Size(175, 31);
             BackColor = SystemColors.GradientInactiveCaption;
         }
@@ -136,6 +137,20 @@ namespace ComponentFactory.Krypton.Toolkit
         public PaletteTriple StateCommon { get; } = new PaletteTriple();
         public PaletteTriple StateNormal { get; } = new PaletteTriple();
         public PaletteTriple StateDisabled { get; } = new PaletteTriple();
+
+        /// <summary>Con AutoSize (por defecto) el alto es el que piden la imagen y los textos.</summary>
+        [DefaultValue(true)]
+        public override bool AutoSize { get => base.AutoSize; set { base.AutoSize = value; if (value) Height = AltoNecesario(); } }
+
+        int AltoNecesario()
+        {
+            int alto = TextRenderer.MeasureText(_Valores.Heading ?? "", StateCommon.Content.ShortText.Font ?? new Font(Font, FontStyle.Bold)).Height;
+            if (!string.IsNullOrEmpty(_Valores.Description)) alto += TextRenderer.MeasureText(_Valores.Description, StateCommon.Content.LongText.Font ?? Font).Height;
+            return Math.Max(MinimumSize.Height, Math.Max(alto, Math.Max(_Valores.Image?.Height ?? 0, _Barra.PreferredSize.Height)) + 6);
+        }
+
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+            => base.SetBoundsCore(x, y, width, AutoSize && _Valores != null ? AltoNecesario() : height, specified);
 
         /// <summary>Botones que se muestran (los de la colección y, en un grupo, los que éste añade).</summary>
         internal Func<ButtonSpec[]> OrigenBotones;
@@ -177,8 +192,8 @@ namespace ComponentFactory.Krypton.Toolkit
             ValuesPrimary = new HeaderValues("Heading", "");
             ValuesSecondary = new HeaderValues("Description", "");
             Panel = new KryptonGroupPanel { Name = "Panel" };
-            _Primaria = new KryptonHeader(ValuesPrimary) { Dock = DockStyle.Top, Height = 26 };
-            _Secundaria = new KryptonHeader(ValuesSecondary) { Dock = DockStyle.Bottom, Height = 22, HeaderStyle = HeaderStyle.Secondary };
+            _Primaria = new KryptonHeader(ValuesPrimary) { Dock = DockStyle.Top };
+            _Secundaria = new KryptonHeader(ValuesSecondary) { Dock = DockStyle.Bottom, HeaderStyle = HeaderStyle.Secondary };
             ButtonSpecs = new ButtonSpecCollection<ButtonSpecHeaderGroup>(MostrarBotones);
             _Primaria.OrigenBotones = () => BotonesDe(HeaderLocation.PrimaryHeader);
             _Secundaria.OrigenBotones = () => BotonesDe(HeaderLocation.SecondaryHeader);
