@@ -69,7 +69,7 @@ namespace ComponentFactory.Krypton.Navigator
     #region Página
     /// <summary>Página de un navegador: un Panel con textos e imágenes; Visible dice si se ofrece en la barra.</summary>
     [ToolboxItem(false)]
-    public class KryptonPage : Panel
+    public class KryptonPage : Panel, ISupportInitialize
     {
         bool _Visible = true;
         internal KryptonNavigator _Navegador;
@@ -85,6 +85,8 @@ namespace ComponentFactory.Krypton.Navigator
         public int Flags { get; set; } = 65535;
         public Size AutoHiddenSlideSize { get; set; } = new Size(200, 200);
         public PaletteBack StateCommon { get; } = new PaletteBack();
+        public void BeginInit() { }
+        public void EndInit() { }
 
         /// <summary>Si la página se ofrece en el navegador (no si es la que se está viendo).</summary>
         public new bool Visible

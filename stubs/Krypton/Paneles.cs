@@ -77,7 +77,6 @@ namespace ComponentFactory.Krypton.Toolkit
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
         public PaletteBorderStyle BorderStyle { get; set; } = PaletteBorderStyle.ControlClient;
         public PaletteBorder StateCommon { get; } = new PaletteBorder();
-        public new bool AutoSize { get; set; }
 
         protected override void OnPaint(PaintEventArgs e)
         {
