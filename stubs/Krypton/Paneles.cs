@@ -39,6 +39,9 @@ namespace ComponentFactory.Krypton.Toolkit
             BorderStyle = BorderStyle.FixedSingle;
         }
         public KryptonGroupPanel Panel { get; }
+        /// <summary>El tamaño automático se aplica también al Panel interior.</summary>
+        public override bool AutoSize { get => base.AutoSize; set { base.AutoSize = value; Panel.AutoSize = value; } }
+        public override AutoSizeMode AutoSizeMode { get => base.AutoSizeMode; set { base.AutoSizeMode = value; Panel.AutoSizeMode = value; } }
         public PaletteBackStyle GroupBackStyle { get; set; } = PaletteBackStyle.ControlClient;
         public PaletteBorderStyle GroupBorderStyle { get; set; } = PaletteBorderStyle.ControlClient;
         public PaletteMode PaletteMode { get; set; } = PaletteMode.Global;
@@ -205,6 +208,9 @@ namespace ComponentFactory.Krypton.Toolkit
         }
 
         public KryptonGroupPanel Panel { get; }
+        /// <summary>El tamaño automático se aplica también al Panel interior.</summary>
+        public override bool AutoSize { get => base.AutoSize; set { base.AutoSize = value; Panel.AutoSize = value; } }
+        public override AutoSizeMode AutoSizeMode { get => base.AutoSizeMode; set { base.AutoSizeMode = value; Panel.AutoSizeMode = value; } }
         public HeaderValues ValuesPrimary { get; }
         public HeaderValues ValuesSecondary { get; }
         public ButtonSpecCollection<ButtonSpecHeaderGroup> ButtonSpecs { get; }
