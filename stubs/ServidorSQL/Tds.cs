@@ -1,5 +1,6 @@
 // Sustituto de SQL Server: la parte del protocolo TDS 7.4 (MS-TDS) que usan el SqlClient de Mono y LINQ to SQL.
 // PRELOGIN sin cifrado, LOGIN7, lotes SQL, RPC sp_executesql, transacciones, resultados y errores.
+using System.Data;
 using System.Globalization;
 using System.Numerics;
 using System.Text;
@@ -29,6 +30,7 @@ namespace ServidorSQL
         long _idTransaccion;
         bool _enTransaccion;
         int _tamPaquete = 4096;
+        static readonly bool Traza = Environment.GetEnvironmentVariable("SERVIDORSQL_TRAZA") == "1";
 
         public SesionTds(Stream red, SqliteConnection con)
         {
@@ -258,6 +260,7 @@ namespace ServidorSQL
                     using (var cmd = _con.CreateCommand())
                     {
                         cmd.CommandText = s.Sql;
+                        if (Traza) Console.Error.WriteLine("SQL: " + s.Sql);
                         if (pars != null)
                             foreach (var p in pars)
                                 if (s.Sql.IndexOf(p.Item1, StringComparison.OrdinalIgnoreCase) >= 0) cmd.Parameters.AddWithValue(p.Item1, p.Item2 ?? DBNull.Value);
@@ -265,6 +268,7 @@ namespace ServidorSQL
                         {
                             if (lec.FieldCount > 0)
                             {
+                                s.TipoDeclarado = _trad.TipoDeclarado;
                                 long filas = Resultado(lec, s, r);
                                 r.Hecho(fin, (ushort)(mas | (_trad.SinRecuento ? 0 : HechoCuenta)), 0xC1, filas);
                             }
@@ -289,7 +293,7 @@ namespace ServidorSQL
         }
 
         /// <summary>Escribe COLMETADATA y las filas; los tipos siguen a los declarados en las columnas.</summary>
-        static long Resultado(SqliteDataReader lec, Sentencia s, Escritor r)
+        long Resultado(SqliteDataReader lec, Sentencia s, Escritor r)
         {
             int n = lec.FieldCount;
             var filas = new List<object[]>();
@@ -303,6 +307,14 @@ namespace ServidorSQL
             }
             if (filas.Count == 0) for (int i = 0; i < n; i++) try { decl[i] = lec.GetDataTypeName(i); } catch (InvalidOperationException) { }
 
+            // GetDataTypeName quita "(p,s)": la escala de DECIMAL se lee de la declaración de la tabla.
+            DataTable esquema = null;
+            for (int i = 0; i < n; i++)
+                if (decl[i] == "DECIMAL" || decl[i] == "NUMERIC")
+                {
+                    esquema ??= lec.GetSchemaTable();
+                    decl[i] = s.TipoDeclarado?.Invoke(esquema.Rows[i]["BaseTableName"] as string, esquema.Rows[i]["BaseColumnName"] as string) ?? decl[i];
+                }
             var tipos = new (TipoCol, byte, byte)[n];
             r.U8(0x81); r.U16((ushort)n);
             for (int i = 0; i < n; i++)

@@ -13,6 +13,7 @@ namespace ServidorSQL
         public string Sql;
         public string Error;
         public bool EsDdl;
+        public Func<string, string, string> TipoDeclarado;
         /// <summary>Tipo T-SQL de las columnas de resultado con CONVERT/CAST ... AS alias.</summary>
         public Dictionary<string, string> Pistas = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     }
@@ -55,6 +56,7 @@ namespace ServidorSQL
         public string FormatoFecha = "mdy";
         public bool ConcatNuloEsNulo = true;
         public bool SinRecuento;
+        bool _ultimoTexto;
 
         public Traductor(SqliteConnection con) { _con = con; }
 
@@ -178,7 +180,7 @@ namespace ServidorSQL
                 case "SET":
                     return primero != "UPDATE" && primero != "ALTER";
                 case "INSERT": case "UPDATE": case "DELETE":
-                    return p != "ON" && p != "FOR" && p != "INSTEAD" && p != "AFTER" && p != ",";
+                    return !((primero == "CREATE" || primero == "ALTER") && (p == "ON" || p == "FOR" || p == "INSTEAD" || p == "AFTER" || p == ","));
                 case "CREATE": case "DROP": case "DECLARE": case "IF": case "EXEC": case "EXECUTE": case "PRINT":
                 case "USE": case "TRUNCATE": case "WHILE": case "RETURN": case "ALTER":
                     return true;
@@ -256,6 +258,8 @@ namespace ServidorSQL
         {
             string op = t.Count > 1 ? t[1].U : "";
             string val = t.Count > 2 ? t[2].U : "";
+            bool largo = op == "IDENTITY_INSERT" || op == "TRANSACTION" || op == "DEADLOCK_PRIORITY";
+            if (t.Count != 3 && !largo) throw new ErrorTraduccion("No admitido: SET " + string.Join(" ", t.Skip(1)));
             switch (op)
             {
                 case "DATEFORMAT":
@@ -393,6 +397,19 @@ namespace ServidorSQL
             return r;
         }
 
+        /// <summary>Tipo declarado completo (con precisión y escala) de tabla.columna, o null.</summary>
+        public string TipoDeclarado(string tabla, string columna)
+        {
+            if (tabla == null || columna == null) return null;
+            using (var cmd = _con.CreateCommand())
+            {
+                cmd.CommandText = "SELECT type FROM pragma_table_info(@t) WHERE name = @c";
+                cmd.Parameters.AddWithValue("@t", tabla);
+                cmd.Parameters.AddWithValue("@c", columna);
+                return cmd.ExecuteScalar() as string;
+            }
+        }
+
         bool ColumnaTexto(string nombre)
         {
             if (_columnasTexto == null)
@@ -506,7 +523,8 @@ namespace ServidorSQL
             for (int i = a; i < b; i++)
             {
                 Tok x = t[i];
-                bool llamada = i + 1 < b && t[i + 1].T == TT.Op && t[i + 1].S == "(" && x.T == TT.Nombre;
+                bool llamada = i + 1 < b && t[i + 1].T == TT.Op && t[i + 1].S == "(" && (x.T == TT.Nombre || x.T == TT.Cita)
+                    && !(x.T == TT.Nombre && Fronteras.Contains(x.S) && !x.Es("EXISTS") && !x.Es("IN") && !x.Es("VALUES"));
                 if (x.T == TT.Nombre && x.Es("TOP") && i > a && (t[i - 1].Es("SELECT") || t[i - 1].Es("DISTINCT")))
                 {
                     if (t[i + 1].S == "(") { int c = Cierre(t, i + 1); limite = Expr(t, i + 2, c, pt, null); i = c; }
@@ -543,7 +561,8 @@ namespace ServidorSQL
                         if (x.S == "(")
                         {
                             int c = Cierre(t, i);
-                            ps.Add(new Pieza { Sal = "(" + Expr(t, i + 1, c, pt, pistas) + ")" });
+                            string dentro = Expr(t, i + 1, c, pt, pistas);
+                            ps.Add(new Pieza { Sal = "(" + dentro + ")", Texto = _ultimoTexto });
                             i = c;
                         }
                         else ps.Add(new Pieza { Sal = x.S, Mas = x.S == "+", Frontera = x.S != "+" && x.S != "-" && x.S != "*" && x.S != "/" && x.S != "%" && x.S != "." });
@@ -568,6 +587,7 @@ namespace ServidorSQL
                 sb.Append(ps[k].Sal);
             }
             if (limite != null) sb.Append(" LIMIT " + limite);
+            _ultimoTexto = ps.Count == 1 && ps[0].Texto;
             return sb.ToString();
         }
 
