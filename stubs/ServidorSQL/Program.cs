@@ -77,6 +77,8 @@ namespace ServidorSQL
             var con = new SqliteConnection(cadena);
             con.Open();
             con.CreateCollation("TSQL", (a, b) => string.Compare(a.TrimEnd(' '), b.TrimEnd(' '), StringComparison.OrdinalIgnoreCase));
+            con.CreateFunction("upper", (string s) => s?.ToUpperInvariant());
+            con.CreateFunction("lower", (string s) => s?.ToLowerInvariant());
             using (var cmd = con.CreateCommand())
             {
                 cmd.CommandText = "PRAGMA busy_timeout=10000";

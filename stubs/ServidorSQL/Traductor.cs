@@ -53,10 +53,14 @@ namespace ServidorSQL
 
         readonly SqliteConnection _con;
         Dictionary<string, bool> _columnasTexto;
+        Dictionary<string, string> _tiposColumna;
         public string FormatoFecha = "mdy";
         public bool ConcatNuloEsNulo = true;
         public bool SinRecuento;
         bool _ultimoTexto;
+        /// <summary>Las comparaciones de texto no distinguen mayúsculas (como la intercalación CI_AS por defecto).</summary>
+        string _intercalar = " COLLATE TSQL";
+        string _ultimoTipo;
 
         public Traductor(SqliteConnection con) { _con = con; }
 
@@ -65,6 +69,13 @@ namespace ServidorSQL
 
         /// <summary>Olvida los tipos de columna conocidos (tras cambiar el esquema).</summary>
         public void OlvidarColumnas() { _columnasTexto = null; }
+
+        /// <summary>Tipo declarado de una columna por su nombre si es el mismo en todas las tablas; si no, null.</summary>
+        string TipoColumna(string nombre)
+        {
+            ColumnaTexto(nombre);
+            return _tiposColumna.TryGetValue(nombre, out string t) && t != "" ? t : null;
+        }
 
         static readonly HashSet<string> Fronteras = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -236,6 +247,7 @@ namespace ServidorSQL
                     break;
                 case "CREATE":
                     sen.EsDdl = true;
+                    _intercalar = "";
                     if (u1 == "TABLE") { sen.Sql = CrearTabla(QuitarOpcionesDdl(t), pt); return; }
                     t = QuitarOpcionesDdl(t);
                     break;
@@ -251,6 +263,7 @@ namespace ServidorSQL
                 default:
                     throw new ErrorTraduccion("No admitido: " + t[0].S);
             }
+            _intercalar = sen.EsDdl ? "" : " COLLATE TSQL";
             sen.Sql = Expr(t, 0, t.Count, pt, sen.Pistas);
         }
 
@@ -415,6 +428,7 @@ namespace ServidorSQL
             if (_columnasTexto == null)
             {
                 var d = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+                var tipos = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
                 using (var cmd = _con.CreateCommand())
                 {
                     cmd.CommandText = "SELECT p.name, p.type FROM sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view')";
@@ -423,9 +437,11 @@ namespace ServidorSQL
                         {
                             bool txt = TiposTexto.Contains(Regex.Replace(r.GetString(1).ToUpperInvariant(), @"\(.*", ""));
                             d[r.GetString(0)] = d.TryGetValue(r.GetString(0), out bool prev) ? prev && txt : txt;
+                            tipos[r.GetString(0)] = tipos.TryGetValue(r.GetString(0), out string tp) && tp != r.GetString(1) ? "" : r.GetString(1);
                         }
                 }
                 _columnasTexto = d;
+                _tiposColumna = tipos;
             }
             return _columnasTexto.TryGetValue(nombre, out bool v) && v;
         }
@@ -546,31 +562,34 @@ namespace ServidorSQL
                         ps.Add(new Pieza { Sal = "\"" + x.S + "\"", Texto = ColumnaTexto(x.S) });
                         break;
                     case TT.Cadena:
-                        ps.Add(new Pieza { Sal = Literal(NormalizarFecha(x.S) ?? x.S), Texto = true });
+                        ps.Add(new Pieza { Sal = Literal(NormalizarFecha(x.S) ?? x.S) + _intercalar, Texto = true });
                         break;
                     case TT.Param:
                         if (x.S.StartsWith("@@"))
                         {
                             if (x.U == "@@IDENTITY") { ps.Add(new Pieza { Sal = "last_insert_rowid()" }); break; }
                             if (x.U == "@@ROWCOUNT") { ps.Add(new Pieza { Sal = "changes()" }); break; }
+                            if (x.U == "@@DATEFIRST") { ps.Add(new Pieza { Sal = "7" }); break; }
                             throw new ErrorTraduccion("No admitido: " + x.S);
                         }
-                        ps.Add(new Pieza { Sal = x.S, Texto = pt.TryGetValue(x.S, out bool tx) && tx });
+                        bool esTexto = pt.TryGetValue(x.S, out bool tx) && tx;
+                        ps.Add(new Pieza { Sal = x.S + (esTexto ? _intercalar : ""), Texto = esTexto });
                         break;
                     case TT.Op:
                         if (x.S == "(")
                         {
                             int c = Cierre(t, i);
                             string dentro = Expr(t, i + 1, c, pt, pistas);
-                            ps.Add(new Pieza { Sal = "(" + dentro + ")", Texto = _ultimoTexto });
+                            ps.Add(new Pieza { Sal = "(" + dentro + ")", Texto = _ultimoTexto, TipoConv = _ultimoTipo });
                             i = c;
                         }
                         else ps.Add(new Pieza { Sal = x.S, Mas = x.S == "+", Frontera = x.S != "+" && x.S != "-" && x.S != "*" && x.S != "/" && x.S != "%" && x.S != "." });
                         break;
                     case TT.Nombre:
                         if (x.Es("CURRENT_TIMESTAMP")) { ps.Add(new Pieza { Sal = "strftime('%Y-%m-%d %H:%M:%f','now','localtime')", TipoConv = "datetime" }); break; }
-                        if (x.Es("AS") && pistas != null && ps.Count > 0 && ps[ps.Count - 1].TipoConv != null && i + 1 < b)
-                            pistas[t[i + 1].S] = ps[ps.Count - 1].TipoConv;
+                        if (x.Es("AS") && pistas != null && i + 1 < b)
+                            for (int k = ps.Count - 1; k >= 0 && ps[k].Sal != "," && !ps[k].Sal.Equals("SELECT", StringComparison.OrdinalIgnoreCase); k--)
+                                if (ps[k].TipoConv != null) { pistas[t[i + 1].S] = ps[k].TipoConv; break; }
                         if (x.Es("COLLATE")) throw new ErrorTraduccion("No admitido: COLLATE");
                         ps.Add(new Pieza { Sal = x.S, Frontera = Fronteras.Contains(x.S), Texto = ColumnaTexto(x.S) && !Fronteras.Contains(x.S) });
                         break;
@@ -588,6 +607,7 @@ namespace ServidorSQL
             }
             if (limite != null) sb.Append(" LIMIT " + limite);
             _ultimoTexto = ps.Count == 1 && ps[0].Texto;
+            _ultimoTipo = ps.LastOrDefault(p => p.TipoConv != null)?.TipoConv;
             return sb.ToString();
         }
 
@@ -690,9 +710,11 @@ namespace ServidorSQL
                         {
                             "YEAR" or "YY" or "YYYY" => "years", "MONTH" or "MM" or "M" => "months", "DAY" or "DD" or "D" => "days",
                             "HOUR" or "HH" => "hours", "MINUTE" or "MI" or "N" => "minutes", "SECOND" or "SS" or "S" => "seconds",
+                            "MILLISECOND" or "MS" => "ms",
                             _ => throw new ErrorTraduccion("No admitido: DATEADD(" + parte + ")")
                         };
-                        return new Pieza { Sal = "strftime('%Y-%m-%d %H:%M:%f'," + Arg(2) + ",(" + Arg(1) + ")||' " + unidad + "')", TipoConv = "datetime" };
+                        string cantidad = unidad == "ms" ? "((" + Arg(1) + ")/1000.0)||' seconds'" : "(" + Arg(1) + ")||' " + unidad + "'";
+                        return new Pieza { Sal = "strftime('%Y-%m-%d %H:%M:%f'," + Arg(2) + "," + cantidad + ")", TipoConv = "datetime" };
                     }
                 case "DATEDIFF":
                     {
@@ -712,6 +734,13 @@ namespace ServidorSQL
                     return new Pieza { Sal = u + "(" + Expr(t, a, b, pt, null) + ")", Texto = true };
                 case "COALESCE":
                     return new Pieza { Sal = u + "(" + Expr(t, a, b, pt, null) + ")", Texto = Texto(t, args, pt) };
+                case "SUM": case "MIN": case "MAX": case "AVG":
+                    {
+                        // El resultado conserva el tipo declarado de la columna agregada (SUM de MONEY es MONEY).
+                        Tok col = b - 1 >= a && t[b - 1].T == TT.Cita ? t[b - 1] : null;
+                        string tipoAgr = col != null && (b - a == 1 || b - a == 3 && t[a + 1].S == ".") ? TipoColumna(col.S) : null;
+                        return new Pieza { Sal = u + "(" + Expr(t, a, b, pt, null) + ")", TipoConv = tipoAgr, Texto = tipoAgr != null && TiposTexto.Contains(TipoBase(tipoAgr)) };
+                    }
                 case "COUNT":
                     return new Pieza { Sal = u + "(" + Expr(t, a, b, pt, null) + ")", TipoConv = "int" };
                 case "COUNT_BIG":
