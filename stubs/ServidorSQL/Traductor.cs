@@ -449,7 +449,7 @@ namespace ServidorSQL
         static string Literal(string s) => "'" + s.Replace("'", "''") + "'";
 
         const string FormatoSqlite = "yyyy-MM-dd HH:mm:ss.fff";
-        static readonly Regex FechaBarras = new Regex(@"^(\d{1,4})[/.-](\d{1,2})[/.-](\d{1,4})(?:[ T](\d{1,2}):(\d{2})(?::(\d{2})(?:[.:](\d{1,7}))?)?)?$");
+        static readonly Regex FechaBarras = new Regex(@"^(\d{1,4})[/.-](\d{1,2})[/.-](\d{1,4})(?:[ T](\d{1,2}):(\d{2})(?::(\d{2})(?:[.:](\d{1,7}))?)?\s*([AaPp][Mm])?)?$");
 
         /// <summary>Lee un literal con forma de fecha según SET DATEFORMAT (las formas aaaa-mm-dd se leen siempre así).</summary>
         string NormalizarFecha(string s)
@@ -472,7 +472,9 @@ namespace ServidorSQL
                 var f = new DateTime(an, me, di);
                 if (m.Groups[4].Success)
                 {
-                    f = f.AddHours(int.Parse(m.Groups[4].Value)).AddMinutes(int.Parse(m.Groups[5].Value));
+                    int h = int.Parse(m.Groups[4].Value);
+                    if (m.Groups[8].Success) h = h % 12 + (char.ToUpperInvariant(m.Groups[8].Value[0]) == 'P' ? 12 : 0);
+                    f = f.AddHours(h).AddMinutes(int.Parse(m.Groups[5].Value));
                     if (m.Groups[6].Success) f = f.AddSeconds(int.Parse(m.Groups[6].Value));
                     if (m.Groups[7].Success) f = f.AddMilliseconds(int.Parse(m.Groups[7].Value.PadRight(3, '0').Substring(0, 3)));
                 }
