@@ -799,7 +799,7 @@ namespace PelveBex.Properties {
         }
 
         /// <summary>
-        ///   Busca una cadena traducida como alguno.
+        ///   Busca una cadena traducida como alguno de.
         /// </summary>
         public static string PGBuscador_Alguno {
             get {
@@ -1060,7 +1060,7 @@ namespace PelveBex.Properties {
         }
 
         /// <summary>
-        ///   Busca una cadena traducida como Trabajadores: .
+        ///   Busca una cadena traducida como Trabajadores.
         /// </summary>
         public static string PGBuscador_Trabajadores {
             get {
