@@ -11,7 +11,6 @@ using BD;
 using CustomRibbon;
 using System.Threading;
 using System.Globalization;
-using GestorClase;
 using System.ComponentModel;
 
 namespace PelveBex

@@ -10,7 +10,6 @@ using System.Net.NetworkInformation;
 using System.Reflection;
 using Aplicacion.Visual;
 using InterfazBD;
-using GestorClase;
 using System.Windows.Forms;
 
 namespace PelveBex
@@ -299,9 +298,8 @@ namespace PelveBex
             get { return (_LimiteRecursos.ContainsKey(-36) && _LimiteRecursos[-36] == 1); }
             set
             {
-                // Assigning false does nothing, so once the flag is set it cannot be cleared
-                // through this property.
-                if (value) _LimiteRecursos[-36] = 1;
+                // false clears the flag (DeshabilitarLicencia relies on it).
+                _LimiteRecursos[-36] = value ? 1 : 0;
             }
         }
 
@@ -330,13 +328,13 @@ namespace PelveBex
             }
             set
             {
-                // The mobile-device limit (-77) follows the same rule: it only grows, and zero or
-                // negative values are ignored.
-                if (value > 0)
+                // The mobile-device limit (-77) takes any value of zero or more as given
+                // (DeshabilitarLicencia lowers it to 0); negative values are ignored.
+                if (value >= 0)
                 {
                     if (_LimiteRecursos.ContainsKey(-77))
                     {
-                        if (_LimiteRecursos[-77] < value)
+                        if (_LimiteRecursos[-77] != value)
                         {
                             _LimiteRecursos[-77] = value;
                         }
@@ -363,11 +361,11 @@ namespace PelveBex
                 _NumTerminalesInstalados = value;
 
                 //licencia 2019
-                if (value > 0)
+                if (value >= 0)
                 {
                     if (_LimiteRecursos.ContainsKey(-5))
                     {
-                        if (_LimiteRecursos[-5] < value)
+                        if (_LimiteRecursos[-5] != value)
                         {
                             _LimiteRecursos[-5] = value;
                         }
@@ -563,7 +561,7 @@ namespace PelveBex
 
                     bool _MACCorrecta = false;
 
-                    if (esServidor)
+                    if (esServidor && _Licencia.MAC != null)
                     {
                         // Only the adapters chosen for licence validation are checked, and each
                         // one is logged to help diagnose MAC mismatches on site.
@@ -581,7 +579,7 @@ namespace PelveBex
                             _MACCorrecta = true;
                             // On a match the database MAC is rewritten only when it differs, which
                             // avoids a write on every start.
-                            if (_ConfiguracionBD.MAC.ToUpper() != _Licencia.MAC.Trim().ToUpper())
+                            if (_ConfiguracionBD.MAC?.ToUpper() != _Licencia.MAC.Trim().ToUpper())
                             {
                                 _ConfiguracionBD.MAC = _Licencia.MAC.Trim().ToUpper();
                                 bd.SubmitChanges();
@@ -596,7 +594,7 @@ namespace PelveBex
                             bd.SubmitChanges();
                         }
                     }
-                    else if (_Licencia.MAC.Trim().ToUpper() == _ConfiguracionBD.MAC.ToUpper())
+                    else if (_Licencia.MAC != null && _Licencia.MAC.Trim().ToUpper() == _ConfiguracionBD.MAC?.ToUpper())
                     {
                         _MACCorrecta = true;
                     }

@@ -131,7 +131,7 @@ namespace PelveBex
                 EnviarMensajeInstantaneoPorMail(objetoUsuario);
             else
             {
-                if (_Config.PeriodicidadNotificacion == PGConfiguracionNucleo.TipoPeriodicidad.Instantaneo)
+                if (_Config.PeriodicidadNotificacion == PGConfiguracionNucleo.TipoPeriodicidad.Inmediato)
                 {
                     EnviarFicheroIncidencias();
                     EnviarMensajeInstantaneoPorMail(objetoUsuario);
@@ -336,7 +336,7 @@ namespace PelveBex
         /// </summary>
         void CalcularTimerPeriodicadNotificaciones()
         {
-            if (_Config.PeriodicidadNotificacion == PGConfiguracionNucleo.TipoPeriodicidad.Instantaneo)
+            if (_Config.PeriodicidadNotificacion == PGConfiguracionNucleo.TipoPeriodicidad.Inmediato)
             {
                 EnviarFicheroIncidencias();
                 _Config.FechaUltimaNotificacion = System.DateTime.Now;

@@ -245,7 +245,7 @@ namespace PelveBex
                         return;
                     }
 
-                    if (res == PGMessageBox.Resultado.Afirmativo)
+                    if (res == PGMessageBox.Resultado.Si)
                     {
                         if (!Guardar())
                         {

@@ -322,7 +322,7 @@ namespace PelveBex
                 // so the native handle does not leak.
                 IntPtr hicon = global::PelveBex.Utilidades.PGUtilidades.GenerarBitmapDeImagen(ventana.Imagen, new System.Drawing.Size(16, 16)).GetHicon();
                 dm.Icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(hicon).Clone();
-                PelveBex.Utilidades.PGUtilidades.User32.DestroyIcon(hicon);
+                PGUtilidades.User32.DestroyIcon(hicon);
             }
 
             try
@@ -394,7 +394,7 @@ namespace PelveBex
             {
                 IntPtr hicon = global::PelveBex.Utilidades.PGUtilidades.GenerarBitmapDeImagen(ventana.Imagen, new System.Drawing.Size(16, 16)).GetHicon();
                 dm.Icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(hicon).Clone();
-                PelveBex.Utilidades.PGUtilidades.User32.DestroyIcon(hicon);
+                PGUtilidades.User32.DestroyIcon(hicon);
             }
 
             return dm;
@@ -528,7 +528,7 @@ namespace PelveBex
             if (HayDatosModificados())
             {
                 PGMessageBox.Resultado res = PGMessageBox.PreguntarConCancelar(Properties.Resources.PGVentana_PreguntaGuardarCambios);
-                if (res == PGMessageBox.Resultado.Afirmativo)
+                if (res == PGMessageBox.Resultado.Si)
                 {
                     if (!Guardar())
                         return;
@@ -620,7 +620,7 @@ namespace PelveBex
                         return;
                     }
 
-                    if (res == PGMessageBox.Resultado.Afirmativo)
+                    if (res == PGMessageBox.Resultado.Si)
                     {
                         // A failed save cancels the close so the user's edits are not lost.
                         if (!Guardar())

@@ -49,11 +49,9 @@ namespace PelveBex.Clases
 				// is not caught and aborts the whole search.
 				IDriverLector driverTemporal = (IDriverLector) Activator.CreateInstance( tipoDriver );
 
-				// Validar si se desean leer etiquetas RF
-				if ( iniciarLectoresRFID == false || driverTemporal.EsLectorRFID )
+				// Validar si el driver lee etiquetas RF o UHF, según las pedidas
+				if ( ( iniciarLectoresRFID && driverTemporal.EsLectorRFID ) || ( iniciarLectoresUHF && driverTemporal.EsLectorUHF ) )
 				{
-					// Validar si se desean leer etiquetas
-					if ( iniciarLectoresUHF == false || driverTemporal.EsLectorUHF )
 					{
 						// Detection stops at the first driver that answers, so the order GetTypes
 						// returns decides which reader wins when several are plugged in.

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
-using GestorClase;
 using PelveBex.Properties;
 
 namespace PelveBex.Controles

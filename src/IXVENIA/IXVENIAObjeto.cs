@@ -39,7 +39,7 @@ namespace PelveBex.IXVENIA
 
         private string _TextoToolTip = string.Empty;
         private string _TituloToolTip = string.Empty;
-        private ToolTip _tt = new ToolTip();
+        private System.Windows.Forms.ToolTip _tt = new System.Windows.Forms.ToolTip();
         public object Tag { get; set; }
         public object ID { get; set; }
 
