@@ -39,13 +39,14 @@ namespace Aplicacion.InterfazBD
         #region Métodos Públicos
 
         /// <summary>
-        /// Lotes del script, separados por las líneas "GO", sin los vacíos.
+        /// Lotes del script, separados por las líneas "GO", sin las líneas de comentario ni los
+        /// lotes vacíos.
         /// </summary>
         public List<string> Lotes()
         {
             return SeparadorLotes.Split(Texto)
-                .Select(l => l.Trim())
-                .Where(l => l.Split('\n').Any(linea => linea.Trim().Length > 0 && !linea.Trim().StartsWith("--")))
+                .Select(l => string.Join("\n", l.Split('\n').Where(linea => !linea.Trim().StartsWith("--"))).Trim())
+                .Where(l => l.Length > 0)
                 .ToList();
         }
 
