@@ -1,9 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Data.Linq;
 using System.Data.Linq.Mapping;
-using System.Linq;
-using System.Xml.Linq;
 
 namespace BD
 {
