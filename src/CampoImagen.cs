@@ -17,13 +17,12 @@ namespace PelveBex
             /// <summary>
             /// Valor Inicial del campo
             /// </summary>
-            public bool ValorInicial
+            [XmlIgnore]
+            public Image ValorInicial
             {
                 get
                 {
-                    // Reads Valor as a bool; a non-bool value throws on the cast.
-                    if (Valor == null) return false;
-                    return (bool)Valor;
+                    return Valor as Image;
                 }
                 set
                 {

@@ -63,18 +63,19 @@ namespace PelveBex
                     base.Visible = value;
                     if (_Contenedor == null) return;
                     if (_Contenedor._TablasColumnas == null) return;
-                    // Skips silently when the table or column for _Posicion does not exist; an
-                    // out-of-range row is swallowed by the catch.
-                    if (_Contenedor._TablasColumnas.Count <= _Posicion.X) return;
+                    // Skips silently when the table for _Posicion does not exist (each table holds
+                    // two grid columns, so X / 2 picks it); an out-of-range row is swallowed by
+                    // the catch.
+                    if (_Contenedor._TablasColumnas.Count <= _Posicion.X / 2) return;
                     try
                     {
                         if (value)
                         {
-                            _Contenedor._TablasColumnas[_Posicion.X].RowStyles[_Posicion.Y].SizeType = SizeType.Absolute;
+                            _Contenedor._TablasColumnas[_Posicion.X / 2].RowStyles[_Posicion.Y].SizeType = SizeType.Absolute;
                         }
                         else
                         {
-                            _Contenedor._TablasColumnas[_Posicion.X].RowStyles[_Posicion.Y].SizeType = SizeType.AutoSize;
+                            _Contenedor._TablasColumnas[_Posicion.X / 2].RowStyles[_Posicion.Y].SizeType = SizeType.AutoSize;
                         }
                     }
                     catch { };

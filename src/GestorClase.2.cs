@@ -30,9 +30,8 @@ namespace PelveBex
             if (_OrigenDatos is OrigenDatos_Objeto)
             {
                 OrigenDatos_Objeto od = _OrigenDatos as OrigenDatos_Objeto;
-                // Properties are kept when their getter is not static; a property with no getter
-                // makes GetGetMethod return null and this would throw.
-                var infos = od.ClaseOrigen.GetProperties().Where(prop => prop.GetGetMethod().IsStatic == false);
+                // Properties are kept when they have a public getter that is not static.
+                var infos = od.ClaseOrigen.GetProperties().Where(prop => prop.GetGetMethod() != null && prop.GetGetMethod().IsStatic == false);
                 // First pass adds a field for every property that has none of the same name, so
                 // existing fields keep their settings.
                 foreach (PropertyInfo info in infos)

@@ -170,7 +170,7 @@ namespace PelveBex
             }
             private bool _DireccionMAC;
 
-            [DefaultValue('.')]
+            [DefaultValue(':')]
             [Category("Formato Especial - Dirección MAC")]
             public Char SeparadorMAC
             {
@@ -785,7 +785,7 @@ namespace PelveBex
             internal override Point CrearControles(GestorClase contenedor, Point pos)
             {
                 pos = base.CrearControles(contenedor, pos);
-                (_Valor as KryptonTextBox).MaxLength = Math.Min(9, Tamano); //No permitir más de 9 digitos (simpliicidad)
+                (_Valor as KryptonTextBox).MaxLength = Tamano > 0 ? Math.Min(9, Tamano) : 9; //No permitir más de 9 digitos (simpliicidad)
                 _Valor.KeyPress += new KeyPressEventHandler(_Valor_KeyPress);
 
                 return pos;

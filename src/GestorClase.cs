@@ -501,7 +501,7 @@ namespace PelveBex
                             campo = new CampoBoton();
                         }
                         else
-                            if (tipo.IsAssignableFrom(typeof(System.DateTime)))
+                            if (tipo == typeof(System.DateTime) || tipo == typeof(System.DateTime?))
                             {
 
                                 CampoFecha campoFecha = new CampoFecha();

@@ -32,7 +32,7 @@ namespace PelveBex
                         {
                             // Any parse failure, including culture decimal separators, is reported
                             // as a format error, not as out of range.
-                            float val = float.Parse(Valor.ToString());
+                            double val = double.Parse(Valor.ToString());
                             // ValorFueraRango is a value allowed past the limits. For decimals it
                             // is compared as an int, so a decimal value only matches it when it is
                             // whole.
@@ -79,7 +79,7 @@ namespace PelveBex
                     {
                         try
                         {
-                            float val = float.Parse(Valor.ToString());
+                            double val = double.Parse(Valor.ToString());
                             if ((double)val > Maximo && ((int?)ValorFueraRango) != val)
                             {
                                 e.Cancel = true;

@@ -193,7 +193,7 @@ namespace PelveBex.Controles
             }
             // These checks run in order and the first type the element type accepts wins. A
             // nullable element type such as int? also matches, because int is assignable to int?.
-            if (TipoDato.IsAssignableFrom(typeof(DateTime)))
+            if (TipoDato == typeof(DateTime) || TipoDato == typeof(DateTime?))
             {
                 _ModoCampo = Modo.FECHA;
             }
@@ -374,7 +374,7 @@ namespace PelveBex.Controles
                     {
                         datosActualizados = true;
                     }
-                    elemento = resultadoFloat;
+                    elemento = (resultadoFloat != null) ? (object)(float)resultadoFloat.Value : null;
                     break;
                 case Modo.FECHA:
                     // New dates start at the current moment, numbers at 0 and text empty.
@@ -496,9 +496,9 @@ namespace PelveBex.Controles
                     }
                     break;
                 case Modo.FLOAT:
-                    double? resultadoFloat = (double?)elemento;
+                    double? resultadoFloat = (float)elemento;
                     resultadoFloat = PGDialogoModal.PedirDecimal(titulo, descripcion, textoAdicional, resultadoFloat);
-                    elemento = resultadoFloat;
+                    elemento = (resultadoFloat != null) ? (object)(float)resultadoFloat.Value : null;
                     if ((resultadoFloat != null) && (!elemento.Equals(elementoOriginal)))
                     {
                         datosActualizados = true;
