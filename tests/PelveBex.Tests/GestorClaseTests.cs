@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using PelveBex.Properties;
+using Xunit;
+
+namespace PelveBex.Tests
+{
+    public class FichaPrueba
+    {
+        [Obligatorio(true)]
+        public string Nombre { get; set; }
+
+        [Min(1), Max(10)]
+        public int Nivel { get; set; }
+
+        public DateTime Alta { get; set; }
+
+        public bool Activo { get; set; }
+
+        public DayOfWeek Dia { get; set; }
+
+        public List<string> Notas { get; set; } = new List<string>();
+    }
+
+    public class GestorClaseTests
+    {
+        /// <summary>
+        /// Formulario generado desde el objeto, dentro de una ventana con sus controles creados.
+        /// </summary>
+        private static GestorClase CrearGestor(FichaPrueba ficha, Form ventana)
+        {
+            GestorClase gestor = new GestorClase();
+            gestor.OrigenDatos = new GestorClase.OrigenDatos_Objeto(ficha);
+            gestor.RegenerarConfiguracionDefecto();
+            ventana.Controls.Add(gestor);
+            ventana.CreateControl();
+            return gestor;
+        }
+
+        private static FichaPrueba Ficha()
+        {
+            return new FichaPrueba
+            {
+                Nombre = "Ana",
+                Nivel = 5,
+                Alta = new DateTime(2020, 3, 4),
+                Activo = true,
+                Dia = DayOfWeek.Tuesday,
+                Notas = new List<string> { "a", "b" }
+            };
+        }
+
+        [Fact]
+        public void FormularioDeObjeto_LeeYEscribeElObjeto()
+        {
+            FichaPrueba ficha = Ficha();
+            using (Form ventana = new Form())
+            {
+                GestorClase gestor = CrearGestor(ficha, ventana);
+
+                Assert.IsType<GestorClase.CampoTexto>(gestor["Nombre"]);
+                Assert.IsType<GestorClase.CampoNumero>(gestor["Nivel"]);
+                Assert.IsType<GestorClase.CampoFecha>(gestor["Alta"]);
+                Assert.IsType<GestorClase.CampoCheck>(gestor["Activo"]);
+                Assert.IsType<GestorClase.CampoCombo>(gestor["Dia"]);
+                Assert.IsType<GestorClase.CampoLista>(gestor["Notas"]);
+
+                Assert.Equal("Ana", gestor["Nombre"].Valor);
+                Assert.Equal("5", gestor["Nivel"].Valor);
+                Assert.Equal(new DateTime(2020, 3, 4), gestor["Alta"].Valor);
+                Assert.Equal(true, gestor["Activo"].Valor);
+                Assert.Equal(DayOfWeek.Tuesday, gestor["Dia"].Valor);
+                Assert.Same(ficha.Notas, gestor["Notas"].Valor);
+
+                gestor["Nombre"].Valor = "Berta";
+                gestor["Nivel"].Valor = 7;
+                gestor["Alta"].Valor = new DateTime(2021, 5, 6);
+                gestor["Activo"].Valor = false;
+                gestor["Dia"].Valor = DayOfWeek.Friday;
+
+                Assert.True(gestor.ValidarCampos());
+                Assert.True(gestor.LeerDatosDeControles());
+                Assert.Equal("Berta", ficha.Nombre);
+                Assert.Equal(7, ficha.Nivel);
+                Assert.Equal(new DateTime(2021, 5, 6), ficha.Alta);
+                Assert.False(ficha.Activo);
+                Assert.Equal(DayOfWeek.Friday, ficha.Dia);
+                Assert.Equal(new[] { "a", "b" }, ficha.Notas);
+                Assert.True(gestor.DatosModificados);
+            }
+        }
+
+        [Fact]
+        public void Validacion_RechazaObligatorioVacioYNumeroFueraDeRango()
+        {
+            FichaPrueba ficha = Ficha();
+            using (Form ventana = new Form())
+            {
+                GestorClase gestor = CrearGestor(ficha, ventana);
+                gestor["Nombre"].Valor = null;
+                gestor["Nivel"].Valor = 20;
+
+                Assert.False(gestor.ValidarCampos());
+                string[] errores = gestor.DarErroresValidacion();
+                Assert.Contains(string.Format(Resources.GestorClase_Obligatorio, gestor["Nombre"].Etiqueta), errores);
+                Assert.Contains(string.Format(Resources.GestorClase_ValorMaximoSuperado, gestor["Nivel"].Etiqueta, 10.0), errores);
+                Assert.Equal(2, errores.Length);
+
+                gestor["Nivel"].Valor = 0;
+                gestor.ValidarCampos();
+                Assert.Contains(string.Format(Resources.GestorClase_ValorMinimoSuperado, gestor["Nivel"].Etiqueta, 1.0), gestor.DarErroresValidacion());
+                Assert.Equal("Ana", ficha.Nombre);
+                Assert.Equal(5, ficha.Nivel);
+            }
+        }
+    }
+}
