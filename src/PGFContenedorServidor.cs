@@ -30,7 +30,7 @@ namespace PelveBex
         private PGFControlServicios _VentanaControlServicios;
         private PGFDebugServidor _VentanaDebug;
         private PGLicencia _Licencia;
-        private PGGestorEventosTCP _ServidorEventos;
+        private PGServidorEventosTCP _ServidorEventos;
         internal bool _ForzarCierre;
         private bool _VersionDesarrollo;
         private bool _ReiniciandoServidor;
@@ -273,7 +273,7 @@ namespace PelveBex
                             if (!ficheroConServicios.Contains("Servicio_BaseActividades"))
                             {
 
-                                Dictionary<String, Type> tiposServicios = PGEnsamblado.LeerSubClasesFichero(ficheroConServicios, typeof(PGServicio));
+                                SortedDictionary<String, Type> tiposServicios = PGEnsamblado.LeerSubClasesFichero(ficheroConServicios, typeof(PGServicio));
                                 foreach (Type tipoServicio in tiposServicios.Values)
                                 {
                                     try
@@ -336,6 +336,8 @@ namespace PelveBex
                         _TabServicios.Pages.Clear();
                         _VentanaControlServicios = new PGFControlServicios();
                         CrearPagina(_VentanaControlServicios).Tag = _VentanaControlServicios;
+                        _VentanaDebug = new PGFDebugServidor();
+                        CrearPagina(_VentanaDebug).Tag = _VentanaDebug;
                         _VentanaControlServicios._TLServicios.Controls.Clear();
                         _VentanaControlServicios._TLServicios.RowStyles.Clear();
 
@@ -358,6 +360,10 @@ namespace PelveBex
 
 
 
+                        IniciarVentanaDebug();
+                        _ServidorEventos = new PGServidorEventosTCP();
+                        _ServidorEventos.EventoRecibido += _ServidorEventos_EventoRecibido;
+                        _ServidorEventos.IniciarServidor(_ConfiguracionNucleo.DireccionServidor.Puerto);
                         ///
                         /// Iniciar los servicios que estaban activos la última vez
                         /// 
@@ -1094,11 +1100,13 @@ namespace PelveBex
 
         }
 
-        private void _ServidorEventos_EventoRecibido(PGGestorEventosTCP servidor, PGEvento evento)
+        private void _ServidorEventos_EventoRecibido(PGServidorEventosTCP servidor, PGDireccionTCP direccion, PGEvento evento)
         {
+            // La respuesta a un evento IP vuelve por la misma conexión.
+            if (evento is Eventos.PGEventoIP) (evento as Eventos.PGEventoIP).Origen = direccion;
             if (_VentanaDebug != null)
             {
-                _VentanaDebug.AñadirLogEvento(new LogEvento("ReceptorTCP", LogEvento.TAccion.Recibe, LogEvento.TCanal.TCP, servidor.DireccionEscucha.ToString(), "Servidor", evento));
+                _VentanaDebug.AñadirLogEvento(new LogEvento("ReceptorTCP", LogEvento.TAccion.Recibe, LogEvento.TCanal.TCP, direccion.ToString(), "Servidor", evento));
             }
 
             if (InvokeRequired)
@@ -1310,7 +1318,7 @@ namespace PelveBex
                 //2. Si está deshabilitado se manda a iniciar directamente
                 IniciarServicio(idServicio, false);
             }
-            else if (servicio.EstadoServicio == TipoEstadoServicio.Iniciado)
+            else if (servicio.EstadoServicio == TipoEstadoServicio.Activo)
             {
                 //3. Si está iniciado se manda a finalizar marcando que está pendiente de reiniciar y se vigila el estado de servicios
                 servicio._PendienteReiniciar = true;
@@ -1345,7 +1353,7 @@ namespace PelveBex
 
             foreach (PGServicio servicio in _Servicios)
             {
-                if (servicio.EstadoServicio == TipoEstadoServicio.Iniciado)
+                if (servicio.EstadoServicio == TipoEstadoServicio.Activo)
                 {
                     try
                     {
@@ -1385,7 +1393,7 @@ namespace PelveBex
                             todosFinalizados = false;
                         }
 
-                        if (servicio.EstadoServicio == TipoEstadoServicio.Iniciado)
+                        if (servicio.EstadoServicio == TipoEstadoServicio.Activo)
                         {
                             try
                             {
@@ -1550,6 +1558,11 @@ namespace PelveBex
         /// <param name="evento"></param>
         public void EnviarEvento(PGEvento evento)
         {
+            if (evento is Eventos.PGEvento_EnviarEventoTCP)
+            {
+                Eventos.PGEvento_EnviarEventoTCP eventoETCP = evento as Eventos.PGEvento_EnviarEventoTCP;
+                ((PGIContenedorServidor)this).EnviarEventoTCP(null, eventoETCP.DireccionTCP, eventoETCP.Evento);
+            }
             // Procesa los eventos de control de este contenedor
             if (evento is Eventos.PGEvento_IniciarServicio)
             {
@@ -1681,7 +1694,17 @@ namespace PelveBex
                 _VentanaDebug.AñadirLogEvento(new LogEvento(servicioOrigenID, LogEvento.TAccion.Envia, LogEvento.TCanal.TCP, null, direccion.ToString(), evento));
             }
 
-            _ServidorEventos.EnviarEventoTCP_Asincrono(direccion, evento);
+            if (_ServidorEventos.ConectadoCon(direccion))
+            {
+                _ServidorEventos.EnviarEnvento(direccion, evento);
+                return;
+            }
+            // A una dirección sin conexión abierta (p. ej. desde la ventana de depuración) se envía por una conexión de un solo uso.
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                try { using (var cliente = new System.Net.Sockets.TcpClient(direccion.IP, direccion.Puerto)) PGEnviadorEventosTCP.EnviarEventoPorClienteTCP(cliente, evento); }
+                catch (Exception exc) { PGLog.LogError("No se ha podido enviar el evento " + evento + " a " + direccion, exc); }
+            });
 
         }
         void PGIContenedorServidor.EnviarEvento(PGServicio servicioOrigen, PGEvento evento)

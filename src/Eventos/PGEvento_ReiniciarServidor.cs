@@ -1,0 +1,9 @@
+namespace PelveBex.Eventos
+{
+    /// <summary>
+    /// Petición para reiniciar el programa servidor.
+    /// </summary>
+    public class PGEvento_ReiniciarServidor : PGEvento
+    {
+    }
+}
