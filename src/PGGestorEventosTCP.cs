@@ -217,9 +217,10 @@ namespace PelveBex
         private bool EnviarEventoTCP_Sincrono(TCPClienteEvento ce)
         {
             TcpClient tclient = new TcpClient();
-            tclient.Connect(ce.Direccion.IP, ce.Direccion.Puerto);
+            try { tclient.Connect(ce.Direccion.IP, ce.Direccion.Puerto); }
+            catch (SocketException ex) { tclient.Close(); TratarErrorAlEnviarEvento(ce.Direccion, ce.Evento, ex); return false; }
             EnviarEventoACliente(tclient, ce.Direccion, ce.Evento);
-            return true;
+            return ConectadoCon(ce.Direccion);
         }
 
         private void TratarErrorAlEnviarEvento(PGDireccionTCP direccion, PGEvento evento, Exception ex)
@@ -311,7 +312,7 @@ namespace PelveBex
                                     int puerto = (evp as Eventos.PGEventoIP).Origen.Puerto;
                                     (evp as Eventos.PGEventoIP).Origen = new PGDireccionTCP(ipReal, puerto);
                                 }
-                                EventoRecibido(this, evp);
+                                EventoRecibido?.Invoke(this, evp);
                             }
                         }
                         else
@@ -322,7 +323,7 @@ namespace PelveBex
                                 int puerto = (evento as Eventos.PGEventoIP).Origen.Puerto;
                                 (evento as Eventos.PGEventoIP).Origen = new PGDireccionTCP(ipReal, puerto);
                             }
-                            EventoRecibido(this, evento);
+                            EventoRecibido?.Invoke(this, evento);
                         }
                     }
 
