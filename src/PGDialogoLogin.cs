@@ -51,7 +51,7 @@ namespace PelveBex
                     // The title is built from the login text at the moment the mode is set, so
                     // assign Login before switching to Sesion_Bloqueda or the name shows as empty.
                     this.Text = PelveBex.Properties.Resources.PGDialogoLogin_SesionBloquedaPor + " '" + _ELogin.Text + "'";
-                    _ELogin.Enabled = true;
+                    _ELogin.Enabled = false;
                     _BIniciarSesion.Text = PelveBex.Properties.Resources.PGDialogoLogin_ContinuarSesion;
                     _GPPrincipal.ValuesPrimary.Heading = PelveBex.Properties.Resources.PGDialogoLogin_SesionBloqueada;
                     _GPPrincipal.ValuesSecondary.Heading = PelveBex.Properties.Resources.PGDialogoLogin_IntroducirContraseñaContinuar;
@@ -125,12 +125,12 @@ namespace PelveBex
         {
             TextoError = "";
             QuiereSalir = false;
-            // Only exactly empty fields are rejected; whitespace passes. This path leaves
-            // DialogResult unset, so only auto-identification reports OK.
+            // Only exactly empty fields are rejected; whitespace passes. Otherwise the dialog
+            // closes with OK and the caller checks the credentials.
             if (Login == "" || Password == "")
                 TextoError = PelveBex.Properties.Resources.PGDialogoLogin_UsuarioVacio;
             else              
-                this.Close();
+                this.DialogResult = DialogResult.OK;
         }
 
         private void PGDialogoLogin_Shown(object sender, EventArgs e)
@@ -146,6 +146,7 @@ namespace PelveBex
         /// </summary>
         void iu_OnIdentificarUsuario(int idUsuario)
         {
+            if (InvokeRequired) { BeginInvoke(new Action<int>(iu_OnIdentificarUsuario), idUsuario); return; }
             this.IDUsuario = idUsuario;
             this.DialogResult = DialogResult.OK;
             this.Close();

@@ -112,7 +112,7 @@ namespace PelveBex
 					bool ok = entidad.Eliminar(ContenedorCliente);
 					if (ok && ContenedorCliente.ConfiguracionNucleo.ActivarAuditoria)
 					{
-						int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this).ID;
+						int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this)?.ID ?? 0;
 						if (ContenedorCliente.Sesion._ApartadosAuditables.Contains(apartado))
 						{
 							using (BD.BDDataContext bd = new BD.BDDataContext())

@@ -159,7 +159,7 @@ namespace PelveBex
             {
                 if (ID != null)
                 {
-                    int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this).ID;
+                    int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this)?.ID ?? 0;
                     if (ContenedorCliente.Sesion._ApartadosAuditables.Contains(apartado))
                     {
                         using (BDDataContext BD = new BDDataContext())
@@ -207,9 +207,9 @@ namespace PelveBex
                     // true.
                     if (ok && ContenedorCliente.ConfiguracionNucleo.ActivarAuditoria)
                     {
-                        if (ID != null)
+                        if (ok)
                         {
-                            int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this).ID;
+                            int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this)?.ID ?? 0;
                             if (ContenedorCliente.Sesion._ApartadosAuditables.Contains(apartado))
                             {
                                 using (BDDataContext BD = new BDDataContext())
@@ -217,7 +217,7 @@ namespace PelveBex
                                     PGT_AccionAuditoriaEntidad accion = new PGT_AccionAuditoriaEntidad()
                                     {
                                         IDApartado = apartado,
-                                        IDEntidad = ID.Value,
+                                        IDEntidad = id,
                                         IDTipoAccionEntidad = 3,
                                         IDUsuario = ContenedorCliente.Sesion.IDUsuario,
                                         Fecha = DateTime.Now,
@@ -659,7 +659,7 @@ namespace PelveBex
                 {
                     if (Entidad.ID != null)
                     {
-                        int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this).ID;
+                        int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this)?.ID ?? 0;
                         if (ContenedorCliente.Sesion._ApartadosAuditables.Contains(apartado))
                         {
                             using (BDDataContext BD = new BDDataContext())
