@@ -274,7 +274,7 @@ namespace PelveBex
         /// permisos, acciones, informes y apartados auditables. Los módulos sin fila licenciada no
         /// llegan a la sesión. Devuelve todos los apartados de los módulos licenciados.
         /// </summary>
-        internal static List<PGApartado> RellenarSesion(PGSesion sesion, IEnumerable<PGModulo> modulos)
+        public static List<PGApartado> RellenarSesion(PGSesion sesion, IEnumerable<PGModulo> modulos)
         {
             List<PGApartado> licenciados = new List<PGApartado>();
             foreach (InfoSeccion infoSeccion in sesion.InfoSecciones)
