@@ -496,7 +496,7 @@ namespace PelveBex
             _Tabs.TabPages.Add(pagina);
             ventana.Show();
             VentanaActiva = ventana;
-            NotificarEstadoApartadosServidor(false);
+            if (_ClienteEventosTCP != null) NotificarEstadoApartadosServidor(false);
         }
 
         private void QuitarVentana(PGVentanaCliente ventana, TabPage pagina)
@@ -506,7 +506,7 @@ namespace PelveBex
             _ApartadosVentanas.Remove(ventana);
             if (ventana is PGIReceptorEventos) _ListaRecepcionEventosPorReceptor.Remove(ventana as PGIReceptorEventos);
             ActualizarBarraHerramientas();
-            NotificarEstadoApartadosServidor(false);
+            if (_ClienteEventosTCP != null) NotificarEstadoApartadosServidor(false);
         }
 
         /// <summary>
