@@ -29,7 +29,7 @@ namespace PelveBex
             
             // Controls.Clear only detaches children, so each one is disposed first. The first call
             // also discards the designer's four placeholder buttons.
-            foreach(var k in _TLApartados.Controls)
+            foreach(var k in new System.Collections.ArrayList(_TLApartados.Controls))
             {
                 (k as Control).Dispose();
             }

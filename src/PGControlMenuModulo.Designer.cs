@@ -23,7 +23,7 @@ namespace PelveBex
         {
             if (disposing && _FLApartados != null)
             {
-                foreach (var c in _FLApartados.Controls) ((Control)c).Dispose();
+                foreach (var c in new System.Collections.ArrayList(_FLApartados.Controls)) ((Control)c).Dispose();
                 _FLApartados.Controls.Clear();
             }
             if (disposing && (components != null))

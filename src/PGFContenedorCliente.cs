@@ -290,12 +290,12 @@ namespace PelveBex
         /// <summary>
         /// The background is rescaled only when its size differs from the target. The overlay is
         /// drawn centered without scaling; for example, a 16x16 icon on a 32x32 background is drawn
-        /// at (8,8). With no icon, the background is returned as is, or its rescaled copy.
+        /// at (8,8). The background is always copied, so the caller's image is never drawn on.
         /// </summary>
         public Bitmap CrearIconoCompuesto(Bitmap imagenFondo, Bitmap bIcono, Size tamaño)
         {    
                 //Imagen de fondo.
-                Image imagen = imagenFondo;
+                Image imagen = new Bitmap(imagenFondo);
                 if (tamaño != imagenFondo.Size)
                 {
                     imagen = PGUtilidades.GenerarBitmapDeImagen(imagen, tamaño);
@@ -373,6 +373,7 @@ namespace PelveBex
                 notificador.Responsable = persona.NombreCompleto;
                 // An email is added in parentheses only when one is present.
                 if (persona.Email != null) notificador.Responsable += " (" + persona.Email + ")";
+                bd.Dispose();
                 notificador.EnvioNotificacionFinalizado += new PGNotificador.Delegate_EnvioNotificacionFinalizado(notificador_EnvioNotificacionFinalizado);
                 notificador.NotificarPorEmail(null, false);
             }
