@@ -320,7 +320,7 @@ namespace PelveBex
             {
                 // The icon handle from GetHicon is cloned into a managed Icon and then destroyed,
                 // so the native handle does not leak.
-                IntPtr hicon = global::PelveBex.Utilidades.PGUtilidades.GenerarBitmapDeImagen(ventana.Imagen, new System.Drawing.Size(16, 16)).GetHicon();
+                IntPtr hicon = PGUtilidades.GenerarBitmapDeImagen(ventana.Imagen, new System.Drawing.Size(16, 16)).GetHicon();
                 dm.Icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(hicon).Clone();
                 PGUtilidades.User32.DestroyIcon(hicon);
             }
@@ -392,7 +392,7 @@ namespace PelveBex
 
             if (ventana.Imagen != null)
             {
-                IntPtr hicon = global::PelveBex.Utilidades.PGUtilidades.GenerarBitmapDeImagen(ventana.Imagen, new System.Drawing.Size(16, 16)).GetHicon();
+                IntPtr hicon = PGUtilidades.GenerarBitmapDeImagen(ventana.Imagen, new System.Drawing.Size(16, 16)).GetHicon();
                 dm.Icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(hicon).Clone();
                 PGUtilidades.User32.DestroyIcon(hicon);
             }

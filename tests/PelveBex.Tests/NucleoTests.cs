@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using PelveBex;
+using PelveBex.Clases.Patrones;
+using PelveBex.Eventos;
 using Xunit;
 
 namespace PelveBex.Tests
@@ -21,8 +23,38 @@ namespace PelveBex.Tests
     /// </summary>
     public class ObjetoVacioNucleo : PGObjetoSerializableXML { }
 
+    /// <summary>
+    /// Clases que CreadorFactory registra por clave.
+    /// </summary>
+    public class CreadorUnoNucleo : ICreadorFactory { public object GetFactoryKey { get { return "uno"; } } }
+    public class CreadorDosNucleo : ICreadorFactory { public object GetFactoryKey { get { return 2; } } }
+
     public class NucleoTests
     {
+        [Fact]
+        public void EventoDelFrameworkSeLeePorLaTablaDeTiposSinRegistrarlo()
+        {
+            PGEvento_IniciarServicio evento = new PGEvento_IniciarServicio { IDServicio = 42, Descripcion = "iniciar" };
+            PGEvento leido = (PGEvento)PGObjetoSerializableXML.Deserializar(evento.Serializar());
+
+            PGEvento_IniciarServicio iniciar = Assert.IsType<PGEvento_IniciarServicio>(leido);
+            Assert.Equal(42, iniciar.IDServicio);
+            Assert.Equal(evento.GUID, iniciar.GUID);
+            Assert.Contains(typeof(PGEvento_IniciarServicio), PGObjetoSerializableXML.ListarSubClases(typeof(PGEvento)));
+            Assert.Contains(typeof(PGEvento_IniciarServicio), PGObjetoSerializableXML.ListarTodasLasClasesConHijas(new[] { typeof(PGEvento) }));
+        }
+
+        [Fact]
+        public void CreadorFactory_ConstruyePorClave()
+        {
+            CreadorFactory fabrica = new CreadorFactory();
+            fabrica.Initialize();
+
+            Assert.IsType<CreadorUnoNucleo>(fabrica.CrearObjetoFactory("uno"));
+            Assert.IsType<CreadorDosNucleo>(fabrica.CrearObjetoFactory(2));
+            Assert.Null(fabrica.CrearObjetoFactory("ninguna"));
+        }
+
         [Fact]
         public void ObjetoSerializadoSeLeePorLaTablaDeTipos_ComoLoCortaElLectorTCP()
         {
