@@ -426,16 +426,21 @@ namespace PelveBex
             public void ReadXml(XmlReader reader)
             {
                 _Eventos = new List<PGEvento>();
-                while (!reader.EOF)
+                // Cada hijo de la raíz es un evento; tras leer uno, el lector queda ya en el siguiente.
+                reader.MoveToContent();
+                if (reader.IsEmptyElement) { reader.Read(); return; }
+                reader.ReadStartElement();
+                while (reader.MoveToContent() == XmlNodeType.Element)
                 {
-                    if (!reader.Read()) return;
                     Type tipo = PGObjetoSerializableXML.TipoDeCadena(reader.Name);
                     if (tipo != null && tipo != typeof(Evento_ListaEventos))
                     {
-                        PGEvento evento = (PGEvento)PGObjetoSerializableXML.Deserializar(reader as XmlTextReader);
+                        PGEvento evento = (PGEvento)PGObjetoSerializableXML.Deserializar(reader);
                         _Eventos.Add(evento);
                     }
+                    else reader.Skip();
                 }
+                reader.ReadEndElement();
             }
 
             public void WriteXml(XmlWriter writer)
