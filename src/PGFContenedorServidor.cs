@@ -218,7 +218,7 @@ namespace PelveBex
                         if (error != "")
                         {
                             PGLog.LogInfo(error);
-                            if (Environment.UserInteractive == true)
+                            if (PGUtilidades.UsuarioInteractivo == true)
                             {
                                 PGMessageBox.Error("Error validando la licencia debido a:\n" + error, "PAServidor Licencia no válida");
                             }
@@ -810,7 +810,7 @@ namespace PelveBex
         private void FContenedor_FormClosing(object sender, FormClosingEventArgs e)
         {
 
-            if (_ForzarCierre == false && Environment.UserInteractive)
+            if (_ForzarCierre == false && PGUtilidades.UsuarioInteractivo)
             {
 
                 if (PGMessageBox.Preguntar(Properties.Resources.FContenedorServidor_ConfirmarSalir) == false)
@@ -843,7 +843,7 @@ namespace PelveBex
 
                 NXServiceInstaller askForInstallation = new NXServiceInstaller();
                 if (askForInstallation != null)
-                    if (Environment.UserInteractive)
+                    if (PGUtilidades.UsuarioInteractivo)
                     {
                         if (askForInstallation.IsServiceInstalled())
                         {

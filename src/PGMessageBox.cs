@@ -21,7 +21,7 @@ namespace PelveBex
         {
             // With no interactive session nothing is shown, so services and batch runs never block
             // on a dialog.
-            if (!Environment.UserInteractive)
+            if (!PGUtilidades.UsuarioInteractivo)
             {
                 return;
             }
@@ -71,7 +71,7 @@ namespace PelveBex
 
         public static void Error(string mensaje, string titulo)
         {
-            if (!Environment.UserInteractive)
+            if (!PGUtilidades.UsuarioInteractivo)
             {
                 return;
             }
@@ -100,7 +100,7 @@ namespace PelveBex
 
         public static void ErrorFormulario(string mensaje, string titulo)
         {
-            if (!Environment.UserInteractive)
+            if (!PGUtilidades.UsuarioInteractivo)
             {
                 return;
             }
@@ -129,7 +129,7 @@ namespace PelveBex
 
         public static void Avisar(string mensaje, string titulo)
         {
-            if (!Environment.UserInteractive)
+            if (!PGUtilidades.UsuarioInteractivo)
             {
                 return;
             }
@@ -158,7 +158,7 @@ namespace PelveBex
 
         public static void Informar(string mensaje, string titulo)
         {
-            if (!Environment.UserInteractive)
+            if (!PGUtilidades.UsuarioInteractivo)
             {
                 return;
             }
@@ -190,7 +190,7 @@ namespace PelveBex
         {
             // With no interactive session the question is answered yes without asking, so callers
             // go ahead as if the user had agreed.
-            if (!Environment.UserInteractive)
+            if (!PGUtilidades.UsuarioInteractivo)
             {
                 return true;
             }
@@ -248,7 +248,7 @@ namespace PelveBex
 
         public static Resultado PreguntarConCancelar(string mensaje, string titulo)
         {
-            if (!Environment.UserInteractive)
+            if (!PGUtilidades.UsuarioInteractivo)
             {
                 // With no interactive session the default answer is yes, not cancel.
                 return Resultado.Si;

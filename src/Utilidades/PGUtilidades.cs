@@ -20,6 +20,15 @@ namespace PelveBex
     /// </summary>
     public static partial class PGUtilidades
     {
+        /// <summary>
+        /// Si el proceso puede mostrar ventanas al usuario. Bajo Mono Environment.UserInteractive es
+        /// siempre falso: allí lo es cuando hay pantalla (DISPLAY).
+        /// </summary>
+        public static bool UsuarioInteractivo
+        {
+            get { return Environment.UserInteractive || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")); }
+        }
+
         #region Imágenes
 
         /// <summary>
