@@ -307,8 +307,10 @@ namespace PelveBex
                     Graphics gr = Graphics.FromImage(imagen);
 
                     // The resolutions are matched so DrawImageUnscaled draws the icon at its pixel
-                    // size and not at a DPI-adjusted size.
-                    bIcono.SetResolution(imagen.HorizontalResolution, imagen.VerticalResolution);
+                    // size and not at a DPI-adjusted size. Under Mono a bitmap made in memory has
+                    // resolution 0, which SetResolution rejects; it is then left as it is.
+                    if (imagen.HorizontalResolution > 0)
+                        bIcono.SetResolution(imagen.HorizontalResolution, imagen.VerticalResolution);
                     
                     // Pintamos el icono.
                     gr.DrawImageUnscaled(bIcono, new Point((tamaño.Width - bIcono.Width) / 2, (tamaño.Height - bIcono.Height) / 2));

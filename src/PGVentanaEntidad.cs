@@ -155,7 +155,7 @@ namespace PelveBex
 
             // The audit row is written only when auditing is on, the record has an ID and the
             // window's section is in the session's auditable list. Action type 2 marks a save.
-            if (ContenedorCliente.ConfiguracionNucleo.ActivarAuditoria)
+            if (ContenedorCliente?.ConfiguracionNucleo?.ActivarAuditoria == true)
             {
                 if (ID != null)
                 {
@@ -205,7 +205,7 @@ namespace PelveBex
 
                     // Audit type 3 marks a deletion and is written only when Eliminar returned
                     // true.
-                    if (ok && ContenedorCliente.ConfiguracionNucleo.ActivarAuditoria)
+                    if (ok && ContenedorCliente?.ConfiguracionNucleo?.ActivarAuditoria == true)
                     {
                         if (ok)
                         {
@@ -240,7 +240,7 @@ namespace PelveBex
 
                 if (ok)
                 {
-                    ContenedorCliente.OnEntidadEliminada(Entidad.GetType(), id);
+                    ContenedorCliente?.OnEntidadEliminada(Entidad.GetType(), id);
 
                     // Turning off the unsaved-changes prompt stops OnClosing from asking about a
                     // record that no longer exists.
@@ -308,6 +308,9 @@ namespace PelveBex
                 ventana = this;
 
             dm.Control = ventana;
+            // Mono desactiva al mostrar el diálogo las ventanas ya creadas, también la incrustada,
+            // y no lanza su Shown: se activa y se escriben sus controles al mostrarse el diálogo.
+            dm.Shown += (s, e) => { ventana.Enabled = true; ((PGIFormularioEntidad)ventana).EscribirDatosEnControles(); };
 
             ventana.Cargar(id);
 
@@ -382,6 +385,9 @@ namespace PelveBex
                 ventana = this;
 
             dm.Control = ventana;
+            // Mono desactiva al mostrar el diálogo las ventanas ya creadas, también la incrustada,
+            // y no lanza su Shown: se activa y se escriben sus controles al mostrarse el diálogo.
+            dm.Shown += (s, e) => { ventana.Enabled = true; ((PGIFormularioEntidad)ventana).EscribirDatosEnControles(); };
 
             ventana.Cargar(id);
 
