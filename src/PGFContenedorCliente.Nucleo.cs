@@ -216,14 +216,52 @@ namespace PelveBex
         }
 
         /// <summary>
-        /// Muestra la ventana de error para una excepción no controlada. Si el usuario elige salir,
-        /// se cierra la aplicación sin preguntar.
+        /// Muestra la ventana de error para una excepción no controlada. Su botón de enviar manda el
+        /// informe (excepción, nota del usuario, captura de pantalla y log) con PGNotificador, y
+        /// vuelve a activarse al terminar el envío. Si el usuario elige salir, se cierra la
+        /// aplicación sin preguntar.
         /// </summary>
         public static void TratarExcepcionGenerica(Exception ex)
         {
             PGLog.LogError("Excepción no controlada", ex);
+            Bitmap captura = null;
+            try
+            {
+                Rectangle pantalla = Screen.PrimaryScreen.Bounds;
+                captura = new Bitmap(pantalla.Width, pantalla.Height);
+                using (Graphics g = Graphics.FromImage(captura))
+                    g.CopyFromScreen(pantalla.Location, Point.Empty, pantalla.Size);
+            }
+            catch (Exception exCaptura)
+            {
+                PGLog.LogError("No se ha podido capturar la pantalla", exCaptura);
+                captura = null;
+            }
             using (PGVentanaError ventana = new PGVentanaError())
             {
+                ventana.EnviarInforme += (sender, excepcion, textoDeUsuario) =>
+                {
+                    PGNotificador notificador = new PGNotificador();
+                    notificador.Tipo = PGNotificador.TipoNotificacion.Error;
+                    notificador.Excepcion = excepcion;
+                    notificador.ObservacionesUsuario = textoDeUsuario;
+                    notificador.Imagen = captura;
+                    if (_VentanaPrincipal != null && _VentanaPrincipal._Sesion != null)
+                        notificador.Responsable = _VentanaPrincipal._Sesion.Nombre + " (" + _VentanaPrincipal._Sesion.Login + ")";
+                    notificador.EnvioNotificacionFinalizado += (n, error, excepcionEnvio, objetoUsuario) =>
+                    {
+                        PGVentanaError ventanaError = objetoUsuario as PGVentanaError;
+                        if (ventanaError != null && !ventanaError.IsDisposed)
+                            ventanaError.BotonEnviarActivo = true;
+                        if (error)
+                        {
+                            PGLog.LogError("Error enviando el informe de error", excepcionEnvio);
+                            PGMessageBox.Error(Properties.Resources.FContenedorCliente_ErrorEnvioInforme + "\n" + excepcionEnvio.Message);
+                        }
+                        else PGLog.LogInfo("Informe de error enviado");
+                    };
+                    notificador.NotificarPorEmail(ventana, true);
+                };
                 if (!ventana.Mostrar(ex))
                 {
                     PGVentana.ForzarCierre = true;

@@ -375,7 +375,7 @@ namespace PelveBex
                 if (persona.Email != null) notificador.Responsable += " (" + persona.Email + ")";
                 bd.Dispose();
                 notificador.EnvioNotificacionFinalizado += new PGNotificador.Delegate_EnvioNotificacionFinalizado(notificador_EnvioNotificacionFinalizado);
-                notificador.NotificarPorEmail(null, false);
+                notificador.NotificarPorEmail(null, true);   // informe del usuario: se envía al momento
             }
             catch (Exception ex)
             {

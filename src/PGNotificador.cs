@@ -16,6 +16,11 @@ namespace PelveBex
         public event Delegate_EnvioNotificacionFinalizado EnvioNotificacionFinalizado;
 
         static Timer _TimerPeriodicidad = null;
+        /// <summary>
+        /// Última configuración que no se pudo escribir en la BD: su fecha del último envío y su
+        /// contador de incidencias siguen valiendo para los notificadores siguientes.
+        /// </summary>
+        static PGConfiguracionNucleo _ConfigNoGuardada = null;
         static string NOMBRE_FICHERO = "Incidencias.txt";
         static string NOMBRE_FICHERO_ZIP = "Incidencias.zip";
         public static string TokenLinea = Environment.NewLine + "   - ";
@@ -105,6 +110,12 @@ namespace PelveBex
             try
             {
                 _Config = PGConfiguracionNucleo.DeBD();
+                PGConfiguracionNucleo noGuardada = _ConfigNoGuardada;
+                if (noGuardada != null)
+                {
+                    _Config.FechaUltimaNotificacion = noGuardada.FechaUltimaNotificacion;
+                    _Config.NumeroErroresParaEnviar = noGuardada.NumeroErroresParaEnviar;
+                }
 
                 PGLicencia licencia = PGLicencia.DeBD(true, false);
 
@@ -136,7 +147,7 @@ namespace PelveBex
                     EnviarFicheroIncidencias();
                     EnviarMensajeInstantaneoPorMail(objetoUsuario);
                 }
-                else
+                else if (Excepcion != null)
                 {
                     GuardarInformacionEnFichero(Excepcion, ++_Config.NumeroErroresParaEnviar);
                 }
@@ -152,7 +163,7 @@ namespace PelveBex
             try
             {
                 if (_Config == null)
-                    return;
+                    throw new InvalidOperationException("No se ha podido leer la configuración del núcleo");
 
                 String cuerpo;
                 cuerpo = GenerarCabecera(PelveBex.Properties.Resources.PGNotificador_ORIGEN);
@@ -320,7 +331,7 @@ namespace PelveBex
                 cadenaInformar += TokenLinea + " FECHA: " + DateTime.Now.ToString();
                 cadenaInformar += TokenLinea + " ex.MESSAGE: " + ex.Message.Replace("\n", Environment.NewLine);
                 cadenaInformar += TokenLinea + " ex.INNER_EXCEPTION: " + ex.InnerException;
-                cadenaInformar += TokenLinea + " " + PelveBex.Properties.Resources.PGNotificador_CALLSTACK + ": " + Excepcion.StackTrace.Replace("\n", Environment.NewLine);
+                cadenaInformar += TokenLinea + " " + PelveBex.Properties.Resources.PGNotificador_CALLSTACK + ": " + (Excepcion.StackTrace ?? "").Replace("\n", Environment.NewLine);
                 System.IO.File.AppendAllText(NOMBRE_FICHERO, cadenaInformar);
         }
         }
@@ -336,6 +347,9 @@ namespace PelveBex
         /// </summary>
         void CalcularTimerPeriodicadNotificaciones()
         {
+            if (_Config == null)
+                return;
+
             if (_Config.PeriodicidadNotificacion == PGConfiguracionNucleo.TipoPeriodicidad.Inmediato)
             {
                 EnviarFicheroIncidencias();
@@ -383,7 +397,25 @@ namespace PelveBex
                 }
             }
 
-            _Config.EscribirEnBD(PGConfiguracion.TipoConfiguracion.Nucleo);
+            GuardarConfiguracion();
+        }
+
+        /// <summary>
+        /// Escribe la configuración en la BD; si no se puede (la serialización cifra con una clave
+        /// que puede no ser válida), la guarda en memoria para los notificadores siguientes.
+        /// </summary>
+        void GuardarConfiguracion()
+        {
+            try
+            {
+                _Config.EscribirEnBD(PGConfiguracion.TipoConfiguracion.Nucleo);
+                _ConfigNoGuardada = null;
+            }
+            catch (Exception ex)
+            {
+                _ConfigNoGuardada = _Config;
+                PGLog.LogError("No se ha podido guardar la configuración del núcleo; el notificador sigue con sus datos en memoria", ex);
+            }
         }
 
         /// <summary>
@@ -400,19 +432,16 @@ namespace PelveBex
             else  // El timer ya existía
                 _TimerPeriodicidad.Stop();
 
-            _TimerPeriodicidad.Interval = (fechaProximoEnvio - System.DateTime.Now).TotalMilliseconds;
+            // Timer admite hasta int.MaxValue ms (unos 24 días): si el envío está más lejos, salta
+            // antes y CalcularTimerPeriodicadNotificaciones lo vuelve a programar sin enviar.
+            _TimerPeriodicidad.Interval = Math.Min(int.MaxValue, Math.Max(1, (fechaProximoEnvio - System.DateTime.Now).TotalMilliseconds));
             _TimerPeriodicidad.Start();
         }
 
         static void _TimerPeriodicidad_Elapsed(object sender, ElapsedEventArgs e)
         {
+            // Envía el fichero sólo si ya toca (el timer puede saltar antes, ver InicializarTimer)
             PGNotificador notificador = new PGNotificador();
-            try
-            {
-                notificador.EnviarFicheroIncidencias();
-            }
-            catch
-            { }
             notificador.CalcularTimerPeriodicadNotificaciones();
         }
 
@@ -423,12 +452,13 @@ namespace PelveBex
         {
             lock (NOMBRE_FICHERO)
             {
+                MailMessage correo = null;
                 try
                 {
                     if (!File.Exists(NOMBRE_FICHERO))
                         return;
 
-                    MailMessage correo = new MailMessage();
+                    correo = new MailMessage();
                     correo.BodyEncoding = System.Text.Encoding.UTF8;
                     correo.From = new MailAddress(_Config.UsuarioEmailOrigen);
 
@@ -477,8 +507,6 @@ namespace PelveBex
 
                     correo.Body = cuerpo;
 
-                    File.Delete(NOMBRE_FICHERO);
-
                     // Comprueba el tamaño del log actual y los de los días desde la última notificación
                     long tamañoLogs = 0;
                     string ficheroLog = @"Log\Log.txt";
@@ -503,7 +531,8 @@ namespace PelveBex
 
                         using (ZipFile configZip = new ZipFile())
                         {
-                            configZip.AddFile(@"Log\Log.txt");
+                            if (File.Exists(@"Log\Log.txt"))
+                                configZip.AddFile(@"Log\Log.txt");
 
                             // Metemos en el zip también los últimos ficheros
                             for (DateTime diaLog = _Config.FechaUltimaNotificacion.Date; diaLog < DateTime.Today; diaLog = diaLog.AddDays(1))
@@ -525,8 +554,9 @@ namespace PelveBex
                     else  
                     {
                         // Metemos el fichero log actual
-                        Attachment dataLog = new Attachment(@"Log\Log.txt");
-                        correo.Attachments.Add(dataLog);
+                        Attachment dataLog;
+                        if (File.Exists(@"Log\Log.txt"))
+                            correo.Attachments.Add(new Attachment(@"Log\Log.txt"));
 
                         // Añadimos archivo adjunto de los Logs desde la última fecha enviada de logs
                         for (DateTime diaLog = _Config.FechaUltimaNotificacion.Date; diaLog < DateTime.Today; diaLog = diaLog.AddDays(1))
@@ -566,14 +596,23 @@ namespace PelveBex
                     }
 
 
-                    cliente.SendAsync(correo, null);
+                    // Envío síncrono dentro del bloqueo: las incidencias se borran y el contador se
+                    // reinicia sólo si el correo ha salido
+                    cliente.Send(correo);
+                    correo.Dispose();
+                    File.Delete(NOMBRE_FICHERO);
+                    _Config.FechaUltimaNotificacion = System.DateTime.Now;
+                    _Config.NumeroErroresParaEnviar = 0;
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    if (correo != null)
+                        correo.Dispose();
+                    PGLog.LogError("No se ha podido enviar el fichero de incidencias; se enviará en el próximo envío", ex);
+                    return;
+                }
             }
-            _Config.FechaUltimaNotificacion = System.DateTime.Now;
-            _Config.NumeroErroresParaEnviar = 0;
-            _Config.EscribirEnBD(PGConfiguracion.TipoConfiguracion.Nucleo);
+            GuardarConfiguracion();
         }
         #endregion
     }
