@@ -739,7 +739,7 @@ namespace ServidorSQL
                 case "SUM": case "MIN": case "MAX": case "AVG":
                     {
                         // El resultado conserva el tipo declarado de la columna agregada (SUM de MONEY es MONEY).
-                        Tok col = b - 1 >= a && t[b - 1].T == TT.Cita ? t[b - 1] : null;
+                        Tok col = b - 1 >= a && (t[b - 1].T == TT.Cita || t[b - 1].T == TT.Nombre) ? t[b - 1] : null;
                         string tipoAgr = col != null && (b - a == 1 || b - a == 3 && t[a + 1].S == ".") ? TipoColumna(col.S) : null;
                         return new Pieza { Sal = u + "(" + Expr(t, a, b, pt, null) + ")", TipoConv = tipoAgr, Texto = tipoAgr != null && TiposTexto.Contains(TipoBase(tipoAgr)) };
                     }

@@ -4,6 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System;
+using System.Data;
+using System.Data.SqlClient;
+using PelveBex;
+using PelveBex.Clases.Areas.PGBuscador;
+using PelveBex.Clases.Areas.PGSesion;
 using Aplicacion.InterfazBD;
 using BD;
 using Xunit;
@@ -51,80 +56,245 @@ namespace PelveBex.Tests
     }
 
     /// <summary>
-    /// Arranca el sustituto de SQL Server (stubs/ServidorSQL) en 127.0.0.1:14330 sobre una base de
-    /// datos temporal creada con src/BD/Esquema.sql, salvo que ya haya uno escuchando.
+    /// Arranca el sustituto de SQL Server (stubs/ServidorSQL) en un puerto libre de 127.0.0.1 sobre una
+    /// base de datos temporal creada con src/BD/Esquema.sql y apunta a él la cadena de conexión
+    /// (BD.Properties.Settings.Default.ConexionBD), así que no depende de ningún otro servidor que
+    /// escuche en 14330. Una vez por ejecución: la comparten las clases de la colección "ServidorSQL".
     /// </summary>
     public class ServidorSQLPrueba : IDisposable
     {
-        private const int Puerto = 14330;
-        private readonly Process _Proceso;
-        private readonly string _Salida;
+        private readonly List<Process> _Procesos = new List<Process>();
+        private readonly string _Raiz;
+        private string _Salida;
 
         public ServidorSQLPrueba()
         {
-            if (Escucha()) return;
-            string raiz = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(raiz, "PelveBex.sln"))) raiz = Path.GetDirectoryName(raiz);
-            _Salida = Path.Combine(Path.GetTempPath(), "ServidorSQL_" + Guid.NewGuid().ToString("N"));
-            Ejecutar("build \"" + Path.Combine(raiz, "stubs", "ServidorSQL") + "\" -o \"" + _Salida + "\"", true);
-            _Proceso = Ejecutar("\"" + Path.Combine(_Salida, "ServidorSQL.dll") + "\" --puerto " + Puerto + " --bd \"" + Path.Combine(_Salida, "pruebas.db")
-                + "\" --esquema \"" + Path.Combine(raiz, "src", "BD", "Esquema.sql") + "\"", false);
-            for (int i = 0; i < 300 && !Escucha(); i++) System.Threading.Thread.Sleep(100);
+            _Raiz = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(_Raiz, "PelveBex.sln"))) _Raiz = Path.GetDirectoryName(_Raiz);
+            int puerto = PuertoLibre();
+            Arrancar(puerto, "pruebas.db", true);
+            BD.Properties.Settings.Default["ConexionBD"] = "Data Source=127.0.0.1," + puerto + ";Initial Catalog=PelveBex;User ID=pelvebex;Password=pelvebex;Pooling=false";
         }
 
-        private static Process Ejecutar(string argumentos, bool esperar)
+        /// <summary>Arranca otro sustituto sobre una base de datos vacía, sin esquema; devuelve su puerto.</summary>
+        public int ArrancarVacio()
         {
-            var proceso = Process.Start(new ProcessStartInfo("dotnet", argumentos) { UseShellExecute = false });
-            if (esperar) proceso.WaitForExit();
-            return proceso;
+            int puerto = PuertoLibre();
+            Arrancar(puerto, "vacia_" + puerto + ".db", false);
+            return puerto;
         }
 
-        private static bool Escucha()
+        private static int PuertoLibre()
         {
-            try { using (new TcpClient("127.0.0.1", Puerto)) return true; }
+            var libre = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            libre.Start();
+            int puerto = ((System.Net.IPEndPoint)libre.LocalEndpoint).Port;
+            libre.Stop();
+            return puerto;
+        }
+
+        private void Arrancar(int puerto, string bd, bool conEsquema)
+        {
+            if (_Salida == null)
+            {
+                _Salida = Path.Combine(Path.GetTempPath(), "ServidorSQL_" + Guid.NewGuid().ToString("N"));
+                Ejecutar("build \"" + Path.Combine(_Raiz, "stubs", "ServidorSQL") + "\" -v q -o \"" + _Salida + "\"").WaitForExit();
+            }
+            _Procesos.Add(Ejecutar("\"" + Path.Combine(_Salida, "ServidorSQL.dll") + "\" --puerto " + puerto + " --bd \"" + Path.Combine(_Salida, bd) + "\""
+                + (conEsquema ? " --esquema \"" + Path.Combine(_Raiz, "src", "BD", "Esquema.sql") + "\"" : "")));
+            for (int i = 0; i < 300 && !Escucha(puerto); i++) System.Threading.Thread.Sleep(100);
+        }
+
+        private static Process Ejecutar(string argumentos)
+        {
+            return Process.Start(new ProcessStartInfo("dotnet", argumentos) { UseShellExecute = false });
+        }
+
+        private static bool Escucha(int puerto)
+        {
+            try { using (new TcpClient("127.0.0.1", puerto)) return true; }
             catch (SocketException) { return false; }
         }
 
         public void Dispose()
         {
-            if (_Proceso == null) return;
-            if (!_Proceso.HasExited) { _Proceso.Kill(); _Proceso.WaitForExit(); }
+            foreach (Process proceso in _Procesos)
+            {
+                if (!proceso.HasExited) { proceso.Kill(); proceso.WaitForExit(); }
+            }
+            if (_Salida == null) return;
             try { Directory.Delete(_Salida, true); } catch (IOException) { }
         }
     }
 
+    [CollectionDefinition("ServidorSQL")]
+    public class ColeccionServidorSQL : ICollectionFixture<ServidorSQLPrueba> { }
+
     /// <summary>
-    /// Consultas de arranque y de inicio de sesión contra la base de datos recién creada.
+    /// Trabajos de la aplicación contra la base de datos recién creada: arranque, inicio de sesión,
+    /// altas/cambios/bajas con LINQ to SQL, el buscador SQL y la actualización del esquema.
     /// </summary>
-    public class BDServidorTests : IClassFixture<ServidorSQLPrueba>
+    [Collection("ServidorSQL")]
+    public class BDServidorTests
     {
-        [Fact]
-        public void Login_UsuarioInicial_ConLaConsultaDePGSesion()
+        private readonly ServidorSQLPrueba _Servidor;
+
+        public BDServidorTests(ServidorSQLPrueba servidor)
         {
+            _Servidor = servidor;
+        }
+
+        [Fact]
+        public void Arranque_ConfiguracionNucleoFila1_ServidorLocal_SinLicenciaNiTipoDesarrollador()
+        {
+            PGConfiguracionNucleo conf = PGConfiguracionNucleo.DeBD();
+
+            Assert.Equal("127.0.0.1", conf.DireccionServidor.IP);
+            Assert.Equal(59999, conf.DireccionServidor.Puerto);
+            using (var bd = new BDDataContext())
+                Assert.Null(bd.PGT_Licencias.FirstOrDefault());
+            Assert.NotEqual("FENBENIA_DEVELOPER", InterfazBD.GestionBD.LeerTipoBD());
+        }
+
+        [Fact]
+        public void Login_UsuarioInicial_YSesionSinModulosLicenciados()
+        {
+            Assert.Equal(1, PGSesion.ComprobarLogin("admin", "admin"));
+            Assert.Equal(1, PGSesion.ComprobarLogin("ADMIN", "admin"));
+            Assert.Null(PGSesion.ComprobarLogin("admin", "otra"));
+
+            PGSesion sesion = PGSesion.IniciarSesion(1, new PGLicencia());
+
+            Assert.Equal("admin", sesion.Login);
+            Assert.True(sesion.EsUsuarioAdministrador);
+            Assert.Empty(sesion.InfoSecciones);
+            Assert.Null(PGSesion.IniciarSesion(999, new PGLicencia()));
+        }
+
+        [Fact]
+        public void Servicios_AltaCambioYBaja_ComoLosRegistraElServidor()
+        {
+            int id = 900000 + new Random().Next(99999);
             using (var bd = new BDDataContext())
             {
-                string login = "admin", password = "admin";
-                var usuario = bd.PGT_Usuarios.FirstOrDefault(u => u.Login == login && u.Password == PGContraseña.Encriptar(password));
-                var perfiles = bd.PGT_Perfils.Where(g => usuario.PGT_Usuario_Perfils.Select(p => p.IDPerfil).Contains(g.ID)).ToList();
-
-                Assert.Equal(1, usuario.ID);
-                Assert.Equal(new[] { -1 }, perfiles.Select(p => p.ID));
-                Assert.Null(bd.PGT_Usuarios.FirstOrDefault(u => u.Login == login && u.Password == PGContraseña.Encriptar("otra")));
+                var servicio = bd.PGT_Servicios.FirstOrDefault(s => s.ID == id);
+                Assert.Null(servicio);
+                bd.PGT_Servicios.InsertOnSubmit(new PGT_Servicio { ID = id, Activo = true, Nombre = "Servicio de prueba" });
+                bd.SubmitChanges();
+            }
+            using (var bd = new BDDataContext())
+            {
+                var servicio = bd.PGT_Servicios.FirstOrDefault(s => s.ID == id);
+                Assert.True(servicio.Activo);
+                servicio.Activo = false;
+                bd.SubmitChanges();
+            }
+            using (var bd = new BDDataContext())
+            {
+                var servicio = bd.PGT_Servicios.Single(s => s.ID == id);
+                Assert.False(servicio.Activo);
+                bd.PGT_Servicios.DeleteOnSubmit(servicio);
+                bd.SubmitChanges();
+                Assert.False(bd.PGT_Servicios.Any(s => s.ID == id));
             }
         }
 
         [Fact]
-        public void ConfiguracionNucleo_Fila1_ServidorLocal_SinLicenciaNiTipoDesarrollador()
+        public void Persona_AltaDevuelveLaIdentidad_CambioYBaja()
         {
+            int id;
             using (var bd = new BDDataContext())
             {
-                var conf = bd.PGT_Configuracions.FirstOrDefault(f => f.ID == 1);
-
-                Assert.Equal("PGConfiguracionNucleo", conf.Configuracion.Name.LocalName);
-                Assert.Equal("127.0.0.1", (string)conf.Configuracion.Element("DireccionServidor").Element("IP"));
-                Assert.Null(bd.PGT_Licencias.FirstOrDefault());
+                var persona = new PAC_Persona { NombreCompleto = "Ana O'Neill", Email = "ana@example.org" };
+                bd.PAC_Personas.InsertOnSubmit(persona);
+                bd.SubmitChanges();
+                id = persona.ID;
+                Assert.True(id > 0);
+                var segunda = new PAC_Persona { NombreCompleto = "Luis" };
+                bd.PAC_Personas.InsertOnSubmit(segunda);
+                bd.SubmitChanges();
+                Assert.Equal(id + 1, segunda.ID);
+                bd.PAC_Personas.DeleteOnSubmit(segunda);
+                bd.SubmitChanges();
             }
-            Assert.NotEqual("FENBENIA_DEVELOPER", InterfazBD.GestionBD.LeerTipoBD());
+            using (var bd = new BDDataContext())
+            {
+                var persona = bd.PAC_Personas.Single(p => p.ID == id);
+                Assert.Equal("Ana O'Neill", persona.NombreCompleto);
+                persona.Email = null;
+                bd.SubmitChanges();
+            }
+            using (var bd = new BDDataContext())
+            {
+                Assert.Null(bd.PAC_Personas.Single(p => p.ID == id).Email);
+                bd.PAC_Personas.DeleteOnSubmit(bd.PAC_Personas.Single(p => p.ID == id));
+                bd.SubmitChanges();
+                Assert.Null(bd.PAC_Personas.FirstOrDefault(p => p.ID == id));
+            }
+        }
+
+        [Fact]
+        public void BuscadorSQL_CriterioDeFecha_ConLasOpcionesSETYConsultaDirecta()
+        {
+            int apartado = 800000 + new Random().Next(99999);
+            using (var bd = new BDDataContext())
+            {
+                foreach (DateTime fecha in new[] { new DateTime(2023, 5, 5, 10, 0, 0), new DateTime(2024, 5, 5, 10, 0, 0), new DateTime(2024, 12, 1) })
+                    bd.PGT_AccionAuditoriaEntidads.InsertOnSubmit(new PGT_AccionAuditoriaEntidad { IDApartado = apartado, IDEntidad = 1, IDTipoAccionEntidad = 1, IDUsuario = 1, Fecha = fecha, Entidad = "E" + fecha.Year });
+                bd.SubmitChanges();
+            }
+            try
+            {
+                var buscador = new PGConfigBuscadorSQL("PGT_AccionAuditoriaEntidad") { CampoOrden = "Fecha" };
+                buscador.CamposResultado.Add(new PGCampoResultado("ID", "Id"));
+                buscador.CamposResultado.Add(new PGCampoResultado("Fecha", "Momento"));
+                buscador.CamposBusqueda.Add(new PGCampoBusqueda_Numero("IDApartado", "Apartado", apartado, PGCampoBusqueda.TipoOperadorCampoBusqueda.Igual, PGCampoBusqueda_Numero.TipoNumero.Entero) { Configurable = false });
+                buscador.CamposBusqueda.Add(new PGCampoBusqueda_Fecha("Fecha", "Fecha", new DateTime(2024, 5, 5), PGCampoBusqueda.TipoOperadorCampoBusqueda.MayorIgual, false));
+
+                DataTable tabla = buscador.Buscar();
+
+                Assert.Equal(new[] { new DateTime(2024, 5, 5, 10, 0, 0), new DateTime(2024, 12, 1) }, tabla.Rows.Cast<DataRow>().Select(f => (DateTime)f["Fecha"]));
+                Assert.Equal("Momento", tabla.Columns["Fecha"].Caption);
+
+                using (var bd = new BDDataContext())
+                {
+                    DataTable filas = bd.EjecutarConsultaSQL("SELECT COUNT(*) AS N, MAX(Fecha) AS Ultima FROM PGT_AccionAuditoriaEntidad WHERE IDApartado = " + apartado);
+                    Assert.Equal(3, filas.Rows[0]["N"]);
+                    Assert.Equal(new DateTime(2024, 12, 1), filas.Rows[0]["Ultima"]);
+                }
+                using (SqlConnection conexion = BDDataContext.AsSQLConnection())
+                using (var comando = new SqlCommand("SET DATEFORMAT dmy; SELECT COUNT(*) FROM PGT_AccionAuditoriaEntidad WHERE IDApartado = @a AND Fecha < '13/05/2024'", conexion))
+                {
+                    comando.Parameters.AddWithValue("@a", apartado);
+                    Assert.Equal(2, comando.ExecuteScalar());
+                }
+            }
+            finally
+            {
+                using (var bd = new BDDataContext())
+                {
+                    bd.PGT_AccionAuditoriaEntidads.DeleteAllOnSubmit(bd.PGT_AccionAuditoriaEntidads.Where(a => a.IDApartado == apartado));
+                    bd.SubmitChanges();
+                }
+            }
+        }
+
+        [Fact]
+        public void GestionBD_BaseDeDatosVacia_AplicaElEsquemaIncluidoYGuardaSuVersion()
+        {
+            string servidor = "127.0.0.1," + _Servidor.ArrancarVacio();
+
+            Assert.True(InterfazBD.GestionBD.HayActualizacionesBDDisponibles(servidor, "PelveBex", "pelvebex", "pelvebex"));
+            Dictionary<int, List<string>> resultado;
+            Assert.True(InterfazBD.GestionBD.ActualizarBD(servidor, "PelveBex", "pelvebex", "pelvebex", out resultado));
+            Assert.Equal(new[] { 1 }, resultado.Keys);
+            Assert.False(InterfazBD.GestionBD.HayActualizacionesBDDisponibles(servidor, "PelveBex", "pelvebex", "pelvebex"));
+            using (var conexion = new SqlConnection("Data Source=" + servidor + ";Initial Catalog=PelveBex;User ID=pelvebex;Password=pelvebex;Pooling=false"))
+            using (var comando = new SqlCommand("SELECT Login FROM PGT_Usuario WHERE ID = 1", conexion))
+            {
+                conexion.Open();
+                Assert.Equal("admin", comando.ExecuteScalar());
+            }
         }
     }
 }
