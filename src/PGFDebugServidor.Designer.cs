@@ -82,12 +82,12 @@ namespace PelveBex
 
         private void _PROPEvento_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
-            _RHEvento.Text = (_PROPEvento.SelectedObject as PGEvento).Serializar();
+            _RHEvento.Text = (_PROPEvento.SelectedObject as PGEvento)?.Serializar();
         }
 
         private void _PROPEvento_SelectedObjectsChanged(object sender, System.EventArgs e)
         {
-            _RHEvento.Text = (_PROPEvento.SelectedObject as PGEvento).Serializar();
+            _RHEvento.Text = (_PROPEvento.SelectedObject as PGEvento)?.Serializar();
         }
 
         private void _BDeserializar_Click(object sender, EventArgs e)
@@ -104,11 +104,12 @@ namespace PelveBex
 
         private void _BSerializar_Click(object sender, EventArgs e)
         {
-            _RHEvento.Text = (_PROPEvento.SelectedObject as PGEvento).Serializar();
+            _RHEvento.Text = (_PROPEvento.SelectedObject as PGEvento)?.Serializar();
         }
 
         private void _BEnviarEventoServidor_Click(object sender, EventArgs e)
         {
+            if (!(_PROPEvento.SelectedObject is PGEvento)) return;
             PGEvento evento = (_PROPEvento.SelectedObject as PGEvento).Clone() as PGEvento;
             evento.FechaCreacion = DateTime.Now;
             ContenedorServidor.EnviarEvento(null, evento);
@@ -116,6 +117,7 @@ namespace PelveBex
 
         private void _BEnviarServidorTCP_Click(object sender, EventArgs e)
         {
+            if (!(_PROPEvento.SelectedObject is PGEvento)) return;
             PGEvento evento = (_PROPEvento.SelectedObject as PGEvento).Clone() as PGEvento;
             evento.FechaCreacion = DateTime.Now;
             ContenedorServidor.EnviarEventoTCP(null,PGDireccionTCP.LocalHost(59999), evento);
@@ -123,6 +125,7 @@ namespace PelveBex
 
         private void _BEnviarEventoIP_Click(object sender, EventArgs e)
         {
+            if (!(_PROPEvento.SelectedObject is PGEvento)) return;
             PGEvento evento = (_PROPEvento.SelectedObject as PGEvento).Clone() as PGEvento;
             evento.FechaCreacion = DateTime.Now;
             ContenedorServidor.EnviarEventoTCP(null,
