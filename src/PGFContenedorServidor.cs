@@ -1481,9 +1481,9 @@ namespace PelveBex
             else
             {
                 if (Environment.CommandLine.Contains("multiserver"))
-                    Process.Start(Environment.CurrentDirectory + "\\PAServidor.exe", "multiserver reboot");
+                    Process.Start(Path.Combine(Environment.CurrentDirectory, "PAServidor.exe"), "multiserver reboot");
                 else
-                    Process.Start(Environment.CurrentDirectory + "\\PAServidor.exe", "reboot");
+                    Process.Start(Path.Combine(Environment.CurrentDirectory, "PAServidor.exe"), "reboot");
                 this.Close();
             }
 
