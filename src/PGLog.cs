@@ -21,7 +21,7 @@ namespace PelveBex
         #endregion
 
         #region -------- PROPIEDADES -----------
-        static string _NombreFichero = "Log\\Log.txt";
+        static string _NombreFichero = Path.Combine("Log", "Log.txt");   // el que escribe log4net.xml, con el separador del sistema
         public static string NombreFichero
         {
             set { _NombreFichero = value; }

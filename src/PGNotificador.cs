@@ -246,7 +246,7 @@ namespace PelveBex
                 {
                     correo.Subject += "[" + PelveBex.Properties.Resources.PGNotificador_Mejora + "]";
                 }
-                else if (Tipo == TipoNotificacion.Otros && this.Cabecera != null)
+                if (this.Cabecera != null)   // p. ej. el servicio que ha fallado (PGServicio)
                 {
                     correo.Subject += "[" + this.Cabecera + "]";
                 }
@@ -261,9 +261,9 @@ namespace PelveBex
                     correo.Attachments.Add(data);
                 }
 
-                if (File.Exists("Log\\Log.txt"))
+                if (File.Exists(PGLog.NombreFichero))
                 {
-                    Attachment dataLog = new Attachment("Log\\Log.txt");
+                    Attachment dataLog = new Attachment(PGLog.NombreFichero);
                     correo.Attachments.Add(dataLog);
                 }
 
@@ -413,8 +413,9 @@ namespace PelveBex
             }
             catch (Exception ex)
             {
+                if (_ConfigNoGuardada == null)
+                    PGLog.LogError("No se ha podido guardar la configuración del núcleo; el notificador sigue con sus datos en memoria", ex);
                 _ConfigNoGuardada = _Config;
-                PGLog.LogError("No se ha podido guardar la configuración del núcleo; el notificador sigue con sus datos en memoria", ex);
             }
         }
 
@@ -509,7 +510,7 @@ namespace PelveBex
 
                     // Comprueba el tamaño del log actual y los de los días desde la última notificación
                     long tamañoLogs = 0;
-                    string ficheroLog = @"Log\Log.txt";
+                    string ficheroLog = PGLog.NombreFichero;
                     if (File.Exists(ficheroLog))
                     {
                         System.IO.FileInfo fi = new System.IO.FileInfo(ficheroLog);
@@ -517,7 +518,7 @@ namespace PelveBex
                     }
                     for (DateTime diaLog = _Config.FechaUltimaNotificacion.Date; diaLog < DateTime.Today; diaLog = diaLog.AddDays(1))
                     {
-                        ficheroLog = string.Format(@"Log\Log.txt_{0:d4}-{1:d2}-{2:d2}.txt", diaLog.Year, diaLog.Month, diaLog.Day);
+                        ficheroLog = PGLog.NombreFichero + string.Format("_{0:d4}-{1:d2}-{2:d2}.txt", diaLog.Year, diaLog.Month, diaLog.Day);
                         if (File.Exists(ficheroLog))
                         {
                             System.IO.FileInfo fi = new System.IO.FileInfo(ficheroLog);
@@ -531,13 +532,13 @@ namespace PelveBex
 
                         using (ZipFile configZip = new ZipFile())
                         {
-                            if (File.Exists(@"Log\Log.txt"))
-                                configZip.AddFile(@"Log\Log.txt");
+                            if (File.Exists(PGLog.NombreFichero))
+                                configZip.AddFile(PGLog.NombreFichero);
 
                             // Metemos en el zip también los últimos ficheros
                             for (DateTime diaLog = _Config.FechaUltimaNotificacion.Date; diaLog < DateTime.Today; diaLog = diaLog.AddDays(1))
                             {
-                                ficheroLog = string.Format(@"Log\Log.txt_{0:d4}-{1:d2}-{2:d2}.txt", diaLog.Year, diaLog.Month, diaLog.Day);
+                                ficheroLog = PGLog.NombreFichero + string.Format("_{0:d4}-{1:d2}-{2:d2}.txt", diaLog.Year, diaLog.Month, diaLog.Day);
                                 if (File.Exists(ficheroLog))
                                 {
                                     configZip.AddFile(ficheroLog);
@@ -555,13 +556,13 @@ namespace PelveBex
                     {
                         // Metemos el fichero log actual
                         Attachment dataLog;
-                        if (File.Exists(@"Log\Log.txt"))
-                            correo.Attachments.Add(new Attachment(@"Log\Log.txt"));
+                        if (File.Exists(PGLog.NombreFichero))
+                            correo.Attachments.Add(new Attachment(PGLog.NombreFichero));
 
                         // Añadimos archivo adjunto de los Logs desde la última fecha enviada de logs
                         for (DateTime diaLog = _Config.FechaUltimaNotificacion.Date; diaLog < DateTime.Today; diaLog = diaLog.AddDays(1))
                         {
-                            ficheroLog = string.Format(@"Log\Log.txt_{0:d4}-{1:d2}-{2:d2}.txt", diaLog.Year, diaLog.Month, diaLog.Day);
+                            ficheroLog = PGLog.NombreFichero + string.Format("_{0:d4}-{1:d2}-{2:d2}.txt", diaLog.Year, diaLog.Month, diaLog.Day);
                             if (File.Exists(ficheroLog))
                             {
                                 dataLog = new Attachment(ficheroLog);
