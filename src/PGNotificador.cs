@@ -263,7 +263,9 @@ namespace PelveBex
 
                 if (File.Exists(PGLog.NombreFichero))
                 {
-                    Attachment dataLog = new Attachment(PGLog.NombreFichero);
+                    // Copia en memoria (la parte reciente): el correo no se cierra al terminar el envío
+                    // asíncrono y un fichero abierto por el adjunto impediría a log4net seguir escribiendo
+                    Attachment dataLog = new Attachment(new MemoryStream(PGLog.DatosLog), "Log.txt", "text/plain");
                     correo.Attachments.Add(dataLog);
                 }
 
