@@ -263,8 +263,8 @@ namespace PelveBex
 
                 if (File.Exists(PGLog.NombreFichero))
                 {
-                    // Copia en memoria (la parte reciente): el correo no se cierra al terminar el envío
-                    // asíncrono y un fichero abierto por el adjunto impediría a log4net seguir escribiendo
+                    // Copia en memoria (la parte reciente): un adjunto abierto sobre el log impediría a
+                    // log4net escribir en él (el correo no se cierra al terminar el envío asíncrono)
                     Attachment dataLog = new Attachment(new MemoryStream(PGLog.DatosLog), "Log.txt", "text/plain");
                     correo.Attachments.Add(dataLog);
                 }
@@ -559,7 +559,7 @@ namespace PelveBex
                         // Metemos el fichero log actual
                         Attachment dataLog;
                         if (File.Exists(PGLog.NombreFichero))
-                            correo.Attachments.Add(new Attachment(PGLog.NombreFichero));
+                            correo.Attachments.Add(AdjuntoEnMemoria(PGLog.NombreFichero));
 
                         // Añadimos archivo adjunto de los Logs desde la última fecha enviada de logs
                         for (DateTime diaLog = _Config.FechaUltimaNotificacion.Date; diaLog < DateTime.Today; diaLog = diaLog.AddDays(1))
@@ -567,7 +567,7 @@ namespace PelveBex
                             ficheroLog = PGLog.NombreFichero + string.Format("_{0:d4}-{1:d2}-{2:d2}.txt", diaLog.Year, diaLog.Month, diaLog.Day);
                             if (File.Exists(ficheroLog))
                             {
-                                dataLog = new Attachment(ficheroLog);
+                                dataLog = AdjuntoEnMemoria(ficheroLog);
                                 correo.Attachments.Add(dataLog);
                             }
                         }
@@ -616,6 +616,21 @@ namespace PelveBex
                 }
             }
             GuardarConfiguracion();
+        }
+
+        /// <summary>
+        /// Adjunto con una copia en memoria del fichero: un adjunto abierto sobre el log durante el
+        /// envío impediría a log4net escribir en él, y se perderían esas líneas.
+        /// </summary>
+        static Attachment AdjuntoEnMemoria(string fichero)
+        {
+            using (FileStream fs = new FileStream(fichero, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                MemoryStream copia = new MemoryStream();
+                fs.CopyTo(copia);
+                copia.Position = 0;
+                return new Attachment(copia, Path.GetFileName(fichero), "text/plain");
+            }
         }
         #endregion
     }
