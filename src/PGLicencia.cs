@@ -256,7 +256,7 @@ namespace PelveBex
             get { return _MAC; }
             set
             {
-                // A null MAC is kept as null rather than normalised; the DeBD checks only log it.
+                // A null MAC is kept as null rather than normalised; DeBD refuses it with the MAC message.
                 if (value == null)
                 {
                     _MAC = null;
@@ -504,8 +504,8 @@ namespace PelveBex
                     _Licencia.LimiteLectoresHuellaPresencia = false;
                     _Licencia.NumeroPantallasTactiles = 1;
                     _Licencia.NumeroEmpresasClientesLavanderia = 0;
-                    // Zero does not write the -5 entry, so the terminal limit here comes from
-                    // GetLimiteTerminales; Licencia2019 is false here, which makes it unlimited.
+                    // Zero writes the -5 entry (the setter lowers limits for DeshabilitarLicencia),
+                    // so this licence allows no room terminals.
                     _Licencia.NumeroTerminalesInstalados = 0;//limite terminales 0, 2019
                     // The instance is cached before its last properties are set. It is the same
                     // object, so the cache still sees the final values.

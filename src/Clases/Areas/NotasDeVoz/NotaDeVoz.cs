@@ -53,6 +53,8 @@ namespace PelveBex.Clases.Areas.NotasDeVoz
             s.Seek(0, SeekOrigin.Begin);
             using (var player = new System.Media.SoundPlayer(s))
             {
+                // Se carga antes de cerrar el flujo: Mono lo lee en otro hilo al reproducir.
+                player.Load();
                 player.Play();                
                 s.Close();
             }
