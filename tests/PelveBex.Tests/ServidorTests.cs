@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using PelveBex.Eventos;
 using Xunit;
@@ -104,5 +105,79 @@ namespace PelveBex.Tests
                 servidor.FinalizarServidor();
             }
         }
+            class ContenedorPrueba : PGIContenedorServidor
+        {
+            public List<PGServicio.TipoEstadoServicio> Estados = new List<PGServicio.TipoEstadoServicio>();
+            public PGConfiguracionNucleo ConfiguracionNucleo => null;
+            public PGLicencia Licencia => null;
+            public List<PGServicio> Servicios { get; } = new List<PGServicio>();
+            public void EnviarEventoTCP(PGServicio servicioOrigen, PGDireccionTCP direccion, PGEvento evento) { }
+            public void EnviarEvento(PGServicio servicioOrigen, PGEvento evento) { }
+            public void OnCambioEstadoServicio(PGServicio servicio) { lock (Estados) Estados.Add(servicio.EstadoServicio); }
+        }
+
+        public class EventoUnicoPrueba : PGEvento_InvocacionUnica { }
+
+        class ServicioPrueba : PGServicio
+        {
+            public List<PGEvento> Procesados = new List<PGEvento>();
+            public ManualResetEvent Bloqueo = new ManualResetEvent(true);
+            protected override Type ClaseVentana => null;
+            public override int IDServicio => 900;
+            public override string Nombre => "Prueba";
+            public override string Descripcion => "";
+            public override System.Drawing.Image Imagen => null;
+            public override List<Type> ClasesEventoRecepcion => new List<Type> { typeof(PGEvento) };
+            public override bool RequiereLicencia => false;
+            protected override void OnIniciar() { }
+            protected override void OnFinalizar() { }
+            protected override void OnProcesarEvento(PGEvento evento) { Bloqueo.WaitOne(); lock (Procesados) Procesados.Add(evento); }
+        }
+
+        [Fact]
+        public void Servicio_IniciarYFinalizar_PasaPorSusEstados()
+        {
+            var contenedor = new ContenedorPrueba();
+            var servicio = new ServicioPrueba();
+            // CrearServicio lee la configuración de la BD; aquí el contenedor se asigna directamente.
+            typeof(PGServicio).GetField("_Servidor", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(servicio, contenedor);
+            PGIManejadorServicio manejador = servicio;
+
+            manejador.Iniciar();
+            Assert.True(Esperar(() => servicio.EstadoServicio == PGServicio.TipoEstadoServicio.Activo));
+            manejador.ProcesarEvento(new PGEvento_Timer1s { Iteracion = 1 });
+            Assert.True(Esperar(() => { lock (servicio.Procesados) return servicio.Procesados.Count == 1; }));
+            manejador.Finalizar();
+            Assert.True(Esperar(() => servicio.EstadoServicio == PGServicio.TipoEstadoServicio.Deshabilitado));
+            lock (contenedor.Estados)
+                Assert.Equal(new[] { PGServicio.TipoEstadoServicio.Iniciando, PGServicio.TipoEstadoServicio.Activo,
+                    PGServicio.TipoEstadoServicio.Finalizando, PGServicio.TipoEstadoServicio.Deshabilitado }, contenedor.Estados.ToArray());
+        }
+
+        [Fact]
+        public void Servicio_InvocacionUnica_NoSeEncolaDosVeces()
+        {
+            var contenedor = new ContenedorPrueba();
+            var servicio = new ServicioPrueba();
+            typeof(PGServicio).GetField("_Servidor", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(servicio, contenedor);
+            PGIManejadorServicio manejador = servicio;
+            manejador.Iniciar();
+            Assert.True(Esperar(() => servicio.EstadoServicio == PGServicio.TipoEstadoServicio.Activo));
+
+            servicio.Bloqueo.Reset();
+            manejador.ProcesarEvento(new EventoUnicoPrueba());      // el hilo lo saca de la cola y se queda bloqueado
+            Thread.Sleep(300);
+            manejador.ProcesarEvento(new EventoUnicoPrueba());      // queda en la cola
+            manejador.ProcesarEvento(new EventoUnicoPrueba());      // descartado: ya hay uno igual pendiente
+            manejador.ProcesarEvento(new PGEvento_Timer1s());       // otro tipo: se encola
+            servicio.Bloqueo.Set();
+
+            Assert.True(Esperar(() => { lock (servicio.Procesados) return servicio.Procesados.Count == 3; }));
+            Thread.Sleep(300);
+            lock (servicio.Procesados) Assert.Equal(2, servicio.Procesados.OfType<EventoUnicoPrueba>().Count());
+            manejador.Finalizar();
+            Assert.True(Esperar(() => servicio.EstadoServicio == PGServicio.TipoEstadoServicio.Deshabilitado));
+        }
+
     }
 }
