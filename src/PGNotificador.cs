@@ -383,7 +383,14 @@ namespace PelveBex
                 }
             }
 
-            _Config.EscribirEnBD(PGConfiguracion.TipoConfiguracion.Nucleo);
+            try
+            {
+                _Config.EscribirEnBD(PGConfiguracion.TipoConfiguracion.Nucleo);
+            }
+            catch (Exception ex)    // No impide la programación de envíos: sólo se pierde la fecha guardada
+            {
+                PGLog.LogError("No se ha podido guardar la configuración del núcleo", ex);
+            }
         }
 
         /// <summary>
