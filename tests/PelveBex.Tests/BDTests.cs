@@ -172,6 +172,28 @@ namespace PelveBex.Tests
         }
 
         [Fact]
+        public void Sesion_ModuloLicenciado_ConSusApartadosEInformes()
+        {
+            // Un módulo con dos apartados y una vista con un informe, y otro módulo sin licencia.
+            using (var bd = new BDDataContext())
+            {
+                bd.PGT_Seccions.InsertOnSubmit(new PGT_Seccion { ID = 7001, Nombre = "Sección" });
+                bd.PGT_Modulos.InsertAllOnSubmit(new[] { new PGT_Modulo { ID = 7101, Nombre = "Módulo", IDSeccion = 7001 }, new PGT_Modulo { ID = 7102, Nombre = "Otro", IDSeccion = 7001 } });
+                bd.PGT_Apartados.InsertAllOnSubmit(new[] { new PGT_Apartado { ID = 7201, Nombre = "A", IDModulo = 7101 }, new PGT_Apartado { ID = 7202, Nombre = "B", IDModulo = 7101 }, new PGT_Apartado { ID = 7203, Nombre = "C", IDModulo = 7102 } });
+                bd.PGT_Vistas.InsertOnSubmit(new PGT_Vista { ID = 7301, IDModulo = 7101 });
+                bd.PGT_Informes.InsertOnSubmit(new PGT_Informe { ID = 7401, Nombre = "Informe", IDVista = 7301 });
+                bd.SubmitChanges();
+            }
+
+            PGSesion sesion = PGSesion.IniciarSesion("admin", "admin", new PGLicencia { ModulosLicenciados = new List<int> { 7101 } });
+
+            InfoModulo modulo = sesion.InfoSecciones.Single(s => s.ID == 7001).Modulos.Single();
+            Assert.Equal("Módulo", modulo.Nombre);
+            Assert.Equal(new[] { "A", "B" }, modulo.Apartados.Select(a => a.Nombre).OrderBy(n => n));
+            Assert.Equal("Informe", modulo.Informes.Single().Nombre);
+        }
+
+        [Fact]
         public void Servicios_AltaCambioYBaja_ComoLosRegistraElServidor()
         {
             int id = 900000 + new Random().Next(99999);
