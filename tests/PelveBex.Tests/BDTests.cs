@@ -65,7 +65,8 @@ namespace PelveBex.Tests
     {
         private readonly List<Process> _Procesos = new List<Process>();
         private readonly string _Raiz;
-        private string _Salida;
+        private readonly string _Datos = Path.Combine(Path.GetTempPath(), "ServidorSQL_" + Guid.NewGuid().ToString("N"));
+        private string _Programa;
 
         public ServidorSQLPrueba()
         {
@@ -95,12 +96,15 @@ namespace PelveBex.Tests
 
         private void Arrancar(int puerto, string bd, bool conEsquema)
         {
-            if (_Salida == null)
+            if (_Programa == null)
             {
-                _Salida = Path.Combine(Path.GetTempPath(), "ServidorSQL_" + Guid.NewGuid().ToString("N"));
-                Ejecutar("build \"" + Path.Combine(_Raiz, "stubs", "ServidorSQL") + "\" -v q -o \"" + _Salida + "\"").WaitForExit();
+                // Compilación incremental en una carpeta fija; las bases de datos, en una temporal.
+                string salida = Path.Combine(_Raiz, "stubs", "ServidorSQL", "bin", "Pruebas");
+                Ejecutar("build \"" + Path.Combine(_Raiz, "stubs", "ServidorSQL") + "\" -v q -o \"" + salida + "\"").WaitForExit();
+                _Programa = Path.Combine(salida, "ServidorSQL.dll");
+                Directory.CreateDirectory(_Datos);
             }
-            _Procesos.Add(Ejecutar("\"" + Path.Combine(_Salida, "ServidorSQL.dll") + "\" --puerto " + puerto + " --bd \"" + Path.Combine(_Salida, bd) + "\""
+            _Procesos.Add(Ejecutar("\"" + _Programa + "\" --puerto " + puerto + " --bd \"" + Path.Combine(_Datos, bd) + "\""
                 + (conEsquema ? " --esquema \"" + Path.Combine(_Raiz, "src", "BD", "Esquema.sql") + "\"" : "")));
             for (int i = 0; i < 300 && !Escucha(puerto); i++) System.Threading.Thread.Sleep(100);
         }
@@ -122,8 +126,7 @@ namespace PelveBex.Tests
             {
                 if (!proceso.HasExited) { proceso.Kill(); proceso.WaitForExit(); }
             }
-            if (_Salida == null) return;
-            try { Directory.Delete(_Salida, true); } catch (IOException) { }
+            try { if (Directory.Exists(_Datos)) Directory.Delete(_Datos, true); } catch (IOException) { }
         }
     }
 
