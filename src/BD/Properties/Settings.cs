@@ -37,5 +37,23 @@ namespace BD.Properties
         }
 
         #endregion
+
+        #region Métodos Protegidos
+
+        /// <summary>
+        /// Toma la cadena de la sección connectionStrings del programa, si la tiene: el proveedor de
+        /// configuración de Mono sólo lee la sección applicationSettings.
+        /// </summary>
+        protected override void OnSettingsLoaded(object sender, SettingsLoadedEventArgs e)
+        {
+            base.OnSettingsLoaded(sender, e);
+            ConnectionStringSettings cadena = ConfigurationManager.ConnectionStrings["BD.Properties.Settings.ConexionBD"];
+            if (cadena != null && !string.IsNullOrEmpty(cadena.ConnectionString))
+            {
+                this["ConexionBD"] = cadena.ConnectionString;
+            }
+        }
+
+        #endregion
     }
 }
