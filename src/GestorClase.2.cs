@@ -221,14 +221,16 @@ namespace PelveBex
                 }
                 // Only unbound fields get the type check here; bound ones rely on their own
                 // Validar.
-                if (!c.EnOrigenDatos && !ValidarConversion(c, c.TipoBase))
-                {
-                    c.Error = string.Format(Properties.Resources.GestorClase_ValorIncorrecto, c.Etiqueta);
-                    Resultado = false;
-                }
+                bool convertible = c.EnOrigenDatos || ValidarConversion(c, c.TipoBase);
                 // Validar runs even after a failed conversion, and a message it sets is not
                 // replaced by the generic one.
                 c.Validar(this, e);
+                if (!convertible)
+                {
+                    if (string.IsNullOrEmpty(c.Error))
+                        c.Error = string.Format(Properties.Resources.GestorClase_ValorIncorrecto, c.Etiqueta);
+                    Resultado = false;
+                }
                 if (e.Cancel)
                 {
                     // The generic message is used only when the handler cancelled without setting

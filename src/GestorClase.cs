@@ -128,6 +128,8 @@ namespace PelveBex
                                         // list would throw and be logged by the outer catch.
                                         System.Collections.IList listaActual = prop.GetValue(origen.Objeto, null) as System.Collections.IList;
                                         System.Collections.IList listaNueva = valor as System.Collections.IList;
+                                        if (test)
+                                            return listaActual != null;
                                         // Lists of the same generic definition are compared
                                         // element by element. With equal counts, the first element
                                         // that differs marks the data as changed; a different
@@ -148,8 +150,7 @@ namespace PelveBex
 
                                         // The current list instance is kept and refilled rather
                                         // than replaced, so anything already holding a reference
-                                        // to it sees the new contents. This path runs in test mode
-                                        // too, so it mutates even when only checking.
+                                        // to it sees the new contents.
                                         listaActual.Clear();
                                         for (int i = 0; i < listaNueva.Count;i++ )
                                             listaActual.Add(listaNueva[i]);
@@ -471,8 +472,9 @@ namespace PelveBex
                 campoCombo.ValueMember=atributo.ValueMember;
                 campoCombo.DataSource=null;
                 // The list of combo values is read from another property of the bound object named
-                // by the attribute; if that property does not exist the combo stays without data.
-                PropertyInfo propiedadLista = (Objeto.GetType().GetProperty(atributo.PropiedadListaValores));
+                // by the attribute; with no object (a class-only source) or no such property the
+                // combo stays without data.
+                PropertyInfo propiedadLista = (Objeto?.GetType().GetProperty(atributo.PropiedadListaValores));
                 if (propiedadLista != null)
                     campoCombo.DataSource=propiedadLista.GetValue(Objeto,null);
                 campo = campoCombo;
@@ -485,7 +487,7 @@ namespace PelveBex
                     campoComboCheck.DisplayMember = atributo.DisplayMember;
                     campoComboCheck.ValueMember = atributo.ValueMember;
                     campoComboCheck.DataSource = null;
-                    PropertyInfo propiedadLista = (Objeto.GetType().GetProperty(atributo.PropiedadListaValores));
+                    PropertyInfo propiedadLista = (Objeto?.GetType().GetProperty(atributo.PropiedadListaValores));
                     if (propiedadLista != null)
                         campoComboCheck.DataSource = propiedadLista.GetValue(Objeto, null);
                     campo = campoComboCheck;

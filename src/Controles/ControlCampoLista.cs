@@ -259,6 +259,9 @@ namespace PelveBex.Controles
         {
             if (_LBElementos.SelectedItem == null) return;
             EditarElemento();
+            // As with double click, the entries are rebuilt so the edited one shows its new text.
+            if (DatosModificados)
+                ActualizarLista();
         }
 
         private void _PanelGestion_BotonEliminarPulsado(object sender)

@@ -90,6 +90,11 @@ namespace ComponentFactory.Krypton.Toolkit
     public class KryptonListBox : ListBox
     {
         public ListBox ListBox => this;
+        /// <summary>
+        /// En Krypton la lista interior (ListBox) cubre el control y recibe el doble clic: el
+        /// DoubleClick del control exterior no llega por los clics sobre los elementos.
+        /// </summary>
+        public new event EventHandler DoubleClick { add { } remove { } }
         public PaletteTriple StateCommon { get; } = new PaletteTriple();
     }
     #endregion

@@ -24,6 +24,14 @@ namespace PelveBex.Tests
         public List<string> Notas { get; set; } = new List<string>();
     }
 
+    public class FichaConCombo
+    {
+        [GestorClase.Combo("Opciones", "Key", "Value")]
+        public int Opcion { get; set; }
+
+        public List<KeyValuePair<int, string>> Opciones { get; } = new List<KeyValuePair<int, string>> { new KeyValuePair<int, string>(1, "uno") };
+    }
+
     public class GestorClaseTests
     {
         /// <summary>
@@ -114,6 +122,52 @@ namespace PelveBex.Tests
                 Assert.Equal("Ana", ficha.Nombre);
                 Assert.Equal(5, ficha.Nivel);
             }
+        }
+
+        [Fact]
+        public void Validacion_NoEscribeListasNiPierdeElErrorDeConversion()
+        {
+            FichaPrueba ficha = Ficha();
+            using (Form ventana = new Form())
+            {
+                GestorClase gestor = CrearGestor(ficha, ventana);
+                // Lista ligada al origen (como un CampoLista hecho a mano) con una lista de otro
+                // tipo genérico: pasa por la copia elemento a elemento.
+                gestor["Notas"].EnOrigenDatos = true;
+                gestor["Notas"].Valor = new List<object> { "c" };
+                Assert.True(gestor.ValidarCampos());
+                Assert.Equal(new[] { "a", "b" }, ficha.Notas);
+                Assert.False(gestor.DatosModificados);
+                Assert.True(gestor.LeerDatosDeControles());
+                Assert.Equal(new[] { "c" }, ficha.Notas);
+            }
+            using (Form ventana = new Form())
+            {
+                // Campo sin origen cuyo texto no convierte al tipo base (como en PGControlBusqueda).
+                GestorClase gestor = new GestorClase();
+                GestorClase.CampoTexto texto = new GestorClase.CampoTexto("Cantidad", "Cantidad", "", false);
+                texto.TipoBase = typeof(int);
+                gestor.Configuracion.Add(texto);
+                gestor.RegenerarConfiguracionDefecto();
+                ventana.Controls.Add(gestor);
+                ventana.CreateControl();
+                gestor[0].Valor = "abc";
+                Assert.False(gestor.ValidarCampos());
+                Assert.Equal(new[] { string.Format(Resources.GestorClase_ValorIncorrecto, "Cantidad") }, gestor.DarErroresValidacion());
+            }
+        }
+
+        [Fact]
+        public void Combo_ConOrigenDeClaseSinObjeto()
+        {
+            GestorClase gestor = new GestorClase();
+            gestor.OrigenDatos = new GestorClase.OrigenDatos_Objeto(typeof(FichaConCombo));
+            gestor.RegenerarConfiguracionDefecto();
+            Assert.IsType<GestorClase.CampoCombo>(gestor["Opcion"]);
+
+            gestor.OrigenDatos = new GestorClase.OrigenDatos_Objeto(new FichaConCombo());
+            gestor.RegenerarConfiguracionDefecto();
+            Assert.NotNull(((GestorClase.CampoCombo)gestor["Opcion"]).DataSource);
         }
     }
 }

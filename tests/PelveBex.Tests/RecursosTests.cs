@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Resources;
@@ -52,6 +54,58 @@ namespace PelveBex.Tests
             Assert.Equal("GroupExpression", ((XmlElement)grupos[0])["Grouping"].ChildNodes[0].ChildNodes[0].Name);
             Assert.Equal("GroupExpression", ((XmlElement)grupos[1])["Grouping"].ChildNodes[0].ChildNodes[0].Name);
             Assert.EndsWith("cm", doc.DocumentElement["Width"].InnerText);
+        }
+
+        /// <summary>
+        /// Crea el tipo (público o interno) con su constructor público.
+        /// </summary>
+        private static IDisposable Crear(string tipo, params object[] argumentos)
+        {
+            return (IDisposable)Activator.CreateInstance(Ensamblado.GetType(tipo, true), argumentos);
+        }
+
+        [Fact]
+        public void FormulariosConRecursosSeCreanSinExcepcion()
+        {
+            // Fuera quedan PGFContenedorServidor (su constructor engancha al proceso los manejadores
+            // de excepción que reinician el servidor) y PGVentanaBuscador (PGConfigBuscador lee la
+            // configuración de la BD): se crean en el arnés descrito en el informe.
+            var creadores = new Dictionary<string, Func<IDisposable>>
+            {
+                { "PelveBex.GestorClase", () => new GestorClase() },
+                { "PelveBex.Controles.ControlCampoLista", () => new Controles.ControlCampoLista() },
+                { "PelveBex.Controles.PGImportarImagen", () => new Controles.PGImportarImagen() },
+                { "PelveBex.GestorClase_Design.SelectorClaseOrigen", () => Crear("PelveBex.GestorClase_Design.SelectorClaseOrigen") },
+                { "PelveBex.PGVentana", () => new PGVentana() },
+                { "PelveBex.PGVentanaMenuInicioCliente", () => new PGVentanaMenuInicioCliente() },
+                { "PelveBex.PGVentanaError", () => Crear("PelveBex.PGVentanaError") },
+                { "PelveBex.Controles.PGControlPanelGestion", () => new Controles.PGControlPanelGestion() },
+                { "PelveBex.PGDialogoLogin", () => new PGDialogoLogin() },
+                { "PelveBex.PGDialogoModal", () => new PGDialogoModal() },
+                { "PelveBex.PGEspera", () => new PGEspera(null) },
+                { "PelveBex.PGFDebugServidor", () => Crear("PelveBex.PGFDebugServidor") },
+                { "PelveBex.PGControlServicio", () => new PGControlServicio() },
+                { "PelveBex.Controles.PGControlBusqueda", () => new Controles.PGControlBusqueda() },
+            };
+            var nombres = Ensamblado.GetManifestResourceNames();
+            var fallos = new List<string>();
+            foreach (var par in creadores)
+            {
+                if (!nombres.Contains(par.Key + ".resources"))
+                    fallos.Add(par.Key + ": falta el recurso incrustado");
+                try
+                {
+                    par.Value().Dispose();
+                }
+                catch (Exception e)
+                {
+                    fallos.Add(par.Key + ": " + e.GetBaseException().Message);
+                }
+            }
+            foreach (var tipo in new[] { "PelveBex.PGFContenedorServidor", "PelveBex.PGVentanaBuscador" })
+                if (!nombres.Contains(tipo + ".resources"))
+                    fallos.Add(tipo + ": falta el recurso incrustado");
+            Assert.Empty(fallos);
         }
     }
 }
