@@ -33,24 +33,14 @@ namespace BD.Properties
         [DefaultSettingValue("Data Source=127.0.0.1,14330;Initial Catalog=PelveBex;User ID=pelvebex;Password=pelvebex;Pooling=false")]
         public string ConexionBD
         {
-            get { return (string)this["ConexionBD"]; }
-        }
-
-        #endregion
-
-        #region Métodos Protegidos
-
-        /// <summary>
-        /// Toma la cadena de la sección connectionStrings del programa, si la tiene: el proveedor de
-        /// configuración de Mono sólo lee la sección applicationSettings.
-        /// </summary>
-        protected override void OnSettingsLoaded(object sender, SettingsLoadedEventArgs e)
-        {
-            base.OnSettingsLoaded(sender, e);
-            ConnectionStringSettings cadena = ConfigurationManager.ConnectionStrings["BD.Properties.Settings.ConexionBD"];
-            if (cadena != null && !string.IsNullOrEmpty(cadena.ConnectionString))
+            get
             {
-                this["ConexionBD"] = cadena.ConnectionString;
+                // La sección connectionStrings del programa manda; el proveedor de configuración de
+                // Mono no la lee por sí mismo.
+                ConnectionStringSettings cadena = ConfigurationManager.ConnectionStrings["BD.Properties.Settings.ConexionBD"];
+                if (cadena != null && !string.IsNullOrEmpty(cadena.ConnectionString))
+                    return cadena.ConnectionString;
+                return (string)this["ConexionBD"];
             }
         }
 
