@@ -72,14 +72,11 @@ namespace PelveBex.Tests
         }
     }
 
-    [CollectionDefinition("BD licencia", DisableParallelization = true)]
-    public class ColeccionBDLicencia { }
-
     /// <summary>
-    /// Pruebas que escriben filas (licencia, módulos, audio): van solas, tras las demás.
+    /// Pruebas que escriben filas (licencia, módulos, audio) en la base de datos de la colección.
     /// </summary>
-    [Collection("BD licencia")]
-    public class LicenciaBDTests : IClassFixture<ServidorSQLPrueba>
+    [Collection("ServidorSQL")]
+    public class LicenciaBDTests
     {
         [Fact]
         public void SinFila_ElServidorNoCargaServiciosConLicencia_YLaSesionNoTieneModulos()
