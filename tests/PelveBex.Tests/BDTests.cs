@@ -65,7 +65,8 @@ namespace PelveBex.Tests
     {
         private readonly List<Process> _Procesos = new List<Process>();
         private readonly string _Raiz;
-        private string _Salida;
+        private readonly string _Datos = Path.Combine(Path.GetTempPath(), "ServidorSQL_" + Guid.NewGuid().ToString("N"));
+        private string _Programa;
 
         public ServidorSQLPrueba()
         {
@@ -95,12 +96,15 @@ namespace PelveBex.Tests
 
         private void Arrancar(int puerto, string bd, bool conEsquema)
         {
-            if (_Salida == null)
+            if (_Programa == null)
             {
-                _Salida = Path.Combine(Path.GetTempPath(), "ServidorSQL_" + Guid.NewGuid().ToString("N"));
-                Ejecutar("build \"" + Path.Combine(_Raiz, "stubs", "ServidorSQL") + "\" -v q -o \"" + _Salida + "\"").WaitForExit();
+                // Compilación incremental en una carpeta fija; las bases de datos, en una temporal.
+                string salida = Path.Combine(_Raiz, "stubs", "ServidorSQL", "bin", "Pruebas");
+                Ejecutar("build \"" + Path.Combine(_Raiz, "stubs", "ServidorSQL") + "\" -v q -o \"" + salida + "\"").WaitForExit();
+                _Programa = Path.Combine(salida, "ServidorSQL.dll");
+                Directory.CreateDirectory(_Datos);
             }
-            _Procesos.Add(Ejecutar("\"" + Path.Combine(_Salida, "ServidorSQL.dll") + "\" --puerto " + puerto + " --bd \"" + Path.Combine(_Salida, bd) + "\""
+            _Procesos.Add(Ejecutar("\"" + _Programa + "\" --puerto " + puerto + " --bd \"" + Path.Combine(_Datos, bd) + "\""
                 + (conEsquema ? " --esquema \"" + Path.Combine(_Raiz, "src", "BD", "Esquema.sql") + "\"" : "")));
             for (int i = 0; i < 300 && !Escucha(puerto); i++) System.Threading.Thread.Sleep(100);
         }
@@ -122,8 +126,7 @@ namespace PelveBex.Tests
             {
                 if (!proceso.HasExited) { proceso.Kill(); proceso.WaitForExit(); }
             }
-            if (_Salida == null) return;
-            try { Directory.Delete(_Salida, true); } catch (IOException) { }
+            try { if (Directory.Exists(_Datos)) Directory.Delete(_Datos, true); } catch (IOException) { }
         }
     }
 
@@ -169,6 +172,28 @@ namespace PelveBex.Tests
             Assert.True(sesion.EsUsuarioAdministrador);
             Assert.Empty(sesion.InfoSecciones);
             Assert.Null(PGSesion.IniciarSesion(999, new PGLicencia()));
+        }
+
+        [Fact]
+        public void Sesion_ModuloLicenciado_ConSusApartadosEInformes()
+        {
+            // Un módulo con dos apartados y una vista con un informe, y otro módulo sin licencia.
+            using (var bd = new BDDataContext())
+            {
+                bd.PGT_Seccions.InsertOnSubmit(new PGT_Seccion { ID = 7001, Nombre = "Sección" });
+                bd.PGT_Modulos.InsertAllOnSubmit(new[] { new PGT_Modulo { ID = 7101, Nombre = "Módulo", IDSeccion = 7001 }, new PGT_Modulo { ID = 7102, Nombre = "Otro", IDSeccion = 7001 } });
+                bd.PGT_Apartados.InsertAllOnSubmit(new[] { new PGT_Apartado { ID = 7201, Nombre = "A", IDModulo = 7101 }, new PGT_Apartado { ID = 7202, Nombre = "B", IDModulo = 7101 }, new PGT_Apartado { ID = 7203, Nombre = "C", IDModulo = 7102 } });
+                bd.PGT_Vistas.InsertOnSubmit(new PGT_Vista { ID = 7301, IDModulo = 7101 });
+                bd.PGT_Informes.InsertOnSubmit(new PGT_Informe { ID = 7401, Nombre = "Informe", IDVista = 7301 });
+                bd.SubmitChanges();
+            }
+
+            PGSesion sesion = PGSesion.IniciarSesion("admin", "admin", new PGLicencia { ModulosLicenciados = new List<int> { 7101 } });
+
+            InfoModulo modulo = sesion.InfoSecciones.Single(s => s.ID == 7001).Modulos.Single();
+            Assert.Equal("Módulo", modulo.Nombre);
+            Assert.Equal(new[] { "A", "B" }, modulo.Apartados.Select(a => a.Nombre).OrderBy(n => n));
+            Assert.Equal("Informe", modulo.Informes.Single().Nombre);
         }
 
         [Fact]
