@@ -22,7 +22,7 @@ namespace PelveBex
 
         public void NuevoCampo(string campo)
         {
-            if (!String.IsNullOrEmpty(fila) && !fila.EndsWith(";"))
+            if (!String.IsNullOrEmpty(fila) && !fila.EndsWith(Separador))
                 fila += Separador;
             fila += campo;
         }

@@ -13,13 +13,11 @@ namespace PelveBex {
         /// <returns>ID del objeto seleccionado o null si se cancela</returns>
         public static int? BuscarElementoModal(PGConfigBuscador configuracion) {
 
-            // The window is built before PermitirSeleccionMultiple is set below, so the flag only
-            // takes effect if the window reads the configuration after construction.
+            // The flag is set before the window clones the configuration, so the grid reads it.
+            // This overwrites the caller's configuration object.
+            configuracion.PermitirSeleccionMultiple = false;
             PGVentanaBuscador buscador = new PGVentanaBuscador(configuracion);
 
-            // This overwrites the caller's configuration object, so the flag stays false for any
-            // later search that reuses the same instance.
-            configuracion.PermitirSeleccionMultiple = false;
             // An OK result with no selected row is treated the same as a cancel and returns null.
             if (buscador.ShowDialog() == System.Windows.Forms.DialogResult.OK && buscador.Seleccion.Count > 0) {
                 // Only the first selected ID is returned, even if the grid allowed several rows to
@@ -44,9 +42,9 @@ namespace PelveBex {
         /// <returns>DataRow del objeto seleccionado o null si se cancela</returns>
         public static System.Data.DataRow BuscarDataRowModal(PGConfigBuscador configuracion) {
 
+            configuracion.PermitirSeleccionMultiple = false;
             PGVentanaBuscador buscador = new PGVentanaBuscador(configuracion);
 
-            configuracion.PermitirSeleccionMultiple = false;
             // The returned row still belongs to the DataTable that was shown, so it stays
             // reachable after the window is disposed.
             if (buscador.ShowDialog() == System.Windows.Forms.DialogResult.OK && buscador.DataRowSeleccionados.Count > 0) {
@@ -70,9 +68,9 @@ namespace PelveBex {
         /// <returns>Lista de IDs de objetos seleccionados o null si se cancela</returns>
         public static List<int> BuscarElementosModal(PGConfigBuscador configuracion) {
 
+            configuracion.PermitirSeleccionMultiple = true;
             PGVentanaBuscador buscador = new PGVentanaBuscador(configuracion);
 
-            configuracion.PermitirSeleccionMultiple = true;
             // An OK result with nothing selected returns an empty list, while a cancel returns
             // null, so callers must check for both.
             if (buscador.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
@@ -96,9 +94,9 @@ namespace PelveBex {
         /// <returns>Lista de DataRow de objetos seleccionados o lista vacía si se cancela</returns>
         public static List<System.Data.DataRow> BuscarDataRowsModal(PGConfigBuscador configuracion) {
 
+            configuracion.PermitirSeleccionMultiple = true;
             PGVentanaBuscador buscador = new PGVentanaBuscador(configuracion);
 
-            configuracion.PermitirSeleccionMultiple = true;
             // Unlike the single-row variant, a cancel here returns an empty list and never null.
             if (buscador.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
                 List<System.Data.DataRow> idsSeleccionados = buscador.DataRowSeleccionados;

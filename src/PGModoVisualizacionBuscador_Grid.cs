@@ -67,11 +67,8 @@ namespace PelveBex {
             _Grid.CellClick += Grid_CellClick;
             _Grid.CellDoubleClick += Grid_CellDoubleClick;
             _Grid.SelectionChanged += Grid_SelectionChanged;
-            // This handler is attached twice, so it runs twice on each mouse down, and
-            // OnSeleccionMenu fires twice per right-click.
             _Grid.CellMouseDown += grid_CellMouseDown;
             _Grid.MouseDown += grid_MouseDown;
-            _Grid.CellMouseDown += grid_CellMouseDown;
             _Grid.KeyPress += grid_KeyPress;
             _Grid.KeyDown += grid_KeyDown;
             _Grid.RowsDefaultCellStyle.WrapMode = DataGridViewTriState.True;

@@ -99,11 +99,15 @@ namespace PelveBex
 
         private void Dropdown_DropDownOpening(object sender, EventArgs e)
         {
-            (sender as ToolStripDropDownButton).DropDown.Items.Add(new ToolStripButton("CSV", null, ExportToCSV_Click));
+            ToolStripDropDown menu = (sender as ToolStripDropDownButton).DropDown;
+            if (!menu.Items.ContainsKey("CSV"))
+                menu.Items.Add(new ToolStripButton("CSV", null, ExportToCSV_Click, "CSV"));
         }
 
         private void ExportToCSV_Click(object sender, EventArgs e)
         {
+            // Se exporta una copia: la tabla la siguen usando la ventana y la rejilla
+            DataTable _TableResultados = this._TableResultados.Copy();
             // quitar campos no visibles y renombrarlos
             for (int i = _ConfiguracionBuscador.CamposResultado.Count-1; i >=0; i--)
             {
@@ -386,7 +390,7 @@ namespace PelveBex
                             }
                             else
                             {
-                                longs[i] = Math.Max(c.Titulo.Length, dr[c.Campo].ToString().Length);
+                                longs[i] = Math.Max(longs[i], Math.Max(c.Titulo.Length, dr[c.Campo].ToString().Length));
                             }
                             i++;
                         }
@@ -433,12 +437,10 @@ namespace PelveBex
                     XmlNode exprgrp = group.ChildNodes[0].ChildNodes[0];
                     exprgrp.InnerText = valorAgrupacion;
                     // When grouping is requested but results stay on the same sheet, and the first
-                    // group has a PageBreakAtEnd element, the group expression becomes the literal
-                    // "false". All rows then fall into one group and no page break is made per
-                    // value.
+                    // group has a PageBreakAtEnd element, that page break is turned off.
                     if(!string.IsNullOrEmpty(_ConfiguracionBuscador.CampoGrupo) && _ConfiguracionBuscador.ResultadosAgrupadosEnMismoSheet && BuscaNodoPorNombre(BuscaNodoPorNombre(n.ChildNodes[0].ChildNodes,"Grouping").ChildNodes, "PageBreakAtEnd") != null)
                     {
-                        exprgrp.InnerText = "false";
+                        BuscaNodoPorNombre(BuscaNodoPorNombre(n.ChildNodes[0].ChildNodes, "Grouping").ChildNodes, "PageBreakAtEnd").InnerText = "false";
                     }
 
                     XmlNode tablegroup_header = BuscaNodoPorNombre(n.ChildNodes[groups].ChildNodes, "Header");

@@ -18,6 +18,7 @@ namespace PelveBex.Clases
     {
         public static Stream GenerarInformeCSV(DataTable resultados, PGConfigBuscador configBuscador, string separador = ";")
         {
+            resultados = resultados.Copy();
             // Eliminar campos ocultos
             for (int i = configBuscador.CamposResultado.Count - 1; i >= 0; i--)
             {
@@ -535,7 +536,7 @@ namespace PelveBex.Clases
 
                     //<PageBreakAtEnd>true</PageBreakAtEnd>
                     if (!string.IsNullOrEmpty(_ConfiguracionBuscador.CampoGrupo) && _ConfiguracionBuscador.ResultadosAgrupadosEnMismoSheet && BuscaNodoPorNombre(BuscaNodoPorNombre(child.ChildNodes[0].ChildNodes, "Grouping").ChildNodes, "PageBreakAtEnd") != null)
-                        nodoGrupo1.InnerText = "false"; // insertamos. No podemosa controlar el sheet
+                        BuscaNodoPorNombre(BuscaNodoPorNombre(child.ChildNodes[0].ChildNodes, "Grouping").ChildNodes, "PageBreakAtEnd").InnerText = "false"; // insertamos. No podemosa controlar el sheet
 
                     //<Header>
                     //    <TableRows>

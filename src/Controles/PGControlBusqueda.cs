@@ -578,7 +578,7 @@ namespace PelveBex.Controles {
         /// selection.
         /// </summary>
         private void RadioButton_ModoVisualizacion_Click(object sender, System.EventArgs e) {
-            KryptonCheckSet checkSet = sender as KryptonCheckSet;
+            KryptonCheckSet checkSet = _CheckSet;
             //Verificar que no sea un deschequeo de control (null)
             if (checkSet == null || checkSet.CheckedButton == null) {
                 return;

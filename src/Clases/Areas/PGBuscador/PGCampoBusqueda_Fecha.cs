@@ -18,11 +18,10 @@ namespace PelveBex.Clases.Areas.PGBuscador
         #region Miembros
 
         /// <summary>
-        /// Shared by every date criterion and by the date range criterion; it must be set before
-        /// any SQL is built, because while it is empty DateTime.ToString uses the general format of
-        /// the current culture.
+        /// Shared by every date criterion and by the date range criterion: ISO 8601 with 'T', read
+        /// the same by SQL Server whatever SET DATEFORMAT or the culture.
         /// </summary>
-        internal static string _FormatoFechaSQL = "";
+        internal static string _FormatoFechaSQL = "yyyy-MM-dd'T'HH':'mm':'ss.fff";
 
 
         public string CampoFechaFin
@@ -51,7 +50,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
             PGCampoBusqueda.OperadorBusqueda operador = PGCampoBusqueda.ListaOperadores.First(o => o.Tipo == tipoOperador);
 
 
-            string fechaCadena = "'" + fecha.ToString(_FormatoFechaSQL) + "'";
+            string fechaCadena = "'" + fecha.ToString(_FormatoFechaSQL, System.Globalization.CultureInfo.InvariantCulture) + "'";
             string condicion = "";
 
             if (formato == PGFormatoFecha.Año)
@@ -61,7 +60,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
             else if (formato == PGFormatoFecha.DiaSemana)
                 condicion = "DATEPART(weekday,[" + campo + "])" + operador.Prefijo + "DATEPART(weekday," + fechaCadena + ")";
             else if (formato == PGFormatoFecha.Hora || formato == PGFormatoFecha.Hora_Segundo || formato == PGFormatoFecha.Hora_Segundo_Milisegundo)
-                condicion = "CONVERT([" + campo + "], nchar, 10, 114)" + operador.Prefijo + "CONVERT(" + fechaCadena + ", nchar, 10, 114)";
+                condicion = "CONVERT(nchar(10), [" + campo + "], 114)" + operador.Prefijo + "CONVERT(nchar(10), CONVERT(datetime, " + fechaCadena + "), 114)";
             else if (formato == PGFormatoFecha.Mes)
                 condicion = "DATEPART(month,[" + campo + "])" + operador.Prefijo + "DATEPART(month," + fechaCadena + ")";
             else if (formato == PGFormatoFecha.Mes_Año)
@@ -123,7 +122,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
             if (valor == null)
                 return "";
 
-            return "'" + ((DateTime)valor).ToString(_FormatoFechaSQL) + "'";
+            return "'" + ((DateTime)valor).ToString(_FormatoFechaSQL, System.Globalization.CultureInfo.InvariantCulture) + "'";
         }
 
         public override Type TipoValor

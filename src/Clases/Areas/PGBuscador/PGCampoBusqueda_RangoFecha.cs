@@ -95,7 +95,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
             if (valor == null)
                 return "";
 
-            return "'" + ((DateTime)valor).ToString(PGCampoBusqueda_Fecha._FormatoFechaSQL) + "'";
+            return "'" + ((DateTime)valor).ToString(PGCampoBusqueda_Fecha._FormatoFechaSQL, System.Globalization.CultureInfo.InvariantCulture) + "'";
         }
 
         public override Type TipoValor

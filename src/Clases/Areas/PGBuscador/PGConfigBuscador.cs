@@ -24,6 +24,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
     [Serializable]
     [XmlInclude(typeof(PGConfigBuscadorSQL))]
     [XmlInclude(typeof(PGConfigBuscadorDataTable))]
+    [XmlInclude(typeof(PGConfigBuscadorDataTableDelegate))]
     [XmlInclude(typeof(PGRangoFecha))]
     public abstract class PGConfigBuscador : PGObjetoSerializableXML, ICloneable
     {
@@ -286,10 +287,8 @@ namespace PelveBex.Clases.Areas.PGBuscador
                                 {
                                     if (!primerValor) sb.Append(" " + Properties.Resources.PGBuscador_O + " ");
 
-                                    // Formats campo.Valor, not the loop variable, so every
-                                    // iteration writes the same value.
                                     sb.Append(string.Format("{0:" +
-                                        PGUtilidades.FormatoDePGFormatoFecha(((campo as PGCampoBusqueda_Fecha).Formato)) + "}", campo.Valor));
+                                        PGUtilidades.FormatoDePGFormatoFecha(((campo as PGCampoBusqueda_Fecha).Formato)) + "}", valor));
                                     primerValor = false;
                                 }
                             }
@@ -337,9 +336,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
                                 foreach (var campoValor in campo.Valores)
                                 {
                                     if (!primerValor) sb.Append(" " + Properties.Resources.PGBuscador_O + " ");
-                                    // Appends campo.Valor on every iteration, so several values
-                                    // repeat the same text.
-                                    sb.Append(campo.Valor);
+                                    sb.Append(campoValor);
                                     primerValor = false;
                                 }
                             }
@@ -413,8 +410,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
         public string CampoOrden
         {
             // An empty CampoOrden falls back to the first shown result field. This throws
-            // NullReferenceException if no field has Mostrar set. SQLOrdenacion reads _CampoOrden
-            // directly and does not use this fallback.
+            // NullReferenceException if no field has Mostrar set.
             get { return _CampoOrden == "" ? _CamposResultado.FirstOrDefault(c => c.Mostrar).Campo : _CampoOrden; }
             set { _CampoOrden = value; }
         }
@@ -556,8 +552,18 @@ namespace PelveBex.Clases.Areas.PGBuscador
         /// </summary>
         public TipoBusquedaListaIntermedia? BusquedaListaIntermedia { get; set; }
 
+        /// <summary>
+        /// Buscador de la lista intermedia de trabajadores: la persona (PAC_Persona) de cada
+        /// TRA_Trabajador. La aplicación puede sustituirlo.
+        /// </summary>
         [XmlIgnore]
-        public static PGConfigBuscador BuscadorListaIntermediaTrabajadores { get; set; }
+        public static PGConfigBuscador BuscadorListaIntermediaTrabajadores { get; set; } = new PGConfigBuscadorSQL(
+            "SELECT P.ID, P.NombreCompleto FROM PAC_Persona AS P INNER JOIN TRA_Trabajador AS T ON T.IDPersona = P.ID")
+        {
+            Titulo = Properties.Resources.PGBuscador_Trabajadores,
+            CamposResultado = { new PGCampoResultado("ID", "ID", false), new PGCampoResultado("NombreCompleto", Properties.Resources.PGBuscador_Trabajadores) },
+            CamposBusqueda = { new PGCampoBusqueda_Cadena("NombreCompleto", Properties.Resources.PGBuscador_Trabajadores) }
+        };
 
         /// <summary>
         /// Not serialized: it holds the raw ';'-separated worker list typed for the current search,
@@ -884,16 +890,9 @@ namespace PelveBex.Clases.Areas.PGBuscador
                             }
                         }
 
-                        // The last word is added unless the group ends in a single trailing
-                        // character right after a space. With "ab c" (length 4, inicioPalabra 3)
-                        // the else branch runs and "c" is dropped, because that branch only
-                        // handles a one-character group.
-                        if (inicioPalabra != palabras.Length - 1)
+                        // The last word is added when text follows the last space.
+                        if (inicioPalabra < palabras.Length)
                             palabrasAND.Add(palabras.Substring(inicioPalabra));
-                        else if (palabras.Length == 1 && palabras[0] != '"'
-                            && palabras[0] != ' ' && palabras[0] != '\t'
-                            && palabras[0] != '\n' && palabras[0] != '\r')
-                            palabrasAND.Add(palabras);
 
                         List<String> camposAND = new List<string>();
 
@@ -1039,12 +1038,8 @@ namespace PelveBex.Clases.Areas.PGBuscador
                         }
 
                         // Comprobamos si hay que añadir la última palabra debido a que el último carácter no es un espacio
-                        if (inicioPalabra != palabras.Length - 1)
+                        if (inicioPalabra < palabras.Length)
                             palabrasAND.Add(palabras.Substring(inicioPalabra));
-                        else if (palabras.Length == 1 && palabras[0] != '"'
-                            && palabras[0] != ' ' && palabras[0] != '\t'
-                            && palabras[0] != '\n' && palabras[0] != '\r')
-                            palabrasAND.Add(palabras);
 
                         // Creamos un array de condiciones por cada campo
                         List<String> camposAND = new List<string>();
@@ -1149,11 +1144,9 @@ namespace PelveBex.Clases.Areas.PGBuscador
         {
             get
             {
-                // Uses _CampoOrden directly, not CampoOrden, so an unset field gives " ORDER BY
-                // ASC" with no column name.
                 return _OrdenarAscendente ?
-                " ORDER BY " + _CampoOrden + " ASC" :
-                " ORDER BY " + _CampoOrden + " DESC";
+                " ORDER BY " + CampoOrden + " ASC" :
+                " ORDER BY " + CampoOrden + " DESC";
             }
         }        
 

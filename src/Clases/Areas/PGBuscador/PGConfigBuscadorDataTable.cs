@@ -145,7 +145,8 @@ namespace PelveBex.Clases.Areas.PGBuscador
                 // Añadimos dinámicamente las columnas
                 foreach (DataColumn col in tconsultaCE.Columns)
                 {
-                    tabla.Columns.Add(new DataColumn(col.ColumnName, col.DataType));
+                    if (!tabla.Columns.Contains(col.ColumnName))
+                        tabla.Columns.Add(new DataColumn(col.ColumnName, col.DataType));
                 }
 
                 // Recorremos cada fila de tconsultaCE, realizamos consulta de la tabla sobre el ID, y actualizamos en tabla

@@ -63,7 +63,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
             }
             else
             {
-                tFilas = this._Tabla.Select(SQLCondicion, tSQLOrdenacion);
+                tFilas = InsertarResultadosPersonalizados(this._Tabla).Select(SQLCondicion, tSQLOrdenacion);
             }
 
             DataTable tResultado = InsertarResultadosPersonalizados(_Tabla).Clone();

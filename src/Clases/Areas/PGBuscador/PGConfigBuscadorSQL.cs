@@ -112,7 +112,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
                 if (posSELECT >= 0)
                 {
                     tBaseSELECT = SQLVistaConsultada.Substring(0, posSELECT);
-                    tVistaResultado = "(" + tVistaResultado + ") AS [Busqueda] ";
+                    tVistaResultado = "(" + tVistaResultado.Substring(posSELECT) + ") AS [Busqueda] ";
                 }
                 else
                 {
@@ -154,7 +154,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
                             {
                                 if (tCampoBus.Campo.ToUpper().Contains("RANGO"))
                                 {
-                                    tCampoBus.Valor = PGConfigInforme.PGConfigInforme.TipoRangoEspecial.AnyoActual;
+                                    tCampoBus.Valor = PGConfigInforme.PGConfigInforme.CalculaValorFecha(PGConfigInforme.PGConfigInforme.TipoRangoEspecial.AnyoActual);
                                     SQLBusqueda = SQLBusqueda.Replace("@RANGO_INI", "'" + ((PGRangoFecha)tCampoBus.Valor).Desde.ToString() + "'");
                                     SQLBusqueda = SQLBusqueda.Replace("@RANGO_FIN", "'" + ((PGRangoFecha)tCampoBus.Valor).Hasta.ToString() + "'");
                                 }

@@ -170,11 +170,11 @@ namespace PelveBex.Clases.Areas.PGConfigInforme
                     fechaActual = fechaActual.AddYears(-1);
                     return new PGRangoFecha(new DateTime(fechaActual.Year, 1, 1, 0, 0, 0), new DateTime(fechaActual.Year, 12, 31, 23, 59, 59));
                 case TipoRangoEspecial.SemanaActual:
-                    fechaActual = fechaActual.AddDays(-(((int)fechaActual.DayOfWeek) - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek));
+                    fechaActual = fechaActual.AddDays(-((7 + (int)fechaActual.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek) % 7));
                     DateTime finSemana = fechaActual.AddDays(6);
                     return new PGRangoFecha(new DateTime(fechaActual.Year, fechaActual.Month, fechaActual.Day, 0, 0, 0), new DateTime(finSemana.Year, finSemana.Month, finSemana.Day, 23, 59, 59));
                 case TipoRangoEspecial.SemanaAnterior:
-                    fechaActual = fechaActual.AddDays(-(((int)fechaActual.DayOfWeek) - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek));
+                    fechaActual = fechaActual.AddDays(-((7 + (int)fechaActual.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek) % 7));
                     fechaActual = fechaActual.AddDays(-7);
                     finSemana = fechaActual.AddDays(6);
                     return new PGRangoFecha(new DateTime(fechaActual.Year, fechaActual.Month, fechaActual.Day, 0, 0, 0), new DateTime(finSemana.Year, finSemana.Month, finSemana.Day, 23, 59, 59));
