@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BD;
+using ModuloEjemplo;
+using PelveBex.Clases.Areas.PGBuscador;
+using ServicioEjemplo;
+using Xunit;
+
+namespace PelveBex.Tests
+{
+    /// <summary>
+    /// Base de datos del sustituto de SQL con las filas de examples/ModuloEjemplo/Ejemplo.sql.
+    /// </summary>
+    public class BDEjemplo : ServidorSQLPrueba
+    {
+        public BDEjemplo()
+        {
+            using (var bd = new BDDataContext())
+                if (bd.PGT_Modulos.Any(m => m.ID == ModuloEjemplo.ModuloEjemplo.IDModulo)) return;
+            string raiz = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(raiz, "PelveBex.sln"))) raiz = Path.GetDirectoryName(raiz);
+            string script = File.ReadAllText(Path.Combine(raiz, "examples", "ModuloEjemplo", "Ejemplo.sql"));
+            using (SqlConnection conexion = BDDataContext.AsSQLConnection())
+            {
+                foreach (string lote in script.Split(new[] { "\nGO" }, StringSplitOptions.None))
+                {
+                    string sql = string.Join("\n", lote.Split('\n').Where(l => !l.TrimStart().StartsWith("--"))).Trim();
+                    if (sql != "") using (var cmd = new SqlCommand(sql, conexion)) cmd.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+
+    [CollectionDefinition("Ejemplo", DisableParallelization = true)]
+    public class ColeccionEjemplo { }
+
+    /// <summary>
+    /// El ejemplo de examples/ModuloEjemplo pasado por el código del propio cliente y del propio servidor.
+    /// </summary>
+    [Collection("Ejemplo")]
+    public class EjemploTests : IClassFixture<BDEjemplo>
+    {
+        #region Ayudas
+
+        /// <summary>
+        /// Espera bombeando mensajes: los diálogos y los Invoke de los programas corren en este hilo.
+        /// </summary>
+        static bool Esperar(Func<bool> condicion, int ms = 20000)
+        {
+            var fin = DateTime.UtcNow.AddMilliseconds(ms);
+            while (!condicion() && DateTime.UtcNow < fin) { Application.DoEvents(); Thread.Sleep(20); }
+            return condicion();
+        }
+
+        /// <summary>
+        /// Contesta los diálogos modales de los programas: inicia sesión como admin/admin y cierra
+        /// los mensajes, anotando su texto.
+        /// </summary>
+        static System.Windows.Forms.Timer ContestarDialogos(List<string> mensajes)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f is PGDialogoLogin login && login.Visible)
+                    {
+                        login.Login = "admin";
+                        login.Password = "admin";
+                        login.DialogResult = DialogResult.OK;
+                    }
+                    else if (f.GetType().Name == "PGMessageBox_Ventana" && f.Visible)
+                    {
+                        mensajes.Add(string.Join(" ", Textos(f)));
+                        f.Close();
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        static IEnumerable<string> Textos(Control c)
+        {
+            foreach (Control h in c.Controls)
+            {
+                if (h is Label && !string.IsNullOrEmpty(h.Text)) yield return h.Text;
+                foreach (string t in Textos(h)) yield return t;
+            }
+        }
+
+        #endregion
+
+        [Fact]
+        public void Cliente_CargaElModuloPeroSinLicencia_LaVentanaGuardaRecargaYEliminaLaPersona()
+        {
+            var mensajes = new List<string>();
+            var dialogos = ContestarDialogos(mensajes);
+            var contenedor = new PGFContenedorCliente();
+            try
+            {
+                // Arranque real: BD, licencia (no hay: se avisa), módulos de Modulo_*.dll, inicio de sesión.
+                contenedor.Show();
+                Assert.True(Esperar(() => ((PGIContenedorCliente)contenedor).Sesion != null));
+                PGIContenedorCliente cliente = contenedor;
+                Assert.Contains(mensajes, m => m.Contains("licencia"));
+                Assert.DoesNotContain(cliente.Sesion.Modulos, m => m is ModuloEjemplo.ModuloEjemplo);
+                Assert.Throws<Exception>(() => cliente.AbrirVentanaEntidad(typeof(EntidadPersona), null));
+
+                // La ventana del ejemplo, abierta en una pestaña del cliente como la abriría el módulo.
+                var ventana = new VentanaPersona();
+                contenedor.InsertarVentanaEnTab(ventana);
+                ventana.Nuevo();
+                ventana.Gestor["NombreCompleto"].Valor = "";
+                Assert.False(ventana.Guardar());
+                ventana.Gestor["NombreCompleto"].Valor = "Diego Prueba Ejemplo";
+                ventana.Gestor["Email"].Valor = "diego@ejemplo.example";
+                Assert.True(ventana.Guardar());
+                int id = ventana.ID.Value;
+                Assert.Equal("Diego Prueba Ejemplo", ventana.Text);
+
+                var recargada = new VentanaPersona();
+                contenedor.InsertarVentanaEnTab(recargada);
+                recargada.Cargar(id);
+                Assert.Equal("Diego Prueba Ejemplo", recargada.Gestor["NombreCompleto"].Valor);
+                Assert.Equal("diego@ejemplo.example", recargada.Gestor["Email"].Valor);
+                Assert.False(recargada.HayDatosModificados());
+
+                recargada.Eliminar();
+                Assert.DoesNotContain(contenedor.VentanasAbiertas, v => v == recargada);
+                using (var bd = new BDDataContext())
+                    Assert.False(bd.PAC_Personas.Any(p => p.ID == id));
+            }
+            finally
+            {
+                PGVentana.ForzarCierre = true;
+                contenedor.Close();
+                contenedor.Dispose();
+                PGVentana.ForzarCierre = false;
+                dialogos.Dispose();
+            }
+        }
+
+        [Fact]
+        public void Buscador_EncuentraUnaPersonaSembrada()
+        {
+            PGConfigBuscador config = new ModuloEjemplo.ModuloEjemplo().Ventanas.Single().ConfigBuscador;
+            config.Validar();
+            config.CamposBusqueda.Single().Valor = "García";
+
+            DataTable resultado = config.Buscar();
+
+            DataRow fila = resultado.Rows.Cast<DataRow>().Single();
+            Assert.Equal("Ana García López", fila["NombreCompleto"]);
+            Assert.Equal("ana.garcia@ejemplo.example", fila["Email"]);
+            Assert.Equal(typeof(EntidadPersona), config.LinksEntidad.Single().ClaseEntidad);
+        }
+
+        [Fact]
+        public void Servidor_CargaEIniciaElServicio_QueCuentaElTimerYContestaPorTCP()
+        {
+            string carpeta = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            var mensajes = new List<string>();
+            var dialogos = ContestarDialogos(mensajes);
+            var servidor = new PGFContenedorServidor("Prueba del ejemplo");
+            var respuestas = new List<PGEvento>();
+            var cliente = new PGClienteEventosTCP();
+            try
+            {
+                // Arranque real: Servicio_*.dll de la carpeta, alta en PGT_Servicio, puerta de licencia,
+                // página, servidor TCP e inicio de los servicios activos.
+                servidor.Show();
+                Assert.True(Esperar(() => servidor.Servicios.Any(s => s.EstadoServicio == PGServicio.TipoEstadoServicio.Activo)));
+                var servicio = (ServicioEjemplo.ServicioEjemplo)servidor.Servicios.Single(s => s is ServicioEjemplo.ServicioEjemplo);
+                Assert.Equal("Hola", ((ConfiguracionServicioEjemplo)servicio.Configuracion).Saludo);
+                using (var bd = new BDDataContext())
+                    Assert.Equal("ConfiguracionServicioEjemplo", bd.PGT_Servicios.Single(s => s.ID == ServicioEjemplo.ServicioEjemplo.ID_SERVICIO).Configuracion.Name.LocalName);
+
+                Assert.True(Esperar(() => servicio.EventosTimer >= 2));
+
+                cliente.EventoRecibido += (c, e) => { lock (respuestas) respuestas.Add(e); };
+                cliente.ConectarSincrono(PGDireccionTCP.LocalHost(((PGIContenedorServidor)servidor).ConfiguracionNucleo.DireccionServidor.Puerto));
+                cliente.EnviarEvento(new PGEvento_SaludoEjemplo { Texto = "cliente de prueba" });
+
+                Assert.True(Esperar(() => { lock (respuestas) return respuestas.OfType<PGEvento_RespuestaSaludoEjemplo>().Any(); }));
+                var respuesta = respuestas.OfType<PGEvento_RespuestaSaludoEjemplo>().First();
+                Assert.Equal("Hola, cliente de prueba", respuesta.Texto);
+                Assert.True(respuesta.EventosTimer >= 2);
+                Assert.Equal("cliente de prueba", servicio.UltimoSaludo);
+            }
+            finally
+            {
+                cliente.Desconectar();
+                // Cierre sin la pregunta al usuario, como cuando el propio servidor fuerza el cierre.
+                typeof(PGFContenedorServidor).GetField("_ForzarCierre", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(servidor, true);
+                servidor.Close();
+                servidor.Dispose();
+                dialogos.Dispose();
+                Environment.CurrentDirectory = carpeta;
+            }
+        }
+    }
+}
