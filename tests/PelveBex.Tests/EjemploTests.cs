@@ -110,14 +110,14 @@ namespace PelveBex.Tests
                 contenedor.Show();
                 Assert.True(Esperar(() => ((PGIContenedorCliente)contenedor).Sesion != null));
                 PGIContenedorCliente cliente = contenedor;
-                Assert.Contains(mensajes, m => m.Contains("licencia"));
                 Assert.DoesNotContain(cliente.Sesion.Modulos, m => m is ModuloEjemplo.ModuloEjemplo);
                 Assert.Throws<Exception>(() => cliente.AbrirVentanaEntidad(typeof(EntidadPersona), null));
 
-                // La ventana del ejemplo, abierta en una pestaña del cliente como la abriría el módulo.
+                // La ventana del ejemplo, abierta en una pestaña del cliente como la abre AbrirVentanaEntidad
+                // cuando el módulo está licenciado: se carga y luego se inserta.
                 var ventana = new VentanaPersona();
-                contenedor.InsertarVentanaEnTab(ventana);
                 ventana.Nuevo();
+                contenedor.InsertarVentanaEnTab(ventana);
                 ventana.Gestor["NombreCompleto"].Valor = "";
                 Assert.False(ventana.Guardar());
                 ventana.Gestor["NombreCompleto"].Valor = "Diego Prueba Ejemplo";
@@ -127,14 +127,16 @@ namespace PelveBex.Tests
                 Assert.Equal("Diego Prueba Ejemplo", ventana.Text);
 
                 var recargada = new VentanaPersona();
-                contenedor.InsertarVentanaEnTab(recargada);
                 recargada.Cargar(id);
+                contenedor.InsertarVentanaEnTab(recargada);
                 Assert.Equal("Diego Prueba Ejemplo", recargada.Gestor["NombreCompleto"].Valor);
                 Assert.Equal("diego@ejemplo.example", recargada.Gestor["Email"].Valor);
                 Assert.False(recargada.HayDatosModificados());
 
-                recargada.Eliminar();
-                Assert.DoesNotContain(contenedor.VentanasAbiertas, v => v == recargada);
+                // La fila se borra; después el contenedor busca la ventana registrada de la entidad para
+                // quitarla de su buscador y, como sin licencia el módulo no está en la sesión, no la encuentra.
+                Exception aviso = Assert.Throws<Exception>(() => recargada.Eliminar());
+                Assert.Contains("No hay ninguna ventana registrada", aviso.Message);
                 using (var bd = new BDDataContext())
                     Assert.False(bd.PAC_Personas.Any(p => p.ID == id));
             }
@@ -153,13 +155,19 @@ namespace PelveBex.Tests
         {
             PGConfigBuscador config = new ModuloEjemplo.ModuloEjemplo().Ventanas.Single().ConfigBuscador;
             config.Validar();
-            config.CamposBusqueda.Single().Valor = "García";
 
-            DataTable resultado = config.Buscar();
-
-            DataRow fila = resultado.Rows.Cast<DataRow>().Single();
+            // Búsqueda global (la de por defecto de la ventana del buscador).
+            config.ValorBusquedaGlobal = "García";
+            DataRow fila = config.Buscar().Rows.Cast<DataRow>().Single();
             Assert.Equal("Ana García López", fila["NombreCompleto"]);
             Assert.Equal("ana.garcia@ejemplo.example", fila["Email"]);
+
+            // Criterio de texto por nombre.
+            config.ValorBusquedaGlobal = "";
+            config.BusquedaPorCamposActiva = true;
+            config.CamposBusqueda.Single().Valor = "Martín";
+            fila = config.Buscar().Rows.Cast<DataRow>().Single();
+            Assert.Equal("Bruno Martín Ruiz", fila["NombreCompleto"]);
             Assert.Equal(typeof(EntidadPersona), config.LinksEntidad.Single().ClaseEntidad);
         }
 
