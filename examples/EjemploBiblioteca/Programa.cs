@@ -38,7 +38,8 @@ namespace EjemploBiblioteca
             Form ventana = new Form { Text = "Ejemplo de PelveBex", Size = new Size(900, 560) };
 
             // Escena: un lienzo raíz con una forma (y su texto) y una imagen.
-            IXVENIAEscena escena = new IXVENIAEscena { ModoSeleccion = IXVENIAEscena.TipoModoSeleccionObjetos.Edicion };
+            // Cámara normal: en modo Zoom la escena se reencuadra en cada dibujo y la rueda no amplía.
+            IXVENIAEscena escena = new IXVENIAEscena { ModoSeleccion = IXVENIAEscena.TipoModoSeleccionObjetos.Edicion, ModoCamara = IXVENIAEscena.TipoModoCamara.Normal };
             escena.ObjetoRaiz = new IXVENIAObjeto_Forma { Area = new RectangleF(0, 0, 400, 300), ColorFondo = Color.WhiteSmoke, ColorBorde = Color.Gray };
             IXVENIAObjeto_Forma forma = new IXVENIAObjeto_Forma { Area = new RectangleF(40, 40, 180, 110), ColorFondo = Color.LightSkyBlue };
             // El texto toma el tamaño de su padre al dibujarse, pero no se dibuja con área vacía.
