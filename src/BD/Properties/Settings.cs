@@ -33,7 +33,15 @@ namespace BD.Properties
         [DefaultSettingValue("Data Source=127.0.0.1,14330;Initial Catalog=PelveBex;User ID=pelvebex;Password=pelvebex;Pooling=false")]
         public string ConexionBD
         {
-            get { return (string)this["ConexionBD"]; }
+            get
+            {
+                // La sección connectionStrings del programa manda; el proveedor de configuración de
+                // Mono no la lee por sí mismo.
+                ConnectionStringSettings cadena = ConfigurationManager.ConnectionStrings["BD.Properties.Settings.ConexionBD"];
+                if (cadena != null && !string.IsNullOrEmpty(cadena.ConnectionString))
+                    return cadena.ConnectionString;
+                return (string)this["ConexionBD"];
+            }
         }
 
         #endregion
