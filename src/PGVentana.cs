@@ -1042,6 +1042,9 @@ namespace PelveBex
             {
                 _BErrores.Text = Properties.Resources.PGVentana_NDeErrores + ": " + ErroresEnControles.Count;
                 _BErrores.Visible = true;
+                // Anclado arriba a la derecha; se recoloca porque, incrustada la ventana en una
+                // pestaña, el ancla puede haberse calculado con otro ancho de la cabecera.
+                _BErrores.Left = _BErrores.Parent.ClientSize.Width - _BErrores.Width - 10;
             }
             else
             {
