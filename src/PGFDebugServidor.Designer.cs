@@ -697,7 +697,6 @@ namespace PelveBex
             this.origenDataGridViewTextBoxColumn,
             this.destinoDataGridViewTextBoxColumn,
             this.eventoDataGridViewTextBoxColumn});
-            this._DGHistoricoEventos.DataSource = this.logEventoBindingSource;
             this._DGHistoricoEventos.Dock = System.Windows.Forms.DockStyle.Fill;
             this._DGHistoricoEventos.Location = new System.Drawing.Point(5, 5);
             this._DGHistoricoEventos.Name = "_DGHistoricoEventos";
@@ -850,6 +849,8 @@ namespace PelveBex
             this._HGTabla.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this._DGHistoricoEventos)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.logEventoBindingSource)).EndInit();
+            // Tras EndInit: Mono no enlaza las columnas a un BindingSource que se está inicializando.
+            this._DGHistoricoEventos.DataSource = this.logEventoBindingSource;
             this.ResumeLayout(false);
         }
 

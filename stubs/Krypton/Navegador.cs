@@ -158,6 +158,9 @@ namespace ComponentFactory.Krypton.Navigator
             {
                 if (value != null && (!Pages.Contains(value) || !value.Visible)) return;
                 if (_Elegida == value) return;
+                // Mono deja colgada de su ventana de aparcamiento una página cuyo control se creó sin padre
+                // (PGVentana.CrearTab) y que sigue oculta al crearse la zona: quitarla y añadirla la cuelga de la zona.
+                if (value != null && value.IsHandleCreated && _Zona.IsHandleCreated) { _Zona.Controls.Remove(value); _Zona.Controls.Add(value); }
                 _Elegida = value;
                 foreach (var p in Pages) ((Control)p).Visible = p == value;
                 foreach (RadioButton b in _Barra.Controls) b.Checked = b.Tag == value;
