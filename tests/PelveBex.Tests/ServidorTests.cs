@@ -5,6 +5,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using BD;
 using PelveBex.Eventos;
 using Xunit;
 
@@ -105,7 +108,7 @@ namespace PelveBex.Tests
                 servidor.FinalizarServidor();
             }
         }
-            class ContenedorPrueba : PGIContenedorServidor
+        class ContenedorPrueba : PGIContenedorServidor
         {
             public List<PGServicio.TipoEstadoServicio> Estados = new List<PGServicio.TipoEstadoServicio>();
             public PGConfiguracionNucleo ConfiguracionNucleo => null;
@@ -179,5 +182,114 @@ namespace PelveBex.Tests
             Assert.True(Esperar(() => servicio.EstadoServicio == PGServicio.TipoEstadoServicio.Deshabilitado));
         }
 
+        public class ConfiguracionPrueba : PGConfiguracion
+        {
+            public string Saludo { get; set; } = "hola";
+            public int Intervalo { get; set; } = 5;
+            public bool Detallado { get; set; }
+        }
+
+        [Fact]
+        public void ConfiguracionServicio_IdaYVuelta_ComoLaGuardaLaPaginaDelServicio()
+        {
+            PGObjetoSerializableXML.AñadirTablaDeTipos(new Dictionary<string, Type> { { nameof(ConfiguracionPrueba), typeof(ConfiguracionPrueba) } });
+            var original = new ConfiguracionPrueba { Saludo = "buenas", Intervalo = 30, Detallado = true };
+
+            // PGControlServicio guarda XElement.Parse(Serializar()) en PGT_Servicios.Configuracion y lee su ToString().
+            string fila = XElement.Parse(original.Serializar()).ToString();
+            var leida = (ConfiguracionPrueba)PGObjetoSerializableXML.Deserializar(fila);
+            Assert.Equal("buenas", leida.Saludo);
+            Assert.Equal(30, leida.Intervalo);
+            Assert.True(leida.Detallado);
+
+            // Editada en el GestorClase sin cambios, serializa igual: la página no reescribe la fila ni ofrece reiniciar.
+            using (var ventana = new Form())
+            {
+                var gestor = new GestorClase();
+                gestor.OrigenDatos = new GestorClase.OrigenDatos_Objeto(leida);
+                gestor.RegenerarConfiguracionDefecto();
+                ventana.Controls.Add(gestor);
+                ventana.CreateControl();
+                gestor.LeerDatosDeControles();
+                Assert.Equal(original.Serializar(), ((PGConfiguracion)gestor.Objeto).Serializar());
+            }
+        }
+    }
+
+    /// <summary>
+    /// Reparto de eventos de la ventana del servidor (CrearServicio arma el mapa tipo → servicios, EnviarEvento
+    /// reparte). CrearServicio lee la fila del servicio en PGT_Servicios, por eso usa el sustituto de SQL Server.
+    /// </summary>
+    [Collection("ServidorSQL")]
+    public class ServidorRutasTests
+    {
+        public ServidorRutasTests(ServidorSQLPrueba servidor) { }
+
+        public class EventoBaseRuta : PGEvento { }
+        public class EventoHijoRuta : EventoBaseRuta { }
+        public class EventoAjenoRuta : PGEvento { }
+
+        public abstract class ServicioRuta : PGServicio
+        {
+            protected override Type ClaseVentana => null;
+            public override string Nombre => GetType().Name;
+            public override string Descripcion => "";
+            public override System.Drawing.Image Imagen => null;
+            public override bool RequiereLicencia => false;
+            protected override void OnIniciar() { }
+            protected override void OnFinalizar() { }
+            protected override void OnProcesarEvento(PGEvento evento) { }
+            /// <summary>Eventos recibidos: sin iniciar el servicio quedan en su cola.</summary>
+            public List<PGEvento> EnCola => ((System.Collections.Queue)typeof(PGServicio).GetField("_ColaEventos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this)).Cast<PGEvento>().ToList();
+        }
+        public class ServicioDeLaBase : ServicioRuta
+        {
+            public override int IDServicio => 9111;
+            public override List<Type> ClasesEventoRecepcion => new List<Type> { typeof(EventoBaseRuta) };
+        }
+        public class ServicioAjeno : ServicioRuta
+        {
+            public override int IDServicio => 9112;
+            public override List<Type> ClasesEventoRecepcion => new List<Type> { typeof(EventoAjenoRuta) };
+        }
+
+        [Fact]
+        public void EnviarEvento_LlegaAQuienEstaSuscritoASuTipoOAUnTipoBase()
+        {
+            PGObjetoSerializableXML.AñadirTablaDeTipos(new[] { typeof(EventoBaseRuta), typeof(EventoHijoRuta), typeof(EventoAjenoRuta) }.ToDictionary(t => t.Name));
+            using (var bd = new BDDataContext())
+            {
+                bd.PGT_Servicios.InsertAllOnSubmit(new[] { new PGT_Servicio { ID = 9111, Nombre = "Base" }, new PGT_Servicio { ID = 9112, Nombre = "Ajeno" } });
+                bd.SubmitChanges();
+            }
+            var servidor = new PGFContenedorServidor("Pruebas");
+            try
+            {
+                typeof(PGFContenedorServidor).GetField("_VentanaControlServicios", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(servidor, new PGFControlServicios());
+                MethodInfo crear = typeof(PGFContenedorServidor).GetMethod("CrearServicio", BindingFlags.NonPublic | BindingFlags.Instance);
+                crear.Invoke(servidor, new object[] { typeof(ServicioDeLaBase) });
+                crear.Invoke(servidor, new object[] { typeof(ServicioAjeno) });
+                var deLaBase = ((PGIContenedorServidor)servidor).Servicios.OfType<ServicioDeLaBase>().Single();
+                var ajeno = ((PGIContenedorServidor)servidor).Servicios.OfType<ServicioAjeno>().Single();
+
+                servidor.EnviarEvento(new EventoHijoRuta());
+                servidor.EnviarEvento(new EventoBaseRuta());
+
+                Assert.Equal(new[] { typeof(EventoHijoRuta), typeof(EventoBaseRuta) }, deLaBase.EnCola.Select(e => e.GetType()));
+                Assert.Empty(ajeno.EnCola);
+            }
+            finally
+            {
+                // El constructor se engancha a eventos estáticos del proceso (excepciones, salida): se sueltan.
+                foreach (var (origen, tipo, evento, metodo) in new[] { ((object)null, typeof(Application), "ThreadException", "Application_ThreadException"),
+                    (null, typeof(Application), "ThreadExit", "Application_ThreadExit"), (AppDomain.CurrentDomain, typeof(AppDomain), "UnhandledException", "CurrentDomain_UnhandledException"),
+                    (AppDomain.CurrentDomain, typeof(AppDomain), "ProcessExit", "CurrentDomain_ProcessExit") })
+                {
+                    EventInfo e = tipo.GetEvent(evento);
+                    e.RemoveEventHandler(origen, Delegate.CreateDelegate(e.EventHandlerType, servidor, typeof(PGFContenedorServidor).GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance)));
+                }
+                servidor.Dispose();
+            }
+        }
     }
 }
