@@ -167,6 +167,8 @@ namespace PelveBex
         #region MÉTODOS INICIALES
         private void PGBuscador_Load(object sender, EventArgs e)
         {
+            // La rejilla del diseñador no es un modo de visualización: taparía el control del modo actual
+            _GridResultados.Visible = false;
             if (_Configuracion.ModosVisualizacion.Count == 0)
             {
                 _Configuracion.ModosVisualizacion.Add(new PGModoVisualizacionBuscador_Grid());
