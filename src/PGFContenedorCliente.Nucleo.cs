@@ -212,7 +212,7 @@ namespace PelveBex
                 PGLog.LogError("Error leyendo la licencia", ex);
                 error = ex.Message;
             }
-            return new PGLicencia();
+            return new PGLicencia { Licencia2019 = true };  // licencia 2019 sin módulos ni límites: todo a 0
         }
 
         /// <summary>
