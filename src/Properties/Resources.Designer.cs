@@ -1285,7 +1285,7 @@ namespace PelveBex.Properties {
         }
 
         /// <summary>
-        ///   Busca una cadena traducida como Debe introducir un nombre de usuario.
+        ///   Busca una cadena traducida como Debe introducir el usuario y la contraseña.
         /// </summary>
         public static string PGDialogoLogin_UsuarioVacio {
             get {
