@@ -146,6 +146,8 @@ namespace PelveBex.Clases.Areas.PGBuscador
             }
             // Si existe algún emtpy
             string pMsgErrorNull = "";
+            // Literal SQL de una variable: las fechas en formato ISO, que no dependen de la cultura ni de SET DATEFORMAT
+            string Literal(object v) => "'" + (v is DateTime f ? f.ToString(PGCampoBusqueda_Fecha._FormatoFechaSQL, System.Globalization.CultureInfo.InvariantCulture) : Convert.ToString(v).Replace("'", "''")) + "'";
             
             foreach (PGCampoBusqueda tCampoBus in CamposBusqueda.Where(c=>c.EsVariable))
             {
@@ -155,18 +157,18 @@ namespace PelveBex.Clases.Areas.PGBuscador
                                 if (tCampoBus.Campo.ToUpper().Contains("RANGO"))
                                 {
                                     tCampoBus.Valor = PGConfigInforme.PGConfigInforme.CalculaValorFecha(PGConfigInforme.PGConfigInforme.TipoRangoEspecial.AnyoActual);
-                                    SQLBusqueda = SQLBusqueda.Replace("@RANGO_INI", "'" + ((PGRangoFecha)tCampoBus.Valor).Desde.ToString() + "'");
-                                    SQLBusqueda = SQLBusqueda.Replace("@RANGO_FIN", "'" + ((PGRangoFecha)tCampoBus.Valor).Hasta.ToString() + "'");
+                                    SQLBusqueda = SQLBusqueda.Replace("@RANGO_INI", Literal(((PGRangoFecha)tCampoBus.Valor).Desde));
+                                    SQLBusqueda = SQLBusqueda.Replace("@RANGO_FIN", Literal(((PGRangoFecha)tCampoBus.Valor).Hasta));
                                 }
                                 else if (tCampoBus.Campo.ToUpper().Contains("FECHAINI"))
                                 {
                                     tCampoBus.Valor = System.DateTime.Today.AddYears(-1);
-                                    SQLBusqueda = SQLBusqueda.Replace(tCampoBus.Campo, "'" + tCampoBus.Valor + "'");
+                                    SQLBusqueda = SQLBusqueda.Replace(tCampoBus.Campo, Literal(tCampoBus.Valor));
                                 }
                                 else if (tCampoBus.Campo.ToUpper().Contains("FECHAFIN"))
                                 {
                                     tCampoBus.Valor = System.DateTime.Today.AddYears(10);
-                                    SQLBusqueda = SQLBusqueda.Replace(tCampoBus.Campo, "'" + tCampoBus.Valor + "'");
+                                    SQLBusqueda = SQLBusqueda.Replace(tCampoBus.Campo, Literal(tCampoBus.Valor));
                                 }
                                 else if (tCampoBus is PGCampoBusqueda_Cadena)
                                 {
@@ -182,12 +184,12 @@ namespace PelveBex.Clases.Areas.PGBuscador
                             }
                             else if(tCampoBus.Campo.ToUpper().Contains("RANGO"))
                             {
-                                SQLBusqueda = SQLBusqueda.Replace("@RANGO_INI", "'" + ((PGRangoFecha)tCampoBus.Valor).Desde.ToString() + "'");
-                                SQLBusqueda = SQLBusqueda.Replace("@RANGO_FIN", "'" + ((PGRangoFecha)tCampoBus.Valor).Hasta.ToString() + "'");
+                                SQLBusqueda = SQLBusqueda.Replace("@RANGO_INI", Literal(((PGRangoFecha)tCampoBus.Valor).Desde));
+                                SQLBusqueda = SQLBusqueda.Replace("@RANGO_FIN", Literal(((PGRangoFecha)tCampoBus.Valor).Hasta));
                             }
                             else
                             {
-                                SQLBusqueda = SQLBusqueda.Replace(tCampoBus.Campo, "'" + Convert.ToString(tCampoBus.Valor).Replace("'", "''") + "'");
+                                SQLBusqueda = SQLBusqueda.Replace(tCampoBus.Campo, Literal(tCampoBus.Valor));
                             }
                         
             }
