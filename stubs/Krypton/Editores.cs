@@ -84,6 +84,16 @@ namespace ComponentFactory.Krypton.Toolkit
         public PaletteTriple StateCommon { get; } = new PaletteTriple();
         public void BeginInit() { }
         public void EndInit() { }
+
+        /// <summary>
+        /// Con origen de datos, el ComboBox de Mono vuelve a la posición 0 del origen al poner -1
+        /// desde otro elemento; se repite para quedar sin selección, como el de Krypton.
+        /// </summary>
+        public override int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set { base.SelectedIndex = value; if (value == -1 && base.SelectedIndex != -1) base.SelectedIndex = -1; }
+        }
     }
 
     /// <summary>Lista Krypton sobre ListBox.</summary>
