@@ -438,9 +438,9 @@ namespace PelveBex
                     exprgrp.InnerText = valorAgrupacion;
                     // When grouping is requested but results stay on the same sheet, and the first
                     // group has a PageBreakAtEnd element, that page break is turned off.
-                    if(!string.IsNullOrEmpty(_ConfiguracionBuscador.CampoGrupo) && _ConfiguracionBuscador.ResultadosAgrupadosEnMismoSheet && BuscaNodoPorNombre(BuscaNodoPorNombre(n.ChildNodes[0].ChildNodes,"Grouping").ChildNodes, "PageBreakAtEnd") != null)
+                    if(!string.IsNullOrEmpty(_ConfiguracionBuscador.CampoGrupo) && _ConfiguracionBuscador.ResultadosAgrupadosEnMismoSheet && BuscaNodoPorNombre(BuscaNodoPorNombre(n.ChildNodes[0].ChildNodes, "Grouping").ChildNodes, "PageBreakAtEnd") is XmlNode saltoPagina)
                     {
-                        BuscaNodoPorNombre(BuscaNodoPorNombre(n.ChildNodes[0].ChildNodes, "Grouping").ChildNodes, "PageBreakAtEnd").InnerText = "false";
+                        saltoPagina.InnerText = "false";
                     }
 
                     XmlNode tablegroup_header = BuscaNodoPorNombre(n.ChildNodes[groups].ChildNodes, "Header");

@@ -535,8 +535,8 @@ namespace PelveBex.Clases
                     nodoGrupo1.InnerText = fieldGrupo;
 
                     //<PageBreakAtEnd>true</PageBreakAtEnd>
-                    if (!string.IsNullOrEmpty(_ConfiguracionBuscador.CampoGrupo) && _ConfiguracionBuscador.ResultadosAgrupadosEnMismoSheet && BuscaNodoPorNombre(BuscaNodoPorNombre(child.ChildNodes[0].ChildNodes, "Grouping").ChildNodes, "PageBreakAtEnd") != null)
-                        BuscaNodoPorNombre(BuscaNodoPorNombre(child.ChildNodes[0].ChildNodes, "Grouping").ChildNodes, "PageBreakAtEnd").InnerText = "false"; // insertamos. No podemosa controlar el sheet
+                    if (!string.IsNullOrEmpty(_ConfiguracionBuscador.CampoGrupo) && _ConfiguracionBuscador.ResultadosAgrupadosEnMismoSheet && BuscaNodoPorNombre(BuscaNodoPorNombre(child.ChildNodes[0].ChildNodes, "Grouping").ChildNodes, "PageBreakAtEnd") is XmlNode saltoPagina)
+                        saltoPagina.InnerText = "false"; // insertamos. No podemosa controlar el sheet
 
                     //<Header>
                     //    <TableRows>
