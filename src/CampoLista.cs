@@ -36,6 +36,7 @@ namespace PelveBex
             /// <summary>
             /// Referencia a la propiedad que origina este gestor de datos
             /// </summary>
+            [XmlIgnore]
             public PropertyInfo PropiedadOrigen
             {
                 get { return _PropiedadOrigen; }

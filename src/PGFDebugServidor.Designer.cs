@@ -109,7 +109,6 @@ namespace PelveBex
 
         private void _BEnviarEventoServidor_Click(object sender, EventArgs e)
         {
-            if (!(_PROPEvento.SelectedObject is PGEvento)) return;
             PGEvento evento = (_PROPEvento.SelectedObject as PGEvento).Clone() as PGEvento;
             evento.FechaCreacion = DateTime.Now;
             ContenedorServidor.EnviarEvento(null, evento);
@@ -117,7 +116,6 @@ namespace PelveBex
 
         private void _BEnviarServidorTCP_Click(object sender, EventArgs e)
         {
-            if (!(_PROPEvento.SelectedObject is PGEvento)) return;
             PGEvento evento = (_PROPEvento.SelectedObject as PGEvento).Clone() as PGEvento;
             evento.FechaCreacion = DateTime.Now;
             ContenedorServidor.EnviarEventoTCP(null,PGDireccionTCP.LocalHost(59999), evento);
@@ -125,7 +123,6 @@ namespace PelveBex
 
         private void _BEnviarEventoIP_Click(object sender, EventArgs e)
         {
-            if (!(_PROPEvento.SelectedObject is PGEvento)) return;
             PGEvento evento = (_PROPEvento.SelectedObject as PGEvento).Clone() as PGEvento;
             evento.FechaCreacion = DateTime.Now;
             ContenedorServidor.EnviarEventoTCP(null,

@@ -147,7 +147,7 @@ namespace PelveBex
                     EnviarFicheroIncidencias();
                     EnviarMensajeInstantaneoPorMail(objetoUsuario);
                 }
-                else if (Excepcion != null)
+                else
                 {
                     GuardarInformacionEnFichero(Excepcion, ++_Config.NumeroErroresParaEnviar);
                 }
@@ -163,7 +163,7 @@ namespace PelveBex
             try
             {
                 if (_Config == null)
-                    throw new InvalidOperationException("No se ha podido leer la configuración del núcleo");
+                    return;
 
                 String cuerpo;
                 cuerpo = GenerarCabecera(PelveBex.Properties.Resources.PGNotificador_ORIGEN);
@@ -246,7 +246,7 @@ namespace PelveBex
                 {
                     correo.Subject += "[" + PelveBex.Properties.Resources.PGNotificador_Mejora + "]";
                 }
-                if (this.Cabecera != null)   // p. ej. el servicio que ha fallado (PGServicio)
+                else if (Tipo == TipoNotificacion.Otros && this.Cabecera != null)
                 {
                     correo.Subject += "[" + this.Cabecera + "]";
                 }
@@ -333,7 +333,7 @@ namespace PelveBex
                 cadenaInformar += TokenLinea + " FECHA: " + DateTime.Now.ToString();
                 cadenaInformar += TokenLinea + " ex.MESSAGE: " + ex.Message.Replace("\n", Environment.NewLine);
                 cadenaInformar += TokenLinea + " ex.INNER_EXCEPTION: " + ex.InnerException;
-                cadenaInformar += TokenLinea + " " + PelveBex.Properties.Resources.PGNotificador_CALLSTACK + ": " + (Excepcion.StackTrace ?? "").Replace("\n", Environment.NewLine);
+                cadenaInformar += TokenLinea + " " + PelveBex.Properties.Resources.PGNotificador_CALLSTACK + ": " + Excepcion.StackTrace.Replace("\n", Environment.NewLine);
                 System.IO.File.AppendAllText(NOMBRE_FICHERO, cadenaInformar);
         }
         }

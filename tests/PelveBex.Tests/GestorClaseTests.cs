@@ -158,6 +158,24 @@ namespace PelveBex.Tests
         }
 
         [Fact]
+        public void Configuracion_ConCampoListaSeExportaYSeImporta()
+        {
+            using (Form ventana = new Form())
+            {
+                GestorClase gestor = CrearGestor(Ficha(), ventana);
+                var xml = new System.Text.StringBuilder();
+                using (var escritor = System.Xml.XmlWriter.Create(xml))
+                    gestor.ExportarConfiguracion(escritor);
+
+                GestorClase importado = new GestorClase();
+                using (var lector = System.Xml.XmlReader.Create(new System.IO.StringReader(xml.ToString())))
+                    importado.ImportarConfiguracion(lector);
+                Assert.Equal(gestor.Configuracion.Select(c => c.GetType().Name + c.Nombre),
+                             importado.Configuracion.Select(c => c.GetType().Name + c.Nombre));
+            }
+        }
+
+        [Fact]
         public void Combo_ConOrigenDeClaseSinObjeto()
         {
             GestorClase gestor = new GestorClase();

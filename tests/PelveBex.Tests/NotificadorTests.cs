@@ -196,10 +196,10 @@ namespace PelveBex.Tests
                 n.Excepcion = ex;
                 n.NotificarPorEmail(null, false);
             }
-            Assert.Equal(2, config.NumeroErroresParaEnviar);   // sin excepción no se escribe ni se cuenta
+            Assert.Equal(3, config.NumeroErroresParaEnviar);   // sin excepción se cuenta pero no se escribe
             Llamar(n, "EnviarFicheroIncidencias");
             Assert.True(File.Exists("Incidencias.txt"));
-            Assert.Equal(2, config.NumeroErroresParaEnviar);
+            Assert.Equal(3, config.NumeroErroresParaEnviar);
 
             var receptor = new ReceptorSMTP();
             config.PuertoServidorSMTP = receptor.Puerto;
@@ -209,12 +209,14 @@ namespace PelveBex.Tests
             Assert.Equal(0, config.NumeroErroresParaEnviar);
             Assert.True(receptor.Mensaje.Wait(5000));
             var partes = ReceptorSMTP.Partes(receptor.Mensaje.Result);
-            Assert.Contains("recogidas: 2", Encoding.UTF8.GetString(partes[""]));
+            Assert.Contains("recogidas: 3", Encoding.UTF8.GetString(partes[""]));
             using (var zip = Ionic.Zip.ZipFile.Read(new MemoryStream(partes["Incidencias.zip"])))
             using (var texto = new MemoryStream())
             {
                 zip["Incidencias.txt"].Extract(texto);
-                Assert.Contains("INCIDENCIA #2", Encoding.UTF8.GetString(texto.ToArray()));
+                string incidencias = Encoding.UTF8.GetString(texto.ToArray());
+                Assert.Contains("INCIDENCIA #3", incidencias);
+                Assert.DoesNotContain("INCIDENCIA #2", incidencias);
             }
             Timer.Stop();
         }
