@@ -270,6 +270,18 @@ namespace PelveBex
             }
         }
 
+        /// <summary>
+        /// Al cerrarse la ventana principal termina el enlace con el servidor y para sus timers,
+        /// como hace el servidor al cerrarse.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            _Timer_Timer_ComprobacionServidor.Stop();
+            if (_ClienteEventosTCP != null)
+                FinalizarClienteEventosTCP();
+            base.OnFormClosed(e);
+        }
+
         #endregion
 
         #region Módulos y sesión

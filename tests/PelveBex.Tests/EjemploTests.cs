@@ -104,11 +104,17 @@ namespace PelveBex.Tests
             var mensajes = new List<string>();
             var dialogos = ContestarDialogos(mensajes);
             var contenedor = new PGFContenedorCliente();
+            // El servidor al que se enlaza el cliente (la dirección de la fila 1 de la configuración).
+            var servidor = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, PGConfiguracionNucleo.DeBD().DireccionServidor.Puerto);
+            servidor.Start();
+            System.Net.Sockets.Socket enlace = null;
             try
             {
                 // Arranque real: BD, licencia (no hay: se avisa), módulos de Modulo_*.dll, inicio de sesión.
                 contenedor.Show();
                 Assert.True(Esperar(() => ((PGIContenedorCliente)contenedor).Sesion != null));
+                Assert.True(Esperar(() => servidor.Pending()));
+                enlace = servidor.AcceptSocket();
                 PGIContenedorCliente cliente = contenedor;
                 Assert.DoesNotContain(cliente.Sesion.Modulos, m => m is ModuloEjemplo.ModuloEjemplo);
                 Assert.Throws<Exception>(() => cliente.AbrirVentanaEntidad(typeof(EntidadPersona), null));
@@ -147,7 +153,11 @@ namespace PelveBex.Tests
                 contenedor.Dispose();
                 PGVentana.ForzarCierre = false;
                 dialogos.Dispose();
+                servidor.Stop();
             }
+            // Al cerrarse, el cliente ha terminado su enlace con el servidor.
+            enlace.ReceiveTimeout = 5000;
+            while (enlace.Receive(new byte[4096]) > 0) { }
         }
 
         [Fact]
