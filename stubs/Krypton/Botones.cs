@@ -161,6 +161,7 @@ namespace ComponentFactory.Krypton.Toolkit
     public class KryptonDropButton : KryptonButton
     {
         int _XRaton = -1;
+        public KryptonDropButton() { StateCommon.Back.ImagenCambiada += (s, e) => Invalidate(); }
         public event EventHandler<ContextPositionMenuArgs> DropDown;
         public KryptonContextMenu KryptonContextMenu { get; set; }
         public VisualOrientation DropDownPosition { get; set; } = VisualOrientation.Bottom;
@@ -197,6 +198,10 @@ namespace ComponentFactory.Krypton.Toolkit
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            // Imagen de fondo de StateCommon: arriba y centrada con TopMiddle, arriba a la izquierda con los demás estilos.
+            var fondo = StateCommon.Back.Image;
+            if (fondo != null)
+                e.Graphics.DrawImage(fondo, StateCommon.Back.ImageStyle == PaletteImageStyle.TopMiddle ? (Width - fondo.Width) / 2 : 0, 0, fondo.Width, fondo.Height);
             // Flecha de despliegue a la derecha.
             int x = Width - AnchoFlecha / 2 - 4, y = Height / 2 - 2;
             e.Graphics.FillPolygon(Enabled ? Brushes.Black : Brushes.Gray, new[] { new Point(x - 4, y), new Point(x + 4, y), new Point(x, y + 4) });

@@ -1,5 +1,6 @@
 // Sustituto de las bibliotecas Krypton (ComponentFactory.Krypton.Toolkit): enumeraciones, valores de
-// paleta y estilo (propiedades que se guardan y se leen; no cambian el dibujo), KryptonPalette y KryptonManager.
+// paleta y estilo (propiedades que se guardan y se leen; salvo la imagen de fondo de KryptonDropButton,
+// no cambian el dibujo), KryptonPalette y KryptonManager.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -41,7 +42,10 @@ namespace ComponentFactory.Krypton.Toolkit
         public Color Color2 { get; set; } = Color.Empty;
         public PaletteColorStyle ColorStyle { get; set; } = PaletteColorStyle.Inherit;
         public float ColorAngle { get; set; } = -1;
-        public Image Image { get; set; }
+        Image _Imagen;
+        /// <summary>Se lanza al cambiar Image, para que el control dueño se vuelva a dibujar.</summary>
+        internal event EventHandler ImagenCambiada;
+        public Image Image { get => _Imagen; set { _Imagen = value; ImagenCambiada?.Invoke(this, EventArgs.Empty); } }
         public PaletteImageStyle ImageStyle { get; set; } = PaletteImageStyle.Inherit;
         public InheritBool Draw { get; set; }
     }
