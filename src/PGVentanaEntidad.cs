@@ -307,12 +307,14 @@ namespace PelveBex
             else
                 ventana = this;
 
-            dm.Control = ventana;
-            // Mono desactiva al mostrar el diálogo las ventanas ya creadas, también la incrustada,
-            // y no lanza su Shown: se activa y se escriben sus controles al mostrarse el diálogo.
-            dm.Shown += (s, e) => { ventana.Enabled = true; ((PGIFormularioEntidad)ventana).EscribirDatosEnControles(); };
-
+            // Loaded before it is embedded: Mono raises the window's Shown inside the Control
+            // setter (Show), and OnShown writes the loaded entity into the controls.
             ventana.Cargar(id);
+
+            dm.Control = ventana;
+            // Mono's ShowDialog disables every other open form, the embedded window too (Windows
+            // disables only top-level windows): it is enabled again once the dialog is shown.
+            dm.Shown += (s, e) => ventana.Enabled = true;
 
             dm.Text = ventana.Text;
 
@@ -384,12 +386,14 @@ namespace PelveBex
             else
                 ventana = this;
 
-            dm.Control = ventana;
-            // Mono desactiva al mostrar el diálogo las ventanas ya creadas, también la incrustada,
-            // y no lanza su Shown: se activa y se escriben sus controles al mostrarse el diálogo.
-            dm.Shown += (s, e) => { ventana.Enabled = true; ((PGIFormularioEntidad)ventana).EscribirDatosEnControles(); };
-
+            // Loaded before it is embedded: Mono raises the window's Shown inside the Control
+            // setter (Show), and OnShown writes the loaded entity into the controls.
             ventana.Cargar(id);
+
+            dm.Control = ventana;
+            // Mono's ShowDialog disables every other open form, the embedded window too (Windows
+            // disables only top-level windows): it is enabled again once the dialog is shown.
+            dm.Shown += (s, e) => ventana.Enabled = true;
 
             dm.Text = ventana.Text;
 

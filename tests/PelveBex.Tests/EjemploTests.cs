@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using BD;
 using ModuloEjemplo;
 using PelveBex.Clases.Areas.PGBuscador;
+using PelveBex.Clases.Areas.PGSesion;
 using ServicioEjemplo;
 using Xunit;
 
@@ -87,6 +88,41 @@ namespace PelveBex.Tests
             return timer;
         }
 
+        /// <summary>
+        /// Licencia en memoria el módulo del ejemplo en la sesión del cliente (como lo haría una
+        /// licencia que lo incluyera) y registra así sus ventanas.
+        /// </summary>
+        static void LicenciarEjemplo(PGFContenedorCliente contenedor)
+        {
+            PGSesion sesion = ((PGIContenedorCliente)contenedor).Sesion;
+            sesion.InfoSecciones.Add(new InfoSeccion { ID = 90, Nombre = "Ejemplo", Modulos = new List<InfoModulo>
+            {
+                new InfoModulo { ID = ModuloEjemplo.ModuloEjemplo.IDModulo, Apartados = new List<InfoApartado> { new InfoApartado { ID = ModuloEjemplo.ModuloEjemplo.IDApartadoPersonas } } }
+            } });
+            typeof(PGFContenedorCliente).GetMethod("EstablecerSesion", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(contenedor, new object[] { sesion, new List<PGModulo> { new ModuloEjemplo.ModuloEjemplo() } });
+        }
+
+        /// <summary>
+        /// Atiende los diálogos modales de entidad que se abran, cada uno con el paso siguiente.
+        /// </summary>
+        static System.Windows.Forms.Timer AtenderDialogosModales(Queue<Action<PGDialogoModal, VentanaPersona>> pasos)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var dm = Application.OpenForms.OfType<PGDialogoModal>().FirstOrDefault(f => f.Visible && f.Control is VentanaPersona);
+                if (dm != null && pasos.Count > 0) pasos.Dequeue()(dm, (VentanaPersona)dm.Control);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        static void Pulsar(PGDialogoModal dm, string boton)
+        {
+            ((Button)dm.Controls.Find(boton, true).Single()).PerformClick();
+        }
+
         static IEnumerable<string> Textos(Control c)
         {
             foreach (Control h in c.Controls)
@@ -158,6 +194,62 @@ namespace PelveBex.Tests
             // Al cerrarse, el cliente ha terminado su enlace con el servidor.
             enlace.ReceiveTimeout = 5000;
             while (enlace.Receive(new byte[4096]) > 0) { }
+        }
+
+        [Fact]
+        public void Cliente_VentanasModalesDeLaPersona()
+        {
+            var mensajes = new List<string>();
+            var dialogos = ContestarDialogos(mensajes);
+            var contenedor = new PGFContenedorCliente();
+            var vistos = new List<object>();
+            var pasos = new Queue<Action<PGDialogoModal, VentanaPersona>>();
+            var modales = AtenderDialogosModales(pasos);
+            try
+            {
+                contenedor.Show();
+                Assert.True(Esperar(() => ((PGIContenedorCliente)contenedor).Sesion != null));
+                LicenciarEjemplo(contenedor);
+                PGIContenedorCliente cliente = contenedor;
+                int idAna;
+                using (var bd = new BDDataContext())
+                    idAna = bd.PAC_Personas.First(p => p.NombreCompleto == "Ana García López").ID;
+
+                // Persona sembrada: se ve con sus datos; sin nombre no se acepta; corregida se guarda.
+                pasos.Enqueue((dm, v) => { vistos.Add(v.Gestor["NombreCompleto"].Valor); v.Gestor["NombreCompleto"].Valor = ""; Pulsar(dm, "_BAceptar"); vistos.Add(dm.Visible && v.Enabled); vistos.AddRange(v.Gestor.DarErroresValidacion()); });
+                pasos.Enqueue((dm, v) => { v.Gestor["NombreCompleto"].Valor = "Ana García Modal"; Pulsar(dm, "_BAceptar"); });
+                Assert.Equal(idAna, cliente.AbrirEntidadModal(typeof(EntidadPersona), idAna));
+
+                // Nueva persona creada desde el diálogo.
+                pasos.Enqueue((dm, v) => { v.Gestor["NombreCompleto"].Valor = "Carla Modal"; Pulsar(dm, "_BAceptar"); });
+                int? idCarla = cliente.CrearEntidadModal(typeof(EntidadPersona));
+
+                // Ventana estática cancelada: devuelve null y no guarda; la segunda vez reutiliza el diálogo.
+                pasos.Enqueue((dm, v) => { v.Gestor["NombreCompleto"].Valor = "No guardar"; Pulsar(dm, "_BCancelar"); });
+                Assert.Null(cliente.AbrirEntidadModalStatic(typeof(EntidadPersona), idAna));
+                pasos.Enqueue((dm, v) => { vistos.Add(v.Enabled); vistos.Add(dm.Visible); Pulsar(dm, "_BCancelar"); });
+                Assert.Null(cliente.AbrirEntidadModalStatic(typeof(EntidadPersona), idAna));
+                Assert.Equal(new object[] { "Ana García López", true, "El campo 'Nombre completo' es obligatorio.", true, true }, vistos);
+
+                using (var bd = new BDDataContext())
+                {
+                    Assert.Equal("Ana García Modal", bd.PAC_Personas.Single(p => p.ID == idAna).NombreCompleto);
+                    Assert.Equal("Carla Modal", bd.PAC_Personas.Single(p => p.ID == idCarla).NombreCompleto);
+                    // Deja la persona sembrada como estaba para las demás pruebas.
+                    bd.PAC_Personas.Single(p => p.ID == idAna).NombreCompleto = "Ana García López";
+                    bd.PAC_Personas.DeleteOnSubmit(bd.PAC_Personas.Single(p => p.ID == idCarla));
+                    bd.SubmitChanges();
+                }
+            }
+            finally
+            {
+                modales.Dispose();
+                PGVentana.ForzarCierre = true;
+                contenedor.Close();
+                contenedor.Dispose();
+                PGVentana.ForzarCierre = false;
+                dialogos.Dispose();
+            }
         }
 
         [Fact]
