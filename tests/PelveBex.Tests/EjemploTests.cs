@@ -118,6 +118,16 @@ namespace PelveBex.Tests
             return timer;
         }
 
+        /// <summary>
+        /// Elementos pulsables del menú privado de la ventana (campo de la clase indicada).
+        /// </summary>
+        static List<ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem> ElementosMenu(object ventana, Type clase, string campo)
+        {
+            var menu = (ComponentFactory.Krypton.Toolkit.KryptonContextMenu)clase.GetField(campo, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ventana);
+            return menu.Items.OfType<ComponentFactory.Krypton.Toolkit.KryptonContextMenuItems>()
+                .SelectMany(g => g.Items.OfType<ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem>()).ToList();
+        }
+
         static void Pulsar(PGDialogoModal dm, string boton)
         {
             ((Button)dm.Controls.Find(boton, true).Single()).PerformClick();
@@ -135,7 +145,7 @@ namespace PelveBex.Tests
         #endregion
 
         [Fact]
-        public void Cliente_CargaElModuloPeroSinLicencia_LaVentanaGuardaRecargaYEliminaLaPersona()
+        public void Cliente_SinLicenciaNoRegistraElModulo_LicenciadoGuardaBuscaAbreEliminaYAudita()
         {
             var mensajes = new List<string>();
             var dialogos = ContestarDialogos(mensajes);
@@ -155,32 +165,47 @@ namespace PelveBex.Tests
                 Assert.DoesNotContain(cliente.Sesion.Modulos, m => m is ModuloEjemplo.ModuloEjemplo);
                 Assert.Throws<Exception>(() => cliente.AbrirVentanaEntidad(typeof(EntidadPersona), null));
 
-                // La ventana del ejemplo, abierta en una pestaña del cliente como la abre AbrirVentanaEntidad
-                // cuando el módulo está licenciado: se carga y luego se inserta.
-                var ventana = new VentanaPersona();
-                ventana.Nuevo();
-                contenedor.InsertarVentanaEnTab(ventana);
+                // Con el módulo licenciado en memoria y la auditoría activa (ActivarAuditoria de la fila 1).
+                LicenciarEjemplo(contenedor);
+                cliente.ConfiguracionNucleo.ActivarAuditoria = true;
+                cliente.AbrirVentanaEntidad(typeof(EntidadPersona), null);
+                var ventana = (VentanaPersona)contenedor.VentanaActiva;
                 ventana.Gestor["NombreCompleto"].Valor = "";
                 Assert.False(ventana.Guardar());
+                Assert.Contains("El campo 'Nombre completo' es obligatorio.", ElementosMenu(ventana, typeof(PGVentana), "_MenuErrores").Select(i => i.Text));
                 ventana.Gestor["NombreCompleto"].Valor = "Diego Prueba Ejemplo";
                 ventana.Gestor["Email"].Valor = "diego@ejemplo.example";
                 Assert.True(ventana.Guardar());
                 int id = ventana.ID.Value;
                 Assert.Equal("Diego Prueba Ejemplo", ventana.Text);
+                ventana.Close();
 
-                var recargada = new VentanaPersona();
-                recargada.Cargar(id);
-                contenedor.InsertarVentanaEnTab(recargada);
-                Assert.Equal("Diego Prueba Ejemplo", recargada.Gestor["NombreCompleto"].Valor);
+                // En el buscador, el menú de la fila (clic derecho) abre la persona.
+                cliente.AbrirBuscadorEntidad(typeof(EntidadPersona));
+                PGVentanaCliente buscador = contenedor.VentanaActiva;
+                Type claseBuscador = buscador.GetType().BaseType;   // PGVentanaBuscador (interna)
+                ((Button)buscador.Controls.Find("_BBuscar", true).Single()).PerformClick();
+                DataGridView rejilla = buscador.Controls.Find("_GridResultados", true).Cast<DataGridView>().Single(g => g.Visible);
+                rejilla.ClearSelection();
+                rejilla.Rows.Cast<DataGridViewRow>().Single(f => f.Cells.Cast<DataGridViewCell>().Any(c => "Diego Prueba Ejemplo".Equals(c.Value))).Selected = true;
+                ((PGModoVisualizacionBuscador)claseBuscador.GetProperty("ModoVisualizacionActual").GetValue(buscador)).OnSeleccionMenu();
+                var menu = ElementosMenu(buscador, claseBuscador, "_MenuAcciones");
+                Assert.Equal(new[] { "Abrir elementos", "Eliminar elementos" }, menu.Select(i => i.Text).Take(2));
+                Assert.Contains("Abrir ficha 'Diego Prueba Ejemplo'", menu.Select(i => i.Text));
+                menu[0].PerformClick();
+                var recargada = (VentanaPersona)contenedor.VentanaActiva;
+                Assert.Equal(id, recargada.ID);
                 Assert.Equal("diego@ejemplo.example", recargada.Gestor["Email"].Valor);
                 Assert.False(recargada.HayDatosModificados());
 
-                // La fila se borra; después el contenedor busca la ventana registrada de la entidad para
-                // quitarla de su buscador y, como sin licencia el módulo no está en la sesión, no la encuentra.
-                Exception aviso = Assert.Throws<Exception>(() => recargada.Eliminar());
-                Assert.Contains("No hay ninguna ventana registrada", aviso.Message);
+                recargada.Eliminar();
                 using (var bd = new BDDataContext())
+                {
                     Assert.False(bd.PAC_Personas.Any(p => p.ID == id));
+                    // Guardar (2), ver (1) y eliminar (3), en el apartado de personas.
+                    Assert.Equal(new[] { 2, 1, 3 }, bd.PGT_AccionAuditoriaEntidads.Where(a => a.IDEntidad == id && a.IDApartado == ModuloEjemplo.ModuloEjemplo.IDApartadoPersonas)
+                        .OrderBy(a => a.ID).Select(a => a.IDTipoAccionEntidad).ToArray());
+                }
             }
             finally
             {

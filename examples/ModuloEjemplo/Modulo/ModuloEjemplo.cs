@@ -24,7 +24,7 @@ namespace ModuloEjemplo
             Descripcion = "Módulo de ejemplo de PelveBex";
 
             // Sin ClaseVentana: al activar el apartado se abre el buscador de la entidad registrada con él.
-            PGApartado personas = new PGApartado { ID = IDApartadoPersonas, Nombre = "Personas", Descripcion = "Alta, consulta y búsqueda de personas" };
+            PGApartado personas = new PGApartado { ID = IDApartadoPersonas, Nombre = "Personas", Descripcion = "Alta, consulta y búsqueda de personas", Auditable = true };
             Apartados.Add(personas);
 
             Ventanas.Add(new PGFContenedorCliente.InfoVentanaCliente
@@ -32,6 +32,8 @@ namespace ModuloEjemplo
                 ClaseEntidad = typeof(EntidadPersona),
                 ClaseVentana = typeof(VentanaPersona),
                 ConfigBuscador = BuscadorPersonas.Crear(),
+                Imagen = PelveBex.Properties.Resources.Login,
+                ImagenBuscador = PelveBex.Properties.Resources.Buscar,
                 Apartado = personas
             });
         }

@@ -25,8 +25,9 @@ namespace ModuloEjemplo
             _Gestor.Dock = DockStyle.Fill;
             _Gestor.OrigenDatos = new GestorClase.OrigenDatos_Objeto(_Ficha);
             _Gestor.RegenerarConfiguracionDefecto();
-            Controls.Add(_Gestor);
-            _Gestor.BringToFront();
+            // En una página de categoría, como espera PGVentana para listar sus errores.
+            PanelCategoria1.Controls.Add(_Gestor);
+            Categorias.Add(new PGCategoriaVentana { NumPanel = 0, Panel = PanelCategoria1, Titulo = "Datos" });
         }
 
         #endregion
