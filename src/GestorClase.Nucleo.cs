@@ -531,6 +531,9 @@ namespace PelveBex
             {
                 _TLPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, porcentajes[i] ?? resto / sinPorcentaje));
                 PGTableLayoutPanel tabla = new PGTableLayoutPanel();
+                // Laid out once all its fields are in: a control added to a table still at its
+                // default size would be squeezed beside a long label.
+                tabla.SuspendLayout();
                 tabla.Name = "_TablaColumna" + i;
                 tabla.BackColor = Color.Transparent;
                 tabla.AutoSize = true;
@@ -573,6 +576,8 @@ namespace PelveBex
                 pos = new Point(fin.X, fin.Y + 1);
             }
             _TablaActual = null;
+            foreach (PGTableLayoutPanel tabla in _TablasColumnas)
+                tabla.ResumeLayout(false);
             _TLPanel.ResumeLayout();
             ResumeLayout();
             PerformLayout();

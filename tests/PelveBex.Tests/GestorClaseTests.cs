@@ -32,6 +32,17 @@ namespace PelveBex.Tests
         public List<KeyValuePair<int, string>> Opciones { get; } = new List<KeyValuePair<int, string>> { new KeyValuePair<int, string>(1, "uno") };
     }
 
+    public class FichaConColor
+    {
+        [System.ComponentModel.DisplayName("Tiempo en segundos para comprobar la conexión con el servidor")]
+        public string Nombre { get; set; } = "Ana";
+
+        [Color]
+        public string Favorito { get; set; } = "FF2E8B57";
+
+        public string Notas { get; set; } = "nota";
+    }
+
     public class GestorClaseTests
     {
         /// <summary>
@@ -186,6 +197,22 @@ namespace PelveBex.Tests
             gestor.OrigenDatos = new GestorClase.OrigenDatos_Objeto(new FichaConCombo());
             gestor.RegenerarConfiguracionDefecto();
             Assert.NotNull(((GestorClase.CampoCombo)gestor["Opcion"]).DataSource);
+        }
+
+        [Fact]
+        public void Color_TrasEtiquetaLargaCreaTodosLosCampos()
+        {
+            using (Form ventana = new Form { Width = 800, Height = 600 })
+            {
+                GestorClase gestor = new GestorClase { Dock = DockStyle.Fill };
+                ventana.Controls.Add(gestor);
+                gestor.OrigenDatos = new GestorClase.OrigenDatos_Objeto(new FichaConColor());
+                gestor.RegenerarConfiguracionDefecto();
+
+                Assert.Equal("FF2E8B57", gestor["Favorito"].Valor);
+                Assert.Equal("nota", gestor["Notas"].Valor);
+                Assert.True(gestor.ValidarCampos());
+            }
         }
     }
 }
