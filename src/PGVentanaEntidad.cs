@@ -155,7 +155,7 @@ namespace PelveBex
 
             // The audit row is written only when auditing is on, the record has an ID and the
             // window's section is in the session's auditable list. Action type 2 marks a save.
-            if (ContenedorCliente?.ConfiguracionNucleo?.ActivarAuditoria == true)
+            if (ContenedorCliente.ConfiguracionNucleo.ActivarAuditoria)
             {
                 if (ID != null)
                 {
@@ -205,9 +205,9 @@ namespace PelveBex
 
                     // Audit type 3 marks a deletion and is written only when Eliminar returned
                     // true.
-                    if (ok && ContenedorCliente?.ConfiguracionNucleo?.ActivarAuditoria == true)
+                    if (ok && ContenedorCliente.ConfiguracionNucleo.ActivarAuditoria)
                     {
-                        if (ok)
+                        if (ID != null)
                         {
                             int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this)?.ID ?? 0;
                             if (ContenedorCliente.Sesion._ApartadosAuditables.Contains(apartado))
@@ -217,7 +217,7 @@ namespace PelveBex
                                     PGT_AccionAuditoriaEntidad accion = new PGT_AccionAuditoriaEntidad()
                                     {
                                         IDApartado = apartado,
-                                        IDEntidad = id,
+                                        IDEntidad = ID.Value,
                                         IDTipoAccionEntidad = 3,
                                         IDUsuario = ContenedorCliente.Sesion.IDUsuario,
                                         Fecha = DateTime.Now,
@@ -240,7 +240,7 @@ namespace PelveBex
 
                 if (ok)
                 {
-                    ContenedorCliente?.OnEntidadEliminada(Entidad.GetType(), id);
+                    ContenedorCliente.OnEntidadEliminada(Entidad.GetType(), id);
 
                     // Turning off the unsaved-changes prompt stops OnClosing from asking about a
                     // record that no longer exists.

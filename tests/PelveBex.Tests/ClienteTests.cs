@@ -55,7 +55,8 @@ namespace PelveBex.Tests
         }
 
         /// <summary>
-        /// Ventana principal con la ventana de EntidadPrueba registrada (sin mostrarla: no arranca).
+        /// Ventana principal con la ventana de EntidadPrueba registrada y la configuración por defecto
+        /// (sin mostrarla: no arranca).
         /// </summary>
         static PGFContenedorCliente ContenedorConRegistro()
         {
@@ -65,6 +66,7 @@ namespace PelveBex.Tests
                 new PGFContenedorCliente.InfoVentanaCliente { ClaseEntidad = typeof(EntidadPrueba), ClaseVentana = typeof(VentanaPrueba) }
             };
             typeof(PGFContenedorCliente).GetField("_InfoVentanas", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(contenedor, registro);
+            typeof(PGFContenedorCliente).GetField("_ConfiguracionNucleo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(contenedor, new PGConfiguracionNucleo());
             return contenedor;
         }
 
