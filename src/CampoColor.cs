@@ -55,8 +55,8 @@ namespace PelveBex
                 {
                     _SoloLectura = value;
 
-                    // Before the button exists only the flag is stored; CrearControles does not
-                    // read it.
+                    // Before the button exists only the flag is stored; CrearControles applies
+                    // it.
                     if (_Valor != null)
                         ((KryptonColorButton)_Valor).Enabled = !value;
                 }
@@ -120,6 +120,7 @@ namespace PelveBex
                 box.Visible = Visible;
                 box.Dock = DockStyle.Fill;                
                 box.Margin = MargenControl;
+                box.Enabled = !_SoloLectura;
 
                 contenedor.ToolTip.SetTitulo(_LEtiqueta, Etiqueta);
                 contenedor.ToolTip.SetTexto(_LEtiqueta, TextoAyuda);
@@ -191,7 +192,11 @@ namespace PelveBex
                         return ((Color)((KryptonColorButton)_Valor).SelectedColor).ToArgb().ToString("X8");
                     else
                     {
-                        if (_ValorInicial == null)
+                        if (_ValorInicial is Int32)
+                            return ((Int32)_ValorInicial).ToString("X8");
+                        if (_ValorInicial is string)
+                            return Int32.Parse((string)_ValorInicial, NumberStyles.HexNumber).ToString("X8");
+                        if (!(_ValorInicial is Color))
                             return ((Color)default(Color)).ToArgb().ToString("X8");
 
                         return ((Color)_ValorInicial).ToArgb().ToString("X8");
