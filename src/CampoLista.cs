@@ -140,6 +140,7 @@ namespace PelveBex
                 box.Location = new Point(0, 0);;
                 box.Visible = Visible;
                 box.Dock = DockStyle.Fill;
+                box.Enabled = !_SoloLectura;
                 
                 box.Margin = MargenControl;
                 box.PropiedadOrigen = PropiedadOrigen;
