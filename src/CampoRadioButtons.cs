@@ -106,6 +106,7 @@ namespace PelveBex
                 // Binding happens after the group is in the table, replaying members stored by the
                 // constructor or earlier calls.
                 SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);   
+                PGUtilidades.SoloLecturaControl(box, SoloLectura);
                 ((PGGrupoRadioButtons)_Valor).ValorCambiado += new PGGrupoRadioButtons.Delegate_CheckedChanged(box_ValorCambiado);
 
                 //Se asigna el valor inicial
@@ -186,10 +187,13 @@ namespace PelveBex
                 {
                     _DataSource = value;
 
-                    // Unlike SetDataSource, this setter only asks the group to refresh; the new
-                    // source is not passed to it here.
+                    // Like SetDataSource, this setter passes the new source to the group and
+                    // asks it to refresh.
                     if (_Valor != null)
+                    {
+                        ((PGGrupoRadioButtons)_Valor).SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);
                         ((PGGrupoRadioButtons)_Valor).ActualizarDataSource();
+                    }
                 }
             }
             
@@ -204,7 +208,10 @@ namespace PelveBex
                 {
                     _DisplayMember = new BindingMemberInfo(value);
                     if (_Valor != null)
+                    {
+                        ((PGGrupoRadioButtons)_Valor).SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);
                         ((PGGrupoRadioButtons)_Valor).ActualizarDataSource();
+                    }
                 }
             }
             /// <summary>
@@ -218,7 +225,10 @@ namespace PelveBex
                 {
                     _ValueMember = new BindingMemberInfo(value);
                     if (_Valor != null)
+                    {
+                        ((PGGrupoRadioButtons)_Valor).SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);
                         ((PGGrupoRadioButtons)_Valor).ActualizarDataSource();
+                    }
                 }
             }
         }
