@@ -154,12 +154,12 @@ namespace PelveBex.Clases.Areas.PGBuscador
                 else
                 {
                     // With separate start and end columns a record matches when its interval
-                    // overlaps the range, written as NOT(start >= Hasta OR end < Desde). A start
-                    // equal to Hasta is therefore excluded.
+                    // overlaps the range, written as NOT(start > Hasta OR end < Desde). A start
+                    // equal to Hasta is therefore included.
                     condicion += " NOT (";
 
                     if (rango.Hasta.HasValue)
-                        condicion += PGCampoBusqueda_Fecha.CondicionFechaSQL(this.Campo, rango.Hasta.Value, Formato, PGCampoBusqueda.TipoOperadorCampoBusqueda.MayorIgual);
+                        condicion += PGCampoBusqueda_Fecha.CondicionFechaSQL(this.Campo, rango.Hasta.Value, Formato, PGCampoBusqueda.TipoOperadorCampoBusqueda.Mayor);
                     if (rango.Desde.HasValue)
                     {
                         if (rango.Hasta.HasValue)
