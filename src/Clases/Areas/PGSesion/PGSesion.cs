@@ -472,12 +472,13 @@ namespace PelveBex.Clases.Areas.PGSesion
                 // is empty.
                 if (String.IsNullOrEmpty(login)) throw new Exception("El login introducido está vacío");
                 // The row is found by the login held in the session, not by IDUsuario. After the
-                // change the session's _Login still holds the old value.
+                // change the session's _Login holds the new value.
                 var usuario = bd.PGT_Usuarios.FirstOrDefault(u => u.Login == _Login);
                 if (usuario == null) throw new Exception("No se ha encontrado ningún usuario con el login introducido");
                 usuario.Login = login;
                 usuario.Password = PGContraseña.Encriptar(password);
                 bd.SubmitChanges();
+                _Login = login;
             }
         }
 
