@@ -559,10 +559,10 @@ namespace PelveBex.Controles {
         /// <param name="config">Configuración</param>
         public void EscribirValoresBusqueda(PGConfigBuscador config) {
             Int32 n = 0;
-            // Positions here count fields with Mostrar, not Configurable, so the n-th shown field
-            // goes to the n-th entry of GestorClase.
+            // Positions here count fields with Configurable, as when the controls were created, so
+            // the n-th configurable field goes to the n-th entry of GestorClase.
             foreach (PGCampoBusqueda campo in config.CamposBusqueda) {
-                if (campo.Mostrar) {
+                if (campo.Configurable) {
                     _GCCamposBusqueda[n].Valor = campo.Valor;
                     n++;
                 }
