@@ -55,11 +55,21 @@ namespace PelveBex
 
         private static string GetEnumDescription(Enum value)
         {
-            DescriptionAttribute[] atts = (DescriptionAttribute[])value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), false);
+            FieldInfo field = value.GetType().GetField(value.ToString());
+            if (field == null)
+                return null;
+            DescriptionAttribute[] atts = (DescriptionAttribute[])field.GetCustomAttributes(typeof(DescriptionAttribute), false);
             if (atts != null && atts.Length > 0)
                 return atts[0].Description;
             else
-                return value.ToString();
+                return null;
+        }
+
+        private static ulong ToUInt64Bits(Object value)
+        {
+            if (Convert.GetTypeCode(value) == TypeCode.UInt64)
+                return Convert.ToUInt64(value);
+            return unchecked((ulong)Convert.ToInt64(value));
         }
 
         private static bool IsSingleBitValue(ulong value)
@@ -83,11 +93,11 @@ namespace PelveBex
             }
 
             Array values = System.Enum.GetValues(value.GetType());
-            ulong candidate = Convert.ToUInt32(value);
+            ulong candidate = ToUInt64Bits(value);
             string text = null;
             foreach (Object item in values)
             {
-                ulong itemValue = Convert.ToUInt32(item);
+                ulong itemValue = ToUInt64Bits(item);
                 if (IsSingleBitValue(itemValue) && (itemValue & candidate) == itemValue)
                 {
                     string valueText = GetValueText(item);
