@@ -272,7 +272,7 @@ namespace PelveBex
                     case PGFormatoFecha.Dia_Mes:
                         // Day and month only: the year is fixed to 1900 so the values can be
                         // compared.
-                        return new DateTime(añoInicialNormalizado, fechaDT.Month, fechaDT.Day, horaNormalizado, minutoNormalizado, segundoNormalizado, milisegundoNormalizado);
+                        return new DateTime(añoInicialNormalizado, fechaDT.Month, Math.Min(fechaDT.Day, DateTime.DaysInMonth(añoInicialNormalizado, fechaDT.Month)), horaNormalizado, minutoNormalizado, segundoNormalizado, milisegundoNormalizado);
                     case PGFormatoFecha.DiaSemana:
                         // Weekday and hour-minute formats are returned unchanged, with no
                         // normalising.
