@@ -54,11 +54,11 @@ namespace PelveBex.GestorClase_Design
         }
 
         /// <summary>
-        /// With None, EditValue is never started from the property grid's button.
+        /// DropDown shows the property grid's button that starts EditValue.
         /// </summary>
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
         {
-            return UITypeEditorEditStyle.None;
+            return UITypeEditorEditStyle.DropDown;
         }
     }
 }
