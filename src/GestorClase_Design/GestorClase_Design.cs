@@ -170,12 +170,15 @@ namespace PelveBex.GestorClase_Design
                     // Repainting is suspended so the panel does not redraw after each field is
                     // rebuilt; an exception in between leaves it suspended.
                     Gestor.SuspenderRepintado = true;
-                    // The new source is assigned only when the user agrees to rebuild; answering
-                    // No leaves OrigenDatos unchanged, yet the change notification below still
-                    // fires.
+                    // The new source is assigned here before rebuilding; answering No assigns it
+                    // without rebuilding, and the change notification below fires either way.
                     Gestor.OrigenDatos = Selector.OrigenDatos;                                        
                     Gestor.ActualizarEstructura();
                     Gestor.SuspenderRepintado = false;
+                }
+                else
+                {
+                    Gestor.OrigenDatos = Selector.OrigenDatos;
                 }
                 IComponentChangeService srv = this.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
                 // Notifying the designer on the configuration object marks the form dirty so the
