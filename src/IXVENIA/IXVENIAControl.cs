@@ -440,8 +440,15 @@ namespace PelveBex.IXVENIA
                         // Width and height are floored at 5 after every handle drag. The Shift
                         // aspect fix runs after this floor.
                         float minTam = 5;
+                        float anchoPrevio = _ElementoCursorPulsado.Objeto.Ancho;
+                        float altoPrevio = _ElementoCursorPulsado.Objeto.Alto;
                         _ElementoCursorPulsado.Objeto.Ancho = Math.Max(_ElementoCursorPulsado.Objeto.Ancho, minTam);
                         _ElementoCursorPulsado.Objeto.Alto = Math.Max(_ElementoCursorPulsado.Objeto.Alto, minTam);
+                        var cm = _ElementoCursorPulsado.ControlManipulacion;
+                        if (cm == IXVENIAEscena.TipoControlManipulacion.O || cm == IXVENIAEscena.TipoControlManipulacion.SO || cm == IXVENIAEscena.TipoControlManipulacion.NO)
+                            _ElementoCursorPulsado.Objeto.X -= _ElementoCursorPulsado.Objeto.Ancho - anchoPrevio;
+                        if (cm == IXVENIAEscena.TipoControlManipulacion.N || cm == IXVENIAEscena.TipoControlManipulacion.NE || cm == IXVENIAEscena.TipoControlManipulacion.NO)
+                            _ElementoCursorPulsado.Objeto.Y -= _ElementoCursorPulsado.Objeto.Alto - altoPrevio;
 
                         if (ModifierKeys == Keys.Shift)
                         {
