@@ -235,11 +235,14 @@ namespace PelveBex.IXVENIA
         {
             if(padre == null)
             {
-                // A null object with a null parent throws here on the Seleccionable assignment.
+                // A null object with a null parent leaves the scene without a root.
                 _ObjetoRaiz = objeto;
                 // A new root inherits the current root-selectability flag; setting the property
                 // later updates the current root as well.
-                _ObjetoRaiz.Seleccionable = _PermitirSeleccionarObjetoRaiz;
+                if (_ObjetoRaiz != null)
+                {
+                    _ObjetoRaiz.Seleccionable = _PermitirSeleccionarObjetoRaiz;
+                }
             }
             else
             {
@@ -381,15 +384,13 @@ namespace PelveBex.IXVENIA
                     // CuadrarSinDeformar returns the largest proportional rectangle of the root
                     // area inside the screen area; its offset is what centres the scene.
                     RectangleF area_normal = PGUtilidades.CuadrarSinDeformar(_ObjetoRaiz.Area, _AreaPantalla);
-                    // CamaraZoomX still holds the previous frame's zoom here, because the width is
-                    // only reassigned two lines below; the camera offset therefore depends on the
-                    // previous draw.
-                    _Camara.X = (-area_normal.X) + _ObjetoRaiz.Area.X * CamaraZoomX;
-                    _Camara.Y = (-area_normal.Y) + _ObjetoRaiz.Area.Y * CamaraZoomY;
                     // Uniform scale: if the root area is 200x100 and the screen 400x400, the
                     // fitted area is 400x200, so both zooms become 2.
                     _Camara.Width = area_normal.Width / _ObjetoRaiz.Area.Width;
                     _Camara.Height = area_normal.Height / _ObjetoRaiz.Area.Height;
+                    // The zoom is assigned above, so the camera offset uses the zoom of this draw.
+                    _Camara.X = (-area_normal.X) + _ObjetoRaiz.Area.X * CamaraZoomX;
+                    _Camara.Y = (-area_normal.Y) + _ObjetoRaiz.Area.Y * CamaraZoomY;
 
                 }
             }
