@@ -163,8 +163,8 @@ namespace PelveBex.IXVENIA
                     _TempMatrizObjeto.Translate(_Area.Location.X, _Area.Location.Y, MatrixOrder.Append);
                     // The rotation pivot is the area's centre in parent coordinates, so rotating
                     // never moves the centre of the item.
-                    _TempMatrizObjeto.RotateAt(_Angulo, new PointF(_Area.Location.X + Centro.X,
-                                                                 _Area.Location.Y + Centro.Y), MatrixOrder.Append);
+                    _TempMatrizObjeto.RotateAt(_Angulo, new PointF(_Area.Location.X + Centro.X / ZoomX,
+                                                                 _Area.Location.Y + Centro.Y / ZoomY), MatrixOrder.Append);
                     // Prepended, so scaling by 1/zoom happens first, in local units; this cancels
                     // the viewer zoom and keeps the item the same size in pixels. With zoom 2 a
                     // 100-unit width draws as 100 pixels.
@@ -389,10 +389,10 @@ namespace PelveBex.IXVENIA
             get
             {
                 return new PointF[] {
-                    PuntoObjetoAPixel(new PointF(X,Y)),
-                    PuntoObjetoAPixel(new PointF(X+Ancho,Y)),
-                    PuntoObjetoAPixel(new PointF(X+Ancho,Y+Alto)),
-                    PuntoObjetoAPixel(new PointF(X,Y+Alto))
+                    PuntoObjetoAPixel(new PointF(0,0)),
+                    PuntoObjetoAPixel(new PointF(Ancho,0)),
+                    PuntoObjetoAPixel(new PointF(Ancho,Alto)),
+                    PuntoObjetoAPixel(new PointF(0,Alto))
                 };
             }
 
@@ -597,9 +597,9 @@ namespace PelveBex.IXVENIA
 
         public IEnumerable<IXVENIAObjeto> DescendientesZInverso
         {
-            // Deepest items first and highest Z first, the reverse of drawing order, so the
-            // topmost item is found first in hit testing.
-            get { return HijosZInverso.SelectMany(h => h.DescendientesZInverso).Union(HijosZInverso); }
+            // Each child's descendants before the child and highest Z first, the reverse of
+            // drawing order, so the topmost item is found first in hit testing.
+            get { return HijosZInverso.SelectMany(h => h.DescendientesZInverso.Union(new[] { h })); }
         }
 
         public IEnumerable<IXVENIAObjeto> Ascendientes
