@@ -95,7 +95,15 @@ namespace PelveBex
             // Llamar a la conexion sincrona
             EstadoConexion = TEstadoConexion.Conectando;
 
-            _ClienteTCP.Connect(dirServidor.IP, dirServidor.Puerto);
+            try
+            {
+                _ClienteTCP.Connect(dirServidor.IP, dirServidor.Puerto);
+            }
+            catch
+            {
+                EstadoConexion = TEstadoConexion.Desconectado;
+                throw;
+            }
 
             // Arrancar thread de escucha
             _ThreadEscucha = new Thread(EscucharThread);
@@ -710,6 +718,11 @@ namespace PelveBex
 
             foreach (DestinoEventoTCP de in _Destinos.Values.ToList<DestinoEventoTCP>())
                 de.Thread.Abort();
+
+            lock (this)
+            {
+                _Destinos.Clear();
+            }
 
 
 
