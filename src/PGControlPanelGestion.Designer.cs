@@ -8,6 +8,7 @@ namespace PelveBex.Controles
     public class PGControlPanelGestion : UserControl
     {
         private bool _SoloLectura = false;
+        private readonly Dictionary<ComponentFactory.Krypton.Toolkit.ButtonSpecAny, ComponentFactory.Krypton.Toolkit.ButtonEnabled> _EstadosPrevios = new Dictionary<ComponentFactory.Krypton.Toolkit.ButtonSpecAny, ComponentFactory.Krypton.Toolkit.ButtonEnabled>();
 
         /// <summary>
         /// Required designer variable.
@@ -115,16 +116,21 @@ namespace PelveBex.Controles
             get => _SoloLectura;
             set
             {
+                bool anterior = _SoloLectura;
                 _SoloLectura = value;
                 foreach (ComponentFactory.Krypton.Toolkit.ButtonSpecAny b in _Cabecera.ButtonSpecs)
                 {
                     if (value)
                     {
+                        if (!anterior)
+                        {
+                            _EstadosPrevios[b] = b.Enabled;
+                        }
                         b.Enabled = ComponentFactory.Krypton.Toolkit.ButtonEnabled.False;
                     }
-                    else
+                    else if (anterior)
                     {
-                        b.Enabled = ComponentFactory.Krypton.Toolkit.ButtonEnabled.True;
+                        b.Enabled = _EstadosPrevios.TryGetValue(b, out ComponentFactory.Krypton.Toolkit.ButtonEnabled estado) ? estado : ComponentFactory.Krypton.Toolkit.ButtonEnabled.True;
                     }
                 }
             }
