@@ -118,6 +118,7 @@ namespace PelveBex
             _TimerAnimacion.Interval = 20;
             _TimerAnimacion.Start();
             _TimerAnimacion.Tick += new EventHandler(_TimerAnimacion_Tick);
+            this.Disposed += (s, e) => { _TimerAnimacion.Stop(); _TimerAnimacion.Dispose(); };
         }
         /// <summary>
         /// Control de el timer lo ejecuta desde el hilo principal asegurando la seguridad del mismo
