@@ -563,20 +563,17 @@ namespace PelveBex
                 }
                 else 
                 {
-                    if (OnAceptar != null)
-                    {
-                        if (OnAceptar(this) == false)
-                            e.Cancel = true;
-                        else
-                            this.DialogResult = DialogResult.OK;
-                    }
+                    if (OnAceptar == null || OnAceptar(this))
+                        this.DialogResult = DialogResult.OK;
+                    else
+                        e.Cancel = true;
                 }
             }
             else
             {
                 // Without the question, any close not accepted (cross button, Escape, Atras,
                 // Siguiente) still goes through OnCancelar, which can veto it.
-                if (this.DialogResult != DialogResult.OK)
+                if (this.DialogResult != DialogResult.OK && _BotonPulsado != TBoton.Cancelar)
                     if (OnCancelar != null)
                     {
                         if (OnCancelar(this) == false)
