@@ -442,7 +442,7 @@ namespace PelveBex
                     _SWControlVersiones.UltimaVersionDisponibleCompleted += _SWControlVersiones_UltimaVersionDisponibleCompleted;
                     _SWControlVersiones.CombrobarForzarActualizacionCompleted += _SWControlVersiones_CombrobarForzarActualizacionCompleted;
 
-                    _SWControlVersiones.CombrobarForzarActualizacion(_MAC);
+                    _SWControlVersiones.CombrobarForzarActualizacionAsync(_MAC, this);
 
                 }
                 catch (Exception exc)

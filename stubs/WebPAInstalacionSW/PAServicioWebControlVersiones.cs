@@ -96,15 +96,7 @@ namespace PelveBex.WebPAInstalacionSW
         public event UltimaVersionDisponibleCompletedEventHandler UltimaVersionDisponibleCompleted;
 
         /// <summary>
-        /// Indica si hay que forzar la actualización de la instalación. Siempre false.
-        /// </summary>
-        public bool CombrobarForzarActualizacion(string mac)
-        {
-            return false;
-        }
-
-        /// <summary>
-        /// Versión asíncrona de CombrobarForzarActualizacion: avisa enseguida con false.
+        /// Indica si hay que forzar la actualización de la instalación: avisa enseguida con false.
         /// </summary>
         public void CombrobarForzarActualizacionAsync(string mac, object userState)
         {
