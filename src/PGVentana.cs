@@ -589,7 +589,7 @@ namespace PelveBex
                 {
                     // Selecting a hidden page is ignored; the value must already be in Categorias
                     // and have a page, or Pagina is dereferenced while null.
-                    if (((Control)value.Pagina).Visible)
+                    if (value.Pagina.LastVisibleSet)
                     {
                         _Tab.SelectedIndex = Categorias.IndexOf(value);
                     }
@@ -756,10 +756,7 @@ namespace PelveBex
                 _SoloLectura = value;
                 foreach (var categ in _Categorias)
                 {
-                    if (categ.Panel != null)
-                    {
-                        PGUtilidades.SoloLecturaContenedor(categ.Panel, _SoloLectura);
-                    }
+                    categ.SoloLectura = _SoloLectura;
                 }
             }
         }
@@ -786,7 +783,7 @@ namespace PelveBex
                 // Top, the add order puts the banner above the header.
                 if (value == "")
                 {
-                    if (_CabeceraTextoEspecial.Visible)
+                    if (this.Controls.Contains(_CabeceraTextoEspecial))
                     {
                         this.Controls.Remove(_CabeceraTextoEspecial);
                         _CabeceraTextoEspecial.Visible = false;
@@ -795,7 +792,7 @@ namespace PelveBex
                 else
                 {
 
-                    if (!_CabeceraTextoEspecial.Visible)
+                    if (!this.Controls.Contains(_CabeceraTextoEspecial))
                     {
                         this.Controls.Remove(_GPCabecera);
                         _CabeceraTextoEspecial.Visible = true;
