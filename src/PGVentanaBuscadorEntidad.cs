@@ -163,9 +163,12 @@ namespace PelveBex
 
 			if (!ModoVisualizacionActual.PermiteImprimir)
 			{
-				// Falls back to the report mode for printing; if no such mode is configured this
-				// is null.
-				ModoVisualizacionActual = Configuracion.ModosVisualizacion.FirstOrDefault(m => m.GetType() == typeof(PGModoVisualizacionBuscador_Report));
+				// Falls back to the report mode for printing; if no such mode is configured nothing
+				// is printed.
+				var modoReport = Configuracion.ModosVisualizacion.FirstOrDefault(m => m.GetType() == typeof(PGModoVisualizacionBuscador_Report));
+				if (modoReport == null)
+					return;
+				ModoVisualizacionActual = modoReport;
 			}
 			ModoVisualizacionActual.Imprimir();
 		}
