@@ -194,7 +194,7 @@ namespace PelveBex
             if (ID != null)
             {
                 // The ID is copied before deleting because the entity may no longer report it
-                // afterwards, and the notification below needs it.
+                // afterwards, and the audit row and the notification below need it.
                 int id = ID.Value;
 
                 bool ok;
@@ -207,25 +207,22 @@ namespace PelveBex
                     // true.
                     if (ok && ContenedorCliente.ConfiguracionNucleo.ActivarAuditoria)
                     {
-                        if (ID != null)
+                        int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this)?.ID ?? 0;
+                        if (ContenedorCliente.Sesion._ApartadosAuditables.Contains(apartado))
                         {
-                            int apartado = PGFContenedorCliente._VentanaPrincipal.ApartadoDeVentana(this)?.ID ?? 0;
-                            if (ContenedorCliente.Sesion._ApartadosAuditables.Contains(apartado))
+                            using (BDDataContext BD = new BDDataContext())
                             {
-                                using (BDDataContext BD = new BDDataContext())
+                                PGT_AccionAuditoriaEntidad accion = new PGT_AccionAuditoriaEntidad()
                                 {
-                                    PGT_AccionAuditoriaEntidad accion = new PGT_AccionAuditoriaEntidad()
-                                    {
-                                        IDApartado = apartado,
-                                        IDEntidad = ID.Value,
-                                        IDTipoAccionEntidad = 3,
-                                        IDUsuario = ContenedorCliente.Sesion.IDUsuario,
-                                        Fecha = DateTime.Now,
-                                        Entidad = Entidad.NombreElemento
-                                    };
-                                    BD.PGT_AccionAuditoriaEntidads.InsertOnSubmit(accion);
-                                    BD.SubmitChanges();
-                                }
+                                    IDApartado = apartado,
+                                    IDEntidad = id,
+                                    IDTipoAccionEntidad = 3,
+                                    IDUsuario = ContenedorCliente.Sesion.IDUsuario,
+                                    Fecha = DateTime.Now,
+                                    Entidad = Entidad.NombreElemento
+                                };
+                                BD.PGT_AccionAuditoriaEntidads.InsertOnSubmit(accion);
+                                BD.SubmitChanges();
                             }
                         }
                     }
