@@ -137,10 +137,11 @@ namespace PelveBex
 			// the whole list from the session.
 			_FLModulos.Controls.Clear();
 
-			// With no session the panel is left empty and layout stays suspended, since the early
-			// return skips ResumeLayout.
+			// With no session the panel is left empty and layout is resumed before the early
+			// return.
 			if (ContenedorCliente.Sesion == null)
 			{
+				_FLModulos.ResumeLayout();
 				return;
 			}
 
