@@ -107,27 +107,27 @@ namespace PelveBex
         private void ExportToCSV_Click(object sender, EventArgs e)
         {
             // Se exporta una copia: la tabla la siguen usando la ventana y la rejilla
-            DataTable _TableResultados = this._TableResultados.Copy();
+            DataTable tablaExportar = _TableResultados.Copy();
             // quitar campos no visibles y renombrarlos
             for (int i = _ConfiguracionBuscador.CamposResultado.Count-1; i >=0; i--)
             {
                 PGCampoResultado c = _ConfiguracionBuscador.CamposResultado[i];
-                int colTabla = _TableResultados.Columns.IndexOf(c.Campo);
+                int colTabla = tablaExportar.Columns.IndexOf(c.Campo);
                 if (colTabla < 0)
                     continue;
 
                 if (!c.Mostrar)
                 {
-                    _TableResultados.Columns.RemoveAt(colTabla);
+                    tablaExportar.Columns.RemoveAt(colTabla);
                 }
                 else
                 {
-                    _TableResultados.Columns[colTabla].ColumnName = c.Titulo;
+                    tablaExportar.Columns[colTabla].ColumnName = c.Titulo;
                 }
             }
             var exportador = new ExportarACSV();
             exportador.Separador = "\t";
-            exportador.GuardarDataTableEnFichero(_TableResultados, _ConfiguracionBuscador.Titulo, true);
+            exportador.GuardarDataTableEnFichero(tablaExportar, _ConfiguracionBuscador.Titulo, true);
         }
 
         private void Report_ReportError(object sender, ReportErrorEventArgs e)
