@@ -175,6 +175,24 @@ namespace PelveBex.Tests
         }
 
         [Fact]
+        public void Sesion_CambiaElLoginYDespuesLaContraseña_DelMismoUsuario()
+        {
+            var usuario = new PGT_Usuario { Login = "pepe", Password = PGContraseña.Encriptar("uno") };
+            using (var bd = new BDDataContext())
+            {
+                bd.PGT_Usuarios.InsertOnSubmit(usuario);
+                bd.SubmitChanges();
+            }
+            PGSesion sesion = PGSesion.IniciarSesion("pepe", "uno", new PGLicencia());
+
+            sesion.ModificarInfoAcceso("jose", "dos");
+            sesion.ModificarInfoAcceso("tres");
+
+            Assert.Equal(usuario.ID, PGSesion.ComprobarLogin("jose", "tres"));
+            Assert.Equal(1, PGSesion.ComprobarLogin("admin", "admin"));
+        }
+
+        [Fact]
         public void Sesion_ModuloLicenciado_ConSusApartadosEInformes()
         {
             // Un módulo con dos apartados y una vista con un informe, y otro módulo sin licencia.

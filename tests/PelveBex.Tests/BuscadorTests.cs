@@ -68,6 +68,10 @@ namespace PelveBex.Tests
                 Assert.Equal("((([Alta] >= '2024-01-01T00:00:00.000' AND [Alta] <= '2024-03-20T00:00:00.000')))",
                     Condicion(new PGCampoBusqueda_RangoFecha("Alta", "Alta", null, PGCampoBusqueda.TipoOperadorCampoBusqueda.PorDefecto, PGFormatoFecha.Fecha),
                         new PGRangoFecha(new DateTime(2024, 1, 1), new DateTime(2024, 3, 20))));
+                // Con columnas de inicio y fin el rango también incluye sus dos extremos: sale lo que empieza el último día
+                Assert.Equal("((( NOT ([Inicio] > '2024-03-20T00:00:00.000' OR [Fin] < '2024-01-01T00:00:00.000'))))",
+                    Condicion(new PGCampoBusqueda_RangoFecha("Inicio", "Periodo", null, PGCampoBusqueda.TipoOperadorCampoBusqueda.PorDefecto, PGFormatoFecha.Fecha) { CampoFechaFin = "Fin" },
+                        new PGRangoFecha(new DateTime(2024, 1, 1), new DateTime(2024, 3, 20))));
                 // Las variables de la consulta (@RANGO_INI/_FIN, @FECHAINI) se escriben igual: la fila sale solo si los literales son ISO
                 var cfg = new BuscadorPrueba { VistaSQL = "SELECT 1 AS ID WHERE @RANGO_INI = '2024-01-01T00:00:00.000' AND @RANGO_FIN = '2024-03-20T00:00:00.000' AND @FECHAINI = '2024-03-20T00:00:00.000'" };
                 cfg.CamposBusqueda.Add(new PGCampoBusqueda_RangoFecha("@RANGO", "Rango", new PGRangoFecha(new DateTime(2024, 1, 1), new DateTime(2024, 3, 20))));

@@ -43,6 +43,15 @@ namespace PelveBex.Tests
         public string Notas { get; set; } = "nota";
     }
 
+    public class FichaDeSoloLectura
+    {
+        [Color, System.ComponentModel.ReadOnly(true)]
+        public string Tono { get; set; } = "FF2E8B57";
+
+        [System.ComponentModel.ReadOnly(true)]
+        public List<string> Notas { get; set; } = new List<string> { "a" };
+    }
+
     public class GestorClaseTests
     {
         /// <summary>
@@ -213,6 +222,34 @@ namespace PelveBex.Tests
                 Assert.Equal("nota", gestor["Notas"].Valor);
                 Assert.True(gestor.ValidarCampos());
             }
+        }
+
+        private static IEnumerable<Control> Descendientes(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendientes(c)));
+        }
+
+        [Fact]
+        public void SoloLectura_DeLaPropiedadDejaSinEditarColorYLista()
+        {
+            using (Form ventana = new Form { Width = 800, Height = 600 })
+            {
+                GestorClase gestor = new GestorClase { Dock = DockStyle.Fill };
+                ventana.Controls.Add(gestor);
+                gestor.OrigenDatos = new GestorClase.OrigenDatos_Objeto(new FichaDeSoloLectura());
+                gestor.RegenerarConfiguracionDefecto();
+
+                List<Control> controles = Descendientes(gestor).ToList();
+                Assert.False(controles.OfType<ComponentFactory.Krypton.Toolkit.KryptonColorButton>().Single().Enabled);
+                Assert.False(controles.OfType<Controles.ControlCampoLista>().Single().Enabled);
+            }
+        }
+
+        [Fact]
+        public void Valores_ColorEnTextoAntesDeLosControlesY29DeFebreroSinAño()
+        {
+            Assert.Equal("FF2E8B57", new GestorClase.CampoColor { Valor = "FF2E8B57" }.Valor);
+            Assert.Equal(new DateTime(1900, 2, 28), GestorClase.CampoFecha.ProcesarFecha(new DateTime(2024, 2, 29), PGFormatoFecha.Dia_Mes, false));
         }
     }
 }

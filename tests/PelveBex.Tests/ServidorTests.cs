@@ -90,9 +90,11 @@ namespace PelveBex.Tests
                     s.EnviarEnvento(direccion, new PGEvento_InformarConexionBD { CadenaConexion = "cadena" });
             };
             cliente.EventoRecibido += (c, evento) => { lock (enCliente) enCliente.Add(evento); };
-            servidor.IniciarServidor(puerto);
             try
             {
+                // Sin servidor la conexión falla, y el cliente puede volver a intentarla.
+                Assert.ThrowsAny<SocketException>(() => cliente.ConectarSincrono(PGDireccionTCP.LocalHost(puerto)));
+                servidor.IniciarServidor(puerto);
                 cliente.ConectarSincrono(PGDireccionTCP.LocalHost(puerto));
                 Assert.True(Esperar(() => servidor.ClientesConectados.Count == 1));
                 cliente.EnviarEvento(new PGEvento_Timer10s { Iteracion = 2 });
@@ -108,6 +110,37 @@ namespace PelveBex.Tests
                 servidor.FinalizarServidor();
             }
         }
+
+        [Fact]
+        public void EnviadorEventosTCP_TrasFinalizarVuelveAEnviarAlMismoDestino()
+        {
+            int puerto = PuertoLibre();
+            var servidor = new PGServidorEventosTCP();
+            var enviador = new PGEnviadorEventosTCP();
+            var recibidos = new List<PGEvento>();
+            servidor.EventoRecibido += (s, direccion, evento) => { lock (recibidos) recibidos.Add(evento); };
+            servidor.IniciarServidor(puerto);
+            var primera = new TcpClient("127.0.0.1", puerto);
+            var segunda = new TcpClient();
+            try
+            {
+                enviador.EnviarEvento(primera, new PGEvento_Timer10s { Iteracion = 1 });
+                Assert.True(Esperar(() => { lock (recibidos) return recibidos.Count == 1; }));
+                enviador.Finalizar();
+                primera.Close();
+
+                segunda.Connect("127.0.0.1", puerto);
+                enviador.EnviarEvento(segunda, new PGEvento_Timer10s { Iteracion = 2 });
+                Assert.True(Esperar(() => { lock (recibidos) return recibidos.Count == 2; }));
+            }
+            finally
+            {
+                enviador.Finalizar();
+                segunda.Close();
+                servidor.FinalizarServidor();
+            }
+        }
+
         class ContenedorPrueba : PGIContenedorServidor
         {
             public List<PGServicio.TipoEstadoServicio> Estados = new List<PGServicio.TipoEstadoServicio>();
