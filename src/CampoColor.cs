@@ -147,7 +147,7 @@ namespace PelveBex
                 // The swatch is 50 pixels narrower and 10 shorter than the button; a button
                 // narrower than 51 pixels or lower than 11 makes this throw.
                 Bitmap bt = new System.Drawing.Bitmap(box.Width - 50, box.Height - 10);
-                box.Values.Image = (Image)bt;
+                box.Values.Image = bt;
 
                 box.Validated += new EventHandler(ActualizaDato);
                 box.Validating += new CancelEventHandler(Validar);
@@ -189,7 +189,7 @@ namespace PelveBex
                     // Always returns an X8 hex string; an unset value gives the ARGB of
                     // default(Color), which is zero, as "00000000".
                     if (_Valor != null)
-                        return ((Color)((KryptonColorButton)_Valor).SelectedColor).ToArgb().ToString("X8");
+                        return ((KryptonColorButton)_Valor).SelectedColor.ToArgb().ToString("X8");
                     else
                     {
                         if (_ValorInicial is Int32)
@@ -197,7 +197,7 @@ namespace PelveBex
                         if (_ValorInicial is string)
                             return Int32.Parse((string)_ValorInicial, NumberStyles.HexNumber).ToString("X8");
                         if (!(_ValorInicial is Color))
-                            return ((Color)default(Color)).ToArgb().ToString("X8");
+                            return default(Color).ToArgb().ToString("X8");
 
                         return ((Color)_ValorInicial).ToArgb().ToString("X8");
                     }
@@ -209,7 +209,7 @@ namespace PelveBex
                         // Accepts a Color, an ARGB Int32 or a hex string; null and any other type
                         // fall back to default(Color). A malformed string throws from Int32.Parse.
                         if (value == null)
-                            ((KryptonColorButton)_Valor).SelectedColor = (Color)default(Color);
+                            ((KryptonColorButton)_Valor).SelectedColor = default(Color);
                         else
                             if (value.GetType() == typeof(Color))
                                 ((KryptonColorButton)_Valor).SelectedColor = (Color)value;
@@ -220,7 +220,7 @@ namespace PelveBex
                                     if (value.GetType() == typeof(String))
                                         ((KryptonColorButton)_Valor).SelectedColor = Color.FromArgb(Int32.Parse((string)value, NumberStyles.HexNumber));
                                     else
-                                        ((KryptonColorButton)_Valor).SelectedColor = (Color)default(Color);
+                                        ((KryptonColorButton)_Valor).SelectedColor = default(Color);
                     }
                     else
                     {
