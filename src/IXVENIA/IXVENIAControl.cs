@@ -383,10 +383,6 @@ namespace PelveBex.IXVENIA
                         // The aspect ratio is captured before resizing so Shift can restore it
                         // below.
                         float fAS = o.Ancho / o.Alto;
-                        PointF pan = o.PuntoObjetoAPixel(new PointF(o.X, o.Y));
-                        PointF panx = o.PuntoObjetoAPixel(new PointF(o.X + o.Ancho, o.Y));
-                        PointF pany = o.PuntoObjetoAPixel(new PointF(o.X, o.Y + o.Alto));
-                        PointF panxy = o.PuntoObjetoAPixel(new PointF(o.X + o.Ancho, o.Y + o.Alto));
 
                         if (_ElementoCursorPulsado.ControlManipulacion == IXVENIAEscena.TipoControlManipulacion.E)
                         {
