@@ -375,13 +375,13 @@ namespace PelveBex
                                           where (x.Name == "ToString")
                                           select (MethodInfo)x;
 
-                            foreach (MethodInfo metodoFoat in metodos)
+                            foreach (MethodInfo metodoToString in metodos)
                             {
-                                ParameterInfo[] pi = metodoFoat.GetParameters();
+                                ParameterInfo[] pi = metodoToString.GetParameters();
                                 if (pi.Length == 1 && pi[0].ParameterType == typeof(string))
                                 {
                                     // Invokes method with the parameters
-                                    ((KryptonTextBox)this._Valor).Text = ((string)metodoFoat.Invoke(value, new object[] { this._Formato }));
+                                    ((KryptonTextBox)this._Valor).Text = ((string)metodoToString.Invoke(value, new object[] { this._Formato }));
                                     return;
                                 }
                             }
@@ -692,13 +692,13 @@ namespace PelveBex
                                           where (x.Name == "ToString")
                                           select (MethodInfo)x;
 
-                            foreach (MethodInfo metodoFoat in metodos)
+                            foreach (MethodInfo metodoToString in metodos)
                             {
-                                ParameterInfo[] pi = metodoFoat.GetParameters();
+                                ParameterInfo[] pi = metodoToString.GetParameters();
                                 if (pi.Length == 1 && pi[0].ParameterType == typeof(string))
                                 {
                                     // Invokes method with the parameters
-                                    ((KryptonWrapLabel)this._Valor).Text = ((string)metodoFoat.Invoke(value, new object[] { this._Formato }));
+                                    ((KryptonWrapLabel)this._Valor).Text = ((string)metodoToString.Invoke(value, new object[] { this._Formato }));
                                     return;
                                 }
                             }

@@ -771,15 +771,15 @@ namespace PelveBex
 
             }
 
-            Dictionary<int, List<string>> resultadoActuaclizacion = new Dictionary<int, List<string>>();
+            Dictionary<int, List<string>> resultadoActualizacion = new Dictionary<int, List<string>>();
 
             InterfazBD.GestionBD.ObtenerParametrosConexionDeCadena(BD.Properties.Settings.Default.ConexionBD, out ServidorMasterBD, out BaseDatosBD, out UsuarioBD, out ClaveBD);
-            bool resultado = InterfazBD.GestionBD.ActualizarBD(ServidorMasterBD, BaseDatosBD, UsuarioBD, ClaveBD, out resultadoActuaclizacion);
+            bool resultado = InterfazBD.GestionBD.ActualizarBD(ServidorMasterBD, BaseDatosBD, UsuarioBD, ClaveBD, out resultadoActualizacion);
             string msg = "";
             if (resultado) msg = "Actualización Correcta - ";
             else
                 msg = "ERROR - ";
-            foreach (KeyValuePair<int, List<string>> par in resultadoActuaclizacion)
+            foreach (KeyValuePair<int, List<string>> par in resultadoActualizacion)
             {
                 msg += "VERSION " + par.Key.ToString();
 
@@ -1369,20 +1369,20 @@ namespace PelveBex
             Thread.Sleep(1000);
 
 
-            using (PGEspera watingForm = new PGEspera(this))
+            using (PGEspera ventanaEspera = new PGEspera(this))
             {
-                watingForm.Progreso.Modo = PGControlProgreso.ModoProgreso.Progreso;
-                watingForm.Progreso.ValorMaximo = intentos;
-                watingForm.Texto = Properties.Resources.PGFContenedorServidor_FinalizandoServicios + "..";
-                watingForm.MostrarBoton = true;
-                watingForm.BotonPulsado += Finalizando_Espera_BotonPulsado;
-                watingForm.TextoBoton = Properties.Resources.PGFContenedorServidor_AbortarServicios;
-                watingForm.Mostrar();
+                ventanaEspera.Progreso.Modo = PGControlProgreso.ModoProgreso.Progreso;
+                ventanaEspera.Progreso.ValorMaximo = intentos;
+                ventanaEspera.Texto = Properties.Resources.PGFContenedorServidor_FinalizandoServicios + "..";
+                ventanaEspera.MostrarBoton = true;
+                ventanaEspera.BotonPulsado += Finalizando_Espera_BotonPulsado;
+                ventanaEspera.TextoBoton = Properties.Resources.PGFContenedorServidor_AbortarServicios;
+                ventanaEspera.Mostrar();
 
 
                 for (int i = 0; i < intentos; i++)
                 {
-                    watingForm.Progreso.ValorActual++;
+                    ventanaEspera.Progreso.ValorActual++;
 
                     bool todosFinalizados = true;
                     foreach (PGServicio servicio in _Servicios)
@@ -1409,31 +1409,31 @@ namespace PelveBex
 
                     if (todosFinalizados)
                     {
-                        watingForm.Close();
+                        ventanaEspera.Close();
                         return;
                     }
                     Thread.Sleep(_TiempoEsperaFinalizaciónMS);
 
                 }
-                watingForm.Close();
+                ventanaEspera.Close();
                 AbortarServicios();
             }
         }
 
         private void AbortarServicios()
         {
-            using (PGEspera watingForm = new PGEspera(this))
+            using (PGEspera ventanaEspera = new PGEspera(this))
             {
-                watingForm.Progreso.Modo = PGControlProgreso.ModoProgreso.Progreso;
-                watingForm.Progreso.ValorMaximo = _NIntentosFinalizacionServicio;
-                watingForm.MostrarBoton = false;
-                watingForm.Texto = "Abortando Servicios..";
-                watingForm.Progreso.ValorActual = 0;
-                watingForm.Progreso.ValorMaximo = _Servicios.Count;
+                ventanaEspera.Progreso.Modo = PGControlProgreso.ModoProgreso.Progreso;
+                ventanaEspera.Progreso.ValorMaximo = _NIntentosFinalizacionServicio;
+                ventanaEspera.MostrarBoton = false;
+                ventanaEspera.Texto = "Abortando Servicios..";
+                ventanaEspera.Progreso.ValorActual = 0;
+                ventanaEspera.Progreso.ValorMaximo = _Servicios.Count;
 
                 foreach (PGServicio servicio in _Servicios)
                 {
-                    watingForm.Progreso.ValorActual++;
+                    ventanaEspera.Progreso.ValorActual++;
 
                     Application.DoEvents();
                     if (servicio.EstadoServicio != TipoEstadoServicio.Deshabilitado)
@@ -1441,7 +1441,7 @@ namespace PelveBex
                         AbortarServicio(servicio.IDServicio);
                     }
                 }
-                watingForm.Ocultar();
+                ventanaEspera.Ocultar();
             }
         }
 
@@ -1591,15 +1591,15 @@ namespace PelveBex
             else if (evento is Eventos.PGEvento_SolicitarConexionBD)
             {
 
-                Eventos.PGEvento_SolicitarConexionBD evenetoSCBD = evento as Eventos.PGEvento_SolicitarConexionBD;
+                Eventos.PGEvento_SolicitarConexionBD eventoSolicitud = evento as Eventos.PGEvento_SolicitarConexionBD;
 
-                PGLog.LogInfo("Se ha recibido la petición de conexión de BD de la IP :" + evenetoSCBD.Origen.IP + " y puerto " + evenetoSCBD.Origen.Puerto + ".");
+                PGLog.LogInfo("Se ha recibido la petición de conexión de BD de la IP :" + eventoSolicitud.Origen.IP + " y puerto " + eventoSolicitud.Origen.Puerto + ".");
 
                 Eventos.PGEvento_InformarConexionBD retorno = new Eventos.PGEvento_InformarConexionBD();
                 retorno.CadenaConexion = BD.Properties.Settings.Default.ConexionBD;
                 Eventos.PGEvento_EnviarEventoTCP envioEventoTCP = new Eventos.PGEvento_EnviarEventoTCP();
                 envioEventoTCP.Evento = retorno;
-                envioEventoTCP.DireccionTCP = evenetoSCBD.Origen;
+                envioEventoTCP.DireccionTCP = eventoSolicitud.Origen;
                 EnviarEvento(envioEventoTCP);
 
 

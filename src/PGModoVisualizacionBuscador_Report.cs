@@ -224,7 +224,7 @@ namespace PelveBex
                     // The first existing cell is kept as a template, and a copy is cloned for
                     // every visible field. This works only if the template row has at least one
                     // cell.
-                    XmlNode mystep = tablecell.ChildNodes[0].CloneNode(true);
+                    XmlNode celdaPlantilla = tablecell.ChildNodes[0].CloneNode(true);
 
                     tablecell.RemoveAll();
                     foreach (PGCampoResultado c in _ConfiguracionBuscador.CamposResultado)
@@ -232,7 +232,7 @@ namespace PelveBex
                         if (!c.Mostrar || EsCampoOculto(c))
                             continue;
 
-                        XmlNode step = mystep.CloneNode(true);
+                        XmlNode step = celdaPlantilla.CloneNode(true);
                         XmlNode nodoCampo = step.ChildNodes[0].ChildNodes[0];
                         // Names such as Col_0 and Col_1 keep each textbox name unique across the
                         // report. Duplicate names would make the definition invalid.
@@ -304,14 +304,14 @@ namespace PelveBex
                     int nCampos = 0;
 
                     XmlNode tablecell = n.ChildNodes[0].ChildNodes[0].ChildNodes[0];
-                    XmlNode mystep = tablecell.ChildNodes[0].CloneNode(true);
+                    XmlNode celdaPlantilla = tablecell.ChildNodes[0].CloneNode(true);
 
                     tablecell.RemoveAll();
                     foreach (PGCampoResultado c in _ConfiguracionBuscador.CamposResultado.Where(x => x.Mostrar))
                     {
                         if (EsCampoOculto(c))
                             continue;
-                        XmlNode step = mystep.CloneNode(true);
+                        XmlNode step = celdaPlantilla.CloneNode(true);
                         XmlNode statics = step.ChildNodes[0].ChildNodes[0];
                         statics.Attributes["Name"].Value = "Header_" + nCampos.ToString();
                         foreach (XmlNode v in statics)
@@ -342,14 +342,14 @@ namespace PelveBex
                     int nCampos = 0;
 
                     XmlNode tablecell = n.ChildNodes[0].ChildNodes[0].ChildNodes[0];
-                    XmlNode mystep = tablecell.ChildNodes[0].CloneNode(true);
+                    XmlNode celdaPlantilla = tablecell.ChildNodes[0].CloneNode(true);
 
                     tablecell.RemoveAll();
                     foreach (PGCampoResultado c in _ConfiguracionBuscador.CamposResultado.Where(x => x.Mostrar))
                     {
                         if (EsCampoOculto(c))
                             continue;
-                        XmlNode step = mystep.CloneNode(true);
+                        XmlNode step = celdaPlantilla.CloneNode(true);
                         XmlNode statics = step.ChildNodes[0].ChildNodes[0];
                         statics.Attributes["Name"].Value = "Footer_" + nCampos.ToString();
                         foreach (XmlNode v in statics)
@@ -456,7 +456,7 @@ namespace PelveBex
 
                         XmlNode tablecell = BuscaNodoPorNombre(tablegroup_header.ChildNodes[0].ChildNodes[0].ChildNodes, "TableCells");
 
-                        XmlNode mystep = tablecell.ChildNodes[0];
+                        XmlNode celdaPlantilla = tablecell.ChildNodes[0];
 
                         List<PGCampoResultado> camposAMostrar = _ConfiguracionBuscador.CamposResultado.Where(x => x.Mostrar).Where(x => !EsCampoOculto(x)).ToList();
 
@@ -473,14 +473,14 @@ namespace PelveBex
                         {
                             camposAMostrar.RemoveAll(x => x.Campo == _ConfiguracionBuscador.CampoAudio);
                         }
-                        XmlNode colspan = mystep.ChildNodes[0];
+                        XmlNode colspan = celdaPlantilla.ChildNodes[0];
                         // The group header spans one column fewer than the visible fields, because
                         // the second cell of that row holds the "Resultados:" row count. The group
                         // field is dropped when groups go on separate sheets, and the info-extra
                         // and audio fields are always dropped.
                         int titles = camposAMostrar.Count() - 1;
                         colspan.InnerText = titles.ToString();
-                        XmlNode content = mystep.ChildNodes[1].ChildNodes[0];
+                        XmlNode content = celdaPlantilla.ChildNodes[1].ChildNodes[0];
                         content.Attributes["Name"].Value = "Agrupar";
                         foreach (XmlNode v in content)
                         {
@@ -522,20 +522,20 @@ namespace PelveBex
                     XmlNode tablegroup_group = BuscaNodoPorNombre(n.ChildNodes[groups].ChildNodes, "Header");
                     XmlNode tablegroup_groupf = BuscaNodoPorNombre(n.ChildNodes[groups].ChildNodes, "Footer");
                     XmlNode cellgroup_header = BuscaNodoPorNombre(tablegroup_group.ChildNodes[0].ChildNodes[0].ChildNodes, "TableCells");
-                    XmlNode oldstepg = cellgroup_header.ChildNodes[0].CloneNode(true);
+                    XmlNode celdaPlantillaCabecera = cellgroup_header.ChildNodes[0].CloneNode(true);
                     cellgroup_header.RemoveAll();
 
                     XmlNode cellgroup_group = BuscaNodoPorNombre(tablegroup_groupf.ChildNodes[0].ChildNodes[0].ChildNodes, "TableCells");
                     int j = 0;
-                    XmlNode oldstepf = cellgroup_group.ChildNodes[0].CloneNode(true);
+                    XmlNode celdaPlantillaPie = cellgroup_group.ChildNodes[0].CloneNode(true);
                     cellgroup_group.RemoveAll();
 
-                    bool getTotal = true;
+                    bool ponerEtiquetaTotal = true;
                     // If no field has a footer action, the group footer keeps the template's
                     // visibility. Otherwise that footer is forced visible.
                     if (!_ConfiguracionBuscador.CamposResultado.Any(x => x.Accion != PGCampoResultado.AccionFooter.Nada))
                     {
-                        getTotal = false;
+                        ponerEtiquetaTotal = false;
                     }
                     else
                     {
@@ -551,7 +551,7 @@ namespace PelveBex
                         if (EsCampoOculto(c))
                             continue;
                         string field = "Fields!" + c.Campo.Replace(' ', '_') + ".Value";
-                        XmlNode step = oldstepg.CloneNode(true);
+                        XmlNode step = celdaPlantillaCabecera.CloneNode(true);
                         XmlNode statics = step.ChildNodes[0].ChildNodes[0];
                         statics.Attributes["Name"].Value = "HeaderGroup_" + j.ToString();
                         foreach (XmlNode v in statics)
@@ -574,7 +574,7 @@ namespace PelveBex
                         }
                         cellgroup_header.AppendChild(step);
 
-                        step = oldstepf.CloneNode(true);
+                        step = celdaPlantillaPie.CloneNode(true);
                         statics = step.ChildNodes[0].ChildNodes[0];
                         statics.Attributes["Name"].Value = "FooterGroup_" + j.ToString();
                         foreach (XmlNode v in statics)
@@ -629,10 +629,10 @@ namespace PelveBex
                                 {
                                     // Only the first visible field without a footer action shows
                                     // the "Total" label. Every later one is left blank.
-                                    if (getTotal)
+                                    if (ponerEtiquetaTotal)
                                     {
                                         v.InnerText = "=\"Total\"";
-                                        getTotal = false;
+                                        ponerEtiquetaTotal = false;
                                     }
                                     else
                                     {

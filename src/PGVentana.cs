@@ -976,10 +976,10 @@ namespace PelveBex
             KryptonContextMenuItems iError = null;
             foreach (var error in ErroresEnControles.Where(ec => ec.Control == null).Select(ec => ec.Error))
             {
-                var hedder = Properties.Resources.PGVentana_ErroresGenerales;
+                var tituloErrores = Properties.Resources.PGVentana_ErroresGenerales;
                 if (hError == null)
                 {
-                    hError = new KryptonContextMenuHeading(hedder);
+                    hError = new KryptonContextMenuHeading(tituloErrores);
                     iError = new KryptonContextMenuItems();
                     _MenuErrores.Items.Add(hError);
                     _MenuErrores.Items.Add(iError);
@@ -988,7 +988,7 @@ namespace PelveBex
                 // null, so clicking a general error does not change tabs.
                 iError.Items.Add(new KryptonContextMenuItem(error)
                 {
-                    Tag = PestañaDeCategoria(hedder)
+                    Tag = PestañaDeCategoria(tituloErrores)
                 }
                 );
                 (iError.Items.Last() as KryptonContextMenuItem).Click += MenuItemError_Click;

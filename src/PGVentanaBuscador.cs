@@ -408,20 +408,20 @@ namespace PelveBex
                 }
                 else if (item.Tag is PGAccionApartado)
                 {
-                    PGAccionApartado acccion = item.Tag as PGAccionApartado;
-                    if (acccion.RequiereIDEntidad == true)
+                    PGAccionApartado accion = item.Tag as PGAccionApartado;
+                    if (accion.RequiereIDEntidad == true)
                     {
                         // The Tag is the action object from the session's list, so these values
                         // remain set on it after the call.
-                        acccion.IdentificadoresResultado = this.ModoVisualizacionActual.LeerIDResultadoBusqueda(_Configuracion);
-                        acccion.FechaMostrar = null;
+                        accion.IdentificadoresResultado = this.ModoVisualizacionActual.LeerIDResultadoBusqueda(_Configuracion);
+                        accion.FechaMostrar = null;
                         // Runs with the first selected ID; the item is enabled only when exactly
                         // one record is selected.
-                        acccion.EjecutarAccion(_Seleccion[0], null);
+                        accion.EjecutarAccion(_Seleccion[0], null);
                     }
                     else
                     {
-                        acccion.EjecutarAccion(null, null);
+                        accion.EjecutarAccion(null, null);
                     }
                 }
             }

@@ -34,20 +34,20 @@ namespace PelveBex.Clases
 
         public static void GenerarInformePDF(string fileName, PGConfigBuscador _ConfiguracionBuscador, List<PGCampoResultado> _ListaCamposOcultar, DataTable table)
         {
-            Byte[] mybyte = GenerarInforme(_ConfiguracionBuscador, _ListaCamposOcultar, table);
+            Byte[] bytesInforme = GenerarInforme(_ConfiguracionBuscador, _ListaCamposOcultar, table);
 
             // FileMode.Create overwrites any existing file at this path.
             using (FileStream stream = new FileStream(fileName, FileMode.Create))
             {
-                stream.Write(mybyte, 0, mybyte.Length);
+                stream.Write(bytesInforme, 0, bytesInforme.Length);
             }
         }
 
         public static Stream GenerarInformeStream(PGConfigBuscador _ConfiguracionBuscador, List<PGCampoResultado> _ListaCamposOcultar, DataTable table)
         {
-            Byte[] mybyte = GenerarInforme(_ConfiguracionBuscador, _ListaCamposOcultar, table);
+            Byte[] bytesInforme = GenerarInforme(_ConfiguracionBuscador, _ListaCamposOcultar, table);
             // The position is reset to the start so that callers can read the PDF straight away.
-            MemoryStream stream = new MemoryStream(mybyte);
+            MemoryStream stream = new MemoryStream(bytesInforme);
             stream.Seek(0, SeekOrigin.Begin);
             return stream;
         }
@@ -638,11 +638,11 @@ namespace PelveBex.Clases
 
                     // When no field defines a footer action, the "Total" label is suppressed and
                     // the footer row keeps the template's visibility.
-                    bool solutTotal = true;
+                    bool ponerEtiquetaTotal = true;
 
                     if (!_ConfiguracionBuscador.CamposResultado.Any(x => x.Accion != PGCampoResultado.AccionFooter.Nada))
                     {
-                        solutTotal = false;
+                        ponerEtiquetaTotal = false;
                     }
                     else
                     {
@@ -740,10 +740,10 @@ namespace PelveBex.Clases
                                 {
                                     // The first footer cell that is neither a sum nor a count gets
                                     // the "Total" label. The remaining ones stay empty.
-                                    if (solutTotal)
+                                    if (ponerEtiquetaTotal)
                                     {
                                         nodoDes.InnerText = "=\"Total\"";
-                                        solutTotal = false;
+                                        ponerEtiquetaTotal = false;
                                     }
                                     else
                                         nodoDes.InnerText = "";
@@ -794,9 +794,9 @@ namespace PelveBex.Clases
                 consDF.InnerText = column.ColumnName;
                 consField.AppendChild(consDF);
 
-                XmlElement consLV = doc.CreateElement("rd:TypeName", designerNS);
-                consLV.InnerText = column.DataType.ToString();
-                consField.AppendChild(consLV);
+                XmlElement consTypeName = doc.CreateElement("rd:TypeName", designerNS);
+                consTypeName.InnerText = column.DataType.ToString();
+                consField.AppendChild(consTypeName);
 
                 consFields.AppendChild(consField);
             }

@@ -421,19 +421,19 @@ namespace PelveBex.GestorClase_Design
 
         public override object EditValue(ITypeDescriptorContext context, System.IServiceProvider provider, object value)
         {
-            GestorClase COntrol = context.Instance as GestorClase;
+            GestorClase gestor = context.Instance as GestorClase;
             // Names are reloaded only for object sources; for a table source the drop-down keeps
             // the previous list.
-            if (COntrol.OrigenDatos is GestorClase.OrigenDatos_Objeto)
+            if (gestor.OrigenDatos is GestorClase.OrigenDatos_Objeto)
             {
-                SelectorListaCampos.Inicializar(COntrol.OrigenDatos);                                    
+                SelectorListaCampos.Inicializar(gestor.OrigenDatos);                                    
             }
             object o = _Editor.EditValue(context, provider, value);
             // Notification is raised even when the editor was cancelled.
             context.OnComponentChanged();
             // Field positions are recalculated after editing so added or removed fields are laid
             // out again.
-            COntrol.ActualizarPosicionCampos();
+            gestor.ActualizarPosicionCampos();
             return o;
         }
 

@@ -463,12 +463,12 @@ namespace PelveBex.IXVENIA
             List<IXVENIAObjeto> oSeleccionados = Escena.ObjetosZInverso.Where(
                 o => o.Seleccionado).ToList();
 
-            ElementoCursor ecp = ElementoBajoPixel(e.Location);
+            ElementoCursor elementoBajoCursor = ElementoBajoPixel(e.Location);
 
-            if(ecp.Cursor==null){
+            if(elementoBajoCursor.Cursor==null){
                 Cursor = Cursors.Default;
             }else
-            Cursor = ecp.Cursor;
+            Cursor = elementoBajoCursor.Cursor;
 
             // Panning uses the right button, or the left button outside edit mode, and only when
             // camera handling is allowed. The camera moves one pixel against each pixel of mouse
@@ -521,16 +521,16 @@ namespace PelveBex.IXVENIA
         {
             _UltimaPosicionRaton = posicion;
 
-            ElementoCursor ues = ElementoBajoPixel(_UltimaPosicionRaton);
-            // bSW stops onHover from firing on two consecutive calls.
-            if (ues.Objeto != null && !bSW)
+            ElementoCursor elementoBajoRaton = ElementoBajoPixel(_UltimaPosicionRaton);
+            // _HoverNotificado stops onHover from firing on two consecutive calls.
+            if (elementoBajoRaton.Objeto != null && !_HoverNotificado)
             {
-                ues.Objeto.onHover(this, ues.Objeto);
-                bSW = true;
+                elementoBajoRaton.Objeto.onHover(this, elementoBajoRaton.Objeto);
+                _HoverNotificado = true;
                 return;
             }
 
-            bSW = false;
+            _HoverNotificado = false;
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)
@@ -562,6 +562,6 @@ namespace PelveBex.IXVENIA
             OnObjetoDobleClick?.Invoke(this, ec.Objeto,e);
         }
 
-        private bool bSW=false;
+        private bool _HoverNotificado=false;
     }
 }
