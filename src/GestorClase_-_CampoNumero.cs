@@ -36,7 +36,7 @@ namespace PelveBex
                             // ValorFueraRango is a value allowed past the limits. For decimals it
                             // is compared as an int, so a decimal value only matches it when it is
                             // whole.
-                            if ((double)val < Minimo && ((int?)ValorFueraRango) != val)
+                            if (val < Minimo && ValorFueraRango != val)
                             {
                                 e.Cancel = true;
                                 Error = string.Format(Resources.GestorClase_ValorMinimoSuperado, Etiqueta, Minimo);
@@ -80,7 +80,7 @@ namespace PelveBex
                         try
                         {
                             double val = double.Parse(Valor.ToString());
-                            if ((double)val > Maximo && ((int?)ValorFueraRango) != val)
+                            if (val > Maximo && ValorFueraRango != val)
                             {
                                 e.Cancel = true;
                                 Error = string.Format(Resources.GestorClase_ValorMaximoSuperado, Etiqueta, Maximo);

@@ -688,7 +688,7 @@ namespace PelveBex
                 // window icon is always built from a 16x16 copy of it.
                 if (value.Size != _PBImagen.ClientRectangle.Size)
                 {
-                    _PBImagen.BackgroundImage = (Image)PGUtilidades.GenerarBitmapDeImagen(value, _PBImagen.ClientRectangle.Size);
+                    _PBImagen.BackgroundImage = PGUtilidades.GenerarBitmapDeImagen(value, _PBImagen.ClientRectangle.Size);
                 }
                 else
                 {
@@ -1096,7 +1096,7 @@ namespace PelveBex
             _BErrores.Values.Image = PGUtilidades.GenerarBitmapDeImagen(PelveBex.Properties.Resources.Error, new Size(32, 32));
             // The designer-set header image is rescaled to the picture box and reused for the
             // icon; this assumes _PBImagen already has a BackgroundImage at load time.
-            _PBImagen.BackgroundImage = (Image)PGUtilidades.GenerarBitmapDeImagen(_PBImagen.BackgroundImage, _PBImagen.ClientRectangle.Size);
+            _PBImagen.BackgroundImage = PGUtilidades.GenerarBitmapDeImagen(_PBImagen.BackgroundImage, _PBImagen.ClientRectangle.Size);
             IntPtr hIcon = PGUtilidades.GenerarBitmapDeImagen(_PBImagen.BackgroundImage, new Size(16, 16)).GetHicon();
             Icon = (Icon)Icon.FromHandle(hIcon).Clone(); //Se clona para evitar el error de recurso externo usado
             PGUtilidades.User32.DestroyIcon(hIcon);

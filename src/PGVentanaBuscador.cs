@@ -114,8 +114,7 @@ namespace PelveBex
             {
                 // Matches each stored Tag against the current mode by reference. Returns null
                 // before Load builds the list.
-                Control control = _ControlesModosVisualizacion.FirstOrDefault(c => c.Tag == ModoVisualizacionActual);
-                return control;
+                return _ControlesModosVisualizacion.FirstOrDefault(c => c.Tag == ModoVisualizacionActual);
             }
         }
 

@@ -12,10 +12,10 @@ namespace PelveBex
         public static string PathUpdateBatFile { get { return "PGUpdateVersion.bat"; } }
         public static string PathUpdateFileExclusionList { get { return "PGFicherosExclusion.txt"; } }
         public static string PathActual { get { return Path.GetDirectoryName(Application.ExecutablePath); } }
-        public static string PathVersiones { get { string executableLocation = Application.ExecutablePath; return PathActual + @"\..\Versiones"; } }
+        public static string PathVersiones { get { return PathActual + @"\..\Versiones"; } }
         public static string PathIIS { get; set; }
         public static string PathClienteEnIIS { get { return PathIIS + @"\Cliente"; } }
-        public static string PathBackup { get { string executableLocation = Application.ExecutablePath; return PathActual + @"\..\BackupVersionActual"; } }
+        public static string PathBackup { get { return PathActual + @"\..\BackupVersionActual"; } }
 
         private static ZipFile ObtenerZipFile(string fileName)
         {

@@ -65,8 +65,7 @@ namespace PelveBex.Clases
             string[] streams;
             Warning[] warnings;
             // The rendered PDF comes back as one byte array. Warnings are not inspected.
-            Byte[] MyReturnValue = informe.LocalReport.Render("PDF", null, out mimeType, out encoding, out fileNameExtension, out streams, out warnings);
-            return MyReturnValue;
+            return informe.LocalReport.Render("PDF", null, out mimeType, out encoding, out fileNameExtension, out streams, out warnings);
         }
 
         /// <summary>

@@ -42,8 +42,7 @@ namespace PelveBex.Clases
 		{
 			// The pair constructor is internal, so this method is the way to build pairs from
 			// other assemblies.
-			var tuple = new Tuple<T1, T2>( first, second );
-			return tuple;
+			return new Tuple<T1, T2>( first, second );
 		}
 	}
 }

@@ -601,11 +601,11 @@ namespace PelveBex.Controles
                     {
                         panelGestion.BotonEliminarEnabled = true;
                         panelGestion.BotonEditarEnabled = true;
-                        panelGestion.BotonSubirEnabled = (bool)(this.SelectedRows[0].Index > 0);
+                        panelGestion.BotonSubirEnabled = this.SelectedRows[0].Index > 0;
                         // With one row selected in a five-row grid, index 4 gives 4 < 4, which is
                         // false, so Bajar is disabled on the last row. Index 0 disables Subir in
                         // the same way.
-                        panelGestion.BotonBajarEnabled = (bool)(this.SelectedRows[0].Index < this.RowCount - 1);
+                        panelGestion.BotonBajarEnabled = this.SelectedRows[0].Index < this.RowCount - 1;
                     }
 
                     break;

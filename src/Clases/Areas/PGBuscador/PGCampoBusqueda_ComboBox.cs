@@ -143,8 +143,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
                         MethodInfo mi = typeof(Queryable).GetMethods().Where(x => x.Name == "OrderBy").FirstOrDefault();
                         MethodInfo miCreatedSort = mi.MakeGenericMethod(tabla.ElementType, entityType);
 
-                        object retorno = miCreatedSort.Invoke(null, new object[] { tabla, keySelectorExpression });
-                        return retorno;
+                        return miCreatedSort.Invoke(null, new object[] { tabla, keySelectorExpression });
                     }
                     catch (Exception)
                     {
