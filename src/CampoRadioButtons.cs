@@ -187,13 +187,8 @@ namespace PelveBex
                 {
                     _DataSource = value;
 
-                    // Like SetDataSource, this setter passes the new source to the group and
-                    // asks it to refresh.
-                    if (_Valor != null)
-                    {
-                        ((PGGrupoRadioButtons)_Valor).SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);
-                        ((PGGrupoRadioButtons)_Valor).ActualizarDataSource();
-                    }
+                    // SetDataSource passes the source to the group, once it exists, and refreshes it.
+                    SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);
                 }
             }
             
@@ -207,11 +202,7 @@ namespace PelveBex
                 set
                 {
                     _DisplayMember = new BindingMemberInfo(value);
-                    if (_Valor != null)
-                    {
-                        ((PGGrupoRadioButtons)_Valor).SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);
-                        ((PGGrupoRadioButtons)_Valor).ActualizarDataSource();
-                    }
+                    SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);
                 }
             }
             /// <summary>
@@ -224,11 +215,7 @@ namespace PelveBex
                 set
                 {
                     _ValueMember = new BindingMemberInfo(value);
-                    if (_Valor != null)
-                    {
-                        ((PGGrupoRadioButtons)_Valor).SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);
-                        ((PGGrupoRadioButtons)_Valor).ActualizarDataSource();
-                    }
+                    SetDataSource(_DataSource, _DisplayMember.BindingMember, _ValueMember.BindingMember);
                 }
             }
         }
