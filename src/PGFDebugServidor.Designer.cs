@@ -109,25 +109,45 @@ namespace PelveBex
 
         private void _BEnviarEventoServidor_Click(object sender, EventArgs e)
         {
-            PGEvento evento = (_PROPEvento.SelectedObject as PGEvento).Clone() as PGEvento;
+            PGEvento evento = EventoSeleccionado();
+            if (evento == null) return;
             evento.FechaCreacion = DateTime.Now;
             ContenedorServidor.EnviarEvento(null, evento);
         }
 
         private void _BEnviarServidorTCP_Click(object sender, EventArgs e)
         {
-            PGEvento evento = (_PROPEvento.SelectedObject as PGEvento).Clone() as PGEvento;
+            PGEvento evento = EventoSeleccionado();
+            if (evento == null) return;
             evento.FechaCreacion = DateTime.Now;
             ContenedorServidor.EnviarEventoTCP(null,PGDireccionTCP.LocalHost(59999), evento);
         }
 
         private void _BEnviarEventoIP_Click(object sender, EventArgs e)
         {
-            PGEvento evento = (_PROPEvento.SelectedObject as PGEvento).Clone() as PGEvento;
+            PGEvento evento = EventoSeleccionado();
+            if (evento == null) return;
+            int puerto;
+            if (!int.TryParse(_EPuero.Text, out puerto))
+            {
+                PGMessageBox.Avisar("El puerto '" + _EPuero.Text + "' no es un número válido", "Envío de eventos");
+                return;
+            }
             evento.FechaCreacion = DateTime.Now;
             ContenedorServidor.EnviarEventoTCP(null,
-                new PGDireccionTCP(_EIP.Text,int.Parse(_EPuero.Text)) 
+                new PGDireccionTCP(_EIP.Text,puerto) 
                 , evento);
+        }
+
+        /// <summary>
+        /// Copia del evento de la rejilla de propiedades; avisa y devuelve null si no hay ningún evento
+        /// </summary>
+        private PGEvento EventoSeleccionado()
+        {
+            PGEvento evento = (_PROPEvento.SelectedObject as PGEvento)?.Clone() as PGEvento;
+            if (evento == null)
+                PGMessageBox.Avisar("No hay ningún evento seleccionado para enviar", "Envío de eventos");
+            return evento;
         }
 
         private void _DGHistoricoEventos_SelectionChanged(object sender, EventArgs e)
