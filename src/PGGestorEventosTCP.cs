@@ -275,6 +275,9 @@ namespace PelveBex
             {
 
                 cliente = _ServidorTCP.EndAcceptTcpClient(ar);
+                // La siguiente conexión se acepta ya, sin esperar a que ésta se cierre
+                _ServidorTCP.BeginAcceptTcpClient(new AsyncCallback(Callback_ConexionClienteAceptada), null);
+                iniciadoEvento = true;
                 NetworkStream stream = cliente.GetStream();
 
                 int bytesReaded = 0;
@@ -293,9 +296,8 @@ namespace PelveBex
                 string xml = Encoding.Unicode.GetString(ms.GetBuffer(), 0, totalBytes);
                 ms.Dispose();
                 IPEndPoint punto = (System.Net.IPEndPoint)cliente.Client.RemoteEndPoint;
+                IPEndPoint puntoLocal = (System.Net.IPEndPoint)cliente.Client.LocalEndPoint;
                 cliente.Close();
-                _ServidorTCP.BeginAcceptTcpClient(new AsyncCallback(Callback_ConexionClienteAceptada), null);
-                iniciadoEvento = true;
 
                 try
                 {
@@ -332,8 +334,9 @@ namespace PelveBex
                 {
                     try
                     {
+                        // cliente ya está cerrado: su dirección local se tomó antes de cerrarlo
                         if (cliente != null)
-                            TratarErrorAlRecibirEvento(new PGDireccionTCP(cliente.Client.LocalEndPoint as IPEndPoint), ex);
+                            TratarErrorAlRecibirEvento(new PGDireccionTCP(puntoLocal), ex);
                         else
                         {
                             PGDireccionTCP direccion = default(PGDireccionTCP);

@@ -39,10 +39,14 @@ namespace PelveBex.Tests
             var b = new PGGestorEventosTCP();
             var recibidos = new List<PGEvento>();
             var pings = new List<KeyValuePair<int, bool>>();
+            var fallos = new List<Exception>();
             b.EventoRecibido += (s, e) => { lock (recibidos) recibidos.Add(e); };
+            b.EventoRecibidoFallido += (d, ex) => { lock (fallos) fallos.Add(ex); };
             a.ConexionProbada += (d, ok) => { lock (pings) pings.Add(new KeyValuePair<int, bool>(d.Puerto, ok)); };
             a.IniciarServidor(pa);
             b.IniciarServidor(pb);
+            // Una conexión que sigue abierta no impide aceptar las siguientes
+            var abierta = new TcpClient("127.0.0.1", pb);
             try
             {
                 a.EnviarEventoTCP_Asincrono(PGDireccionTCP.LocalHost(pb), new PGEvento_IniciarServicio { IDServicio = 7 });
@@ -67,9 +71,15 @@ namespace PelveBex.Tests
                     Assert.Contains(new KeyValuePair<int, bool>(pb, true), pings);
                     Assert.Contains(new KeyValuePair<int, bool>(cerrado, false), pings);
                 }
+
+                // Lo recibido que no es un evento se notifica como fallo
+                using (var basura = new TcpClient("127.0.0.1", pb))
+                    basura.GetStream().Write(System.Text.Encoding.Unicode.GetBytes("<NoEsUnEvento/>"), 0, 30);
+                Assert.True(Esperar(() => { lock (fallos) return fallos.Count > 0; }));
             }
             finally
             {
+                abierta.Close();
                 a.FinalizarServidor();
                 b.FinalizarServidor();
             }
