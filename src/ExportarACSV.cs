@@ -40,7 +40,8 @@ namespace PelveBex
 
             foreach (DataRow row in dataTable.Rows)
             {
-                string[] fields = row.ItemArray.Select(d => d.ToString().Replace("\n", "").Replace("\r", "")).ToArray();
+                string[] fields = row.ItemArray.Select(d => d.ToString().Replace("\n", "").Replace("\r", ""))
+                    .Select(f => f.Contains(Separador) ? "\"" + f.Replace("\"", "\"\"") + "\"" : f).ToArray();
                 _SB.AppendLine(string.Join(Separador, fields));
             }
         }

@@ -77,6 +77,14 @@ namespace PelveBex.Tests
                 cfg.CamposBusqueda.Add(new PGCampoBusqueda_RangoFecha("@RANGO", "Rango", new PGRangoFecha(new DateTime(2024, 1, 1), new DateTime(2024, 3, 20))));
                 cfg.CamposBusqueda.Add(new PGCampoBusqueda_Fecha("@FECHAINI", "Desde", new DateTime(2024, 3, 20)));
                 Assert.Equal(1, cfg.Buscar().Rows.Count);
+                // Día y mes: el 1 de marzo de un año no bisiesto sale buscando el 1 de marzo de 2024
+                var diaMes = new BuscadorPrueba { VistaSQL = "SELECT 1 AS ID, '2023-03-01T00:00:00.000' AS Alta" };
+                diaMes.CamposBusqueda.Add(new PGCampoBusqueda_Fecha("Alta", "Día", new DateTime(2024, 3, 1), PGCampoBusqueda.TipoOperadorCampoBusqueda.Igual, PGFormatoFecha.Dia_Mes));
+                Assert.Equal(1, diaMes.Buscar().Rows.Count);
+                // Un día con columnas de inicio y fin: lo que empieza a las 0:00 del día siguiente no sale
+                var dia = new BuscadorPrueba { VistaSQL = "SELECT 1 AS ID, '2024-03-20T10:00:00.000' AS Inicio, NULL AS Fin UNION ALL SELECT 2, '2024-03-21T00:00:00.000', NULL" };
+                dia.CamposBusqueda.Add(new PGCampoBusqueda_Fecha("Inicio", "Día", new DateTime(2024, 3, 20)) { CampoFechaFin = "Fin" });
+                Assert.Equal(new[] { 1 }, dia.Buscar().Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["ID"])));
             }
             finally
             {
@@ -149,6 +157,7 @@ namespace PelveBex.Tests
         public void GenerarInformeCSV_NoTocaLaTablaDeLaRejilla()
         {
             DataTable tabla = Personas();
+            tabla.Rows.Add(5, "Soto; \"Pedro\"", 30, true);
             PGConfigBuscadorDataTable cfg = BuscadorTabla(tabla);
 
             string csv;
@@ -156,6 +165,8 @@ namespace PelveBex.Tests
                 csv = new StreamReader(s).ReadToEnd();
 
             Assert.StartsWith("NombreCompleto;Edad;Activo", csv);
+            // Un valor con el separador va entre comillas, y sus comillas dobladas
+            Assert.Contains("\"Soto; \"\"Pedro\"\"\";30;", csv);
             Assert.Equal(new[] { "ID", "NombreCompleto", "Edad", "Activo" }, tabla.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
         }
     }

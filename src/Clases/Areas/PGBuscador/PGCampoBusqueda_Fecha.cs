@@ -43,7 +43,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
         /// <summary>
         /// Builds a single comparison for one date part. Worked example: for Mes_Año, March 2024
         /// compares as 3+12*2024 = 24291, so months order correctly across years. Dia_Mes compares
-        /// day of year, so from March on the same date is off by one between leap and common years.
+        /// day+31*month, so the same day and month match whatever the year.
         /// </summary>
         internal static string CondicionFechaSQL(string campo, DateTime fecha, PGFormatoFecha formato, PGCampoBusqueda.TipoOperadorCampoBusqueda tipoOperador)
         {
@@ -56,7 +56,7 @@ namespace PelveBex.Clases.Areas.PGBuscador
             if (formato == PGFormatoFecha.Año)
                 condicion = "DATEPART(year,[" + campo + "])" + operador.Prefijo + "DATEPART(year," + fechaCadena + ")";
             else if (formato == PGFormatoFecha.Dia_Mes)
-                condicion = "DATEPART(dayofyear,[" + campo + "])" + operador.Prefijo + "DATEPART(dayofyear," + fechaCadena + ")";
+                condicion = "DATEPART(day,[" + campo + "])+31*DATEPART(month,[" + campo + "])" + operador.Prefijo + "DATEPART(day," + fechaCadena + ")+31*DATEPART(month," + fechaCadena + ")";
             else if (formato == PGFormatoFecha.DiaSemana)
                 condicion = "DATEPART(weekday,[" + campo + "])" + operador.Prefijo + "DATEPART(weekday," + fechaCadena + ")";
             else if (formato == PGFormatoFecha.Hora || formato == PGFormatoFecha.Hora_Segundo || formato == PGFormatoFecha.Hora_Segundo_Milisegundo)
@@ -194,9 +194,9 @@ namespace PelveBex.Clases.Areas.PGBuscador
 
                         if (CampoFechaFin == null)
                             CampoFechaFin = Campo;
-                        // Both limits are inclusive, so a record that starts exactly at hasta
-                        // (midnight of the next period) also matches.
-                        condicion = CondicionFechaSQL(this.Campo, hasta, PGFormatoFecha.Fecha_Hora_Segundo_Milisegundo, PGCampoBusqueda.TipoOperadorCampoBusqueda.MenorIgual);
+                        // hasta is exclusive, so a record that starts exactly at midnight of the
+                        // next period does not match; desde is inclusive.
+                        condicion = CondicionFechaSQL(this.Campo, hasta, PGFormatoFecha.Fecha_Hora_Segundo_Milisegundo, PGCampoBusqueda.TipoOperadorCampoBusqueda.Menor);
                         condicion += " AND (";
                         condicion += CondicionFechaSQL(CampoFechaFin, desde, PGFormatoFecha.Fecha_Hora_Segundo_Milisegundo, PGCampoBusqueda.TipoOperadorCampoBusqueda.MayorIgual);
                         condicion += " OR [" + CampoFechaFin + "] IS NULL)";
