@@ -582,7 +582,7 @@ namespace PelveBex
                     _MostrarCampoValor = value;
                     if (_Valor != null)
                     {
-                        _Valor.Visible = value;
+                        _Valor.Visible = value && Visible;
                     }
                 }
             }
@@ -636,7 +636,7 @@ namespace PelveBex
                 lb.Dock = DockStyle.Fill;
                 lb.Margin = MargenControl;
                 lb.AutoSize = false;
-                lb.Visible = MostrarCampoValor;
+                lb.Visible = this.Visible && MostrarCampoValor;
 
                 contenedor.ToolTip.SetTitulo(_LEtiqueta, Etiqueta);
                 contenedor.ToolTip.SetTexto(_LEtiqueta, TextoAyuda);

@@ -246,6 +246,20 @@ namespace PelveBex.Tests
         }
 
         [Fact]
+        public void Etiqueta_OcultaNoMuestraSuValor()
+        {
+            using (Form ventana = new Form())
+            {
+                GestorClase gestor = new GestorClase();
+                gestor.Configuracion.Add(new GestorClase.CampoEtiqueta("Aviso") { Visible = false, Valor = "oculto" });
+                gestor.RegenerarConfiguracionDefecto();
+                ventana.Controls.Add(gestor);
+                ventana.Show();
+                Assert.DoesNotContain(Descendientes(gestor).OfType<ComponentFactory.Krypton.Toolkit.KryptonWrapLabel>(), l => l.Visible);
+            }
+        }
+
+        [Fact]
         public void Valores_ColorEnTextoAntesDeLosControlesY29DeFebreroSinAño()
         {
             Assert.Equal("FF2E8B57", new GestorClase.CampoColor { Valor = "FF2E8B57" }.Valor);
