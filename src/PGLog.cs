@@ -164,7 +164,7 @@ namespace PelveBex
                 {
                     byte[] datos = DatosLog;
 
-                    return System.Text.Encoding.UTF7.GetString(datos);
+                    return System.Text.Encoding.Default.GetString(datos);
                 }
                 catch (Exception)
                 {

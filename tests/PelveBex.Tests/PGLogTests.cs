@@ -14,12 +14,13 @@ namespace PelveBex.Tests
             // Como los programas: el directorio actual es el de la aplicación, donde está log4net.xml
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             typeof(PGLog).GetMethod("Inicializar", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { "Pruebas" });
-            string marca = "marca-" + Guid.NewGuid();
+            string marca = "marca-" + Guid.NewGuid() + " +1 año";
             PGLog.LogInfo(marca);
 
             string texto = Encoding.UTF8.GetString(PGLog.DatosLog);
 
             Assert.Contains(marca, texto);
+            Assert.Contains(marca, PGLog.DatosLogCadena);
         }
     }
 }
